@@ -26,5 +26,10 @@ namespace Obratia.Soa
                 collection.Add(item);
             }
         }
+
+        public static void AddRange<T>(this Collection<T> collection, params T[] items)
+        {
+            AddRange(collection, (IEnumerable<T>)items);
+        }
     }
 }

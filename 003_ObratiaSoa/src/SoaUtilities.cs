@@ -57,7 +57,7 @@ namespace Obratia.Soa
 		public static  double GetMemoryUsageInMB()
 		{
 			// Working set in bytes divided by 1048576; for example 209715200 bytes gives 200.
-			return (Process.GetCurrentProcess().WorkingSet64 / (1024.0f * 1024.0f));
+			return (System.Diagnostics.Process.GetCurrentProcess().WorkingSet64 / (1024.0f * 1024.0f));
 		}
 
 		public static  string SerializeToString( object obj )
@@ -372,7 +372,7 @@ namespace Obratia.Soa
             {
                 // Any read failure is rethrown as ArgumentException with the path and message; the
                 // original exception type and stack are lost.
-                lines = File.ReadAllLines(csvFilePath);
+                lines = System.IO.File.ReadAllLines(csvFilePath);
             }
             catch (Exception ex)
             {

@@ -417,7 +417,7 @@ namespace Obratia.Soa.Reflection
                                             // binding failure.
                                             if (param.IsPassword)
                                             {
-                                                param.Value = Encryption.Encrypt((string)condition.Value);
+                                                param.Value = Obratia.Soa.Security.Cryptography.Encryption.Encrypt((string)condition.Value);
                                                 convert = true;
                                             }
                                         }

@@ -19,7 +19,7 @@ namespace Obratia.Soa.Reflection
         /// <summary>
         /// Given a TypeCode, instantiates a new value.  The function provides default value for most simple types.
         /// </summary>
-        public static object NewValueOfTypeCode(Obratia.Soa.Vocabulary.TypeCode newType, string inValue)
+        public static object NewValueOfTypeCode(this Obratia.Soa.Vocabulary.TypeCode newType, string inValue)
         {
             object result;
 

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Runtime.Serialization;
-using Obratia.Soa.Serialization;
 using Obratia.Soa.Reflection;
 
 namespace Obratia.Soa.Vocabulary
@@ -1242,7 +1241,7 @@ namespace Obratia.Soa.Vocabulary
             var itemParameterList = from p in parameters.OfType<ItemParameter>()
                                         .Where(p => p.Enabled && p.IsRequired)
                                         .Where(p => ignoreReadOnly || p.IsReadOnly == true)
-                                        .Where(p => (p.ItemSourceType == ItemSourceType.Proxy && p.Item == null) || (p.ItemSourceType == ItemSourceType.SpecifyPath && !p.RequirementSatisfied && p.Condition == null))
+                                        .Where(p => (p.ItemSourceType == ItemSourceType.Item && p.Item == null) || (p.ItemSourceType == ItemSourceType.SpecifyPath && !p.RequirementSatisfied && p.Condition == null))
                                     select p;
 
             var itemConditionList = from p in parameters.OfType<ConditionParameter>()

@@ -51,8 +51,8 @@ namespace Obratia.Soa.Vocabulary
     /// <returns>The folder name.</returns>
     public string GenerateUniqueFolderName(string token)
     {
-      // With no scheme the name is a fresh Guid, so the token is ignored.
-      if (uniquescheme == UniqueFolderScheme.None)
+      // The Guid scheme names the folder with a fresh Guid, so the token is ignored.
+      if (uniquescheme == UniqueFolderScheme.Guid)
         return Guid.NewGuid().ToString();
 
       // TokenDate with a null token falls back to the date alone, which avoids a leading

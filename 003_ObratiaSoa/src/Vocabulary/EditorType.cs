@@ -81,5 +81,38 @@ namespace Obratia.Soa.Vocabulary
         /// </summary>
         [XmlEnum("folderbrowsernobutton")]
         FolderBrowserNoButton = 11,
+
+        [XmlEnum("numerical")]
+        Numerical = 12,
+
+        [XmlEnum("text")]
+        Text = 13,
+
+        [XmlEnum("file")]
+        File = 14,
+
+        [XmlEnum("fileload")]
+        FileLoad = 15,
+
+        [XmlEnum("fileload_with_variable")]
+        FileLoadWithVariable = 16,
+
+        [XmlEnum("openfile")]
+        OpenFile = 17,
+
+        [XmlEnum("combo")]
+        Combo = 18,
+
+        [XmlEnum("timecode")]
+        TimeCode = 19,
+
+        [XmlEnum("dropframe_timecode")]
+        DropFrameTimecode = 20,
+
+        [XmlEnum("dropframe_timecode_editor")]
+        DropFrameTimecodeEditor = 21,
+
+        [XmlEnum("dropframe_timecode_editor_nofr")]
+        DropFrameTimecodeEditorNoFR = 22,
     }
 }

@@ -41,7 +41,7 @@ namespace Obratia.Soa.Vocabulary
         /// Ancillary video data.
         /// </summary>
         [XmlEnum("vanc")]
-        ANC = 5,
+        Anc = 5,
 
         /// <summary>
         /// Dolby Vision metadata.
@@ -54,5 +54,41 @@ namespace Obratia.Soa.Vocabulary
         /// </summary>
         [XmlEnum("atmos")]
         Atmos = 7,
+
+        /// <summary>
+        /// Subtitles and timed text.
+        /// </summary>
+        [XmlEnum("subtitle")]
+        Subtitle = 8,
+
+        /// <summary>
+        /// Metadata carried beside the media.
+        /// </summary>
+        [XmlEnum("metadata")]
+        Metadata = 9,
+
+        /// <summary>
+        /// Still images.
+        /// </summary>
+        [XmlEnum("image")]
+        Image = 10,
+
+        /// <summary>
+        /// Text tracks.
+        /// </summary>
+        [XmlEnum("text")]
+        Text = 11,
+
+        /// <summary>
+        /// Counter tracks.
+        /// </summary>
+        [XmlEnum("counter")]
+        Counter = 12,
+
+        /// <summary>
+        /// System streams of a multiplex.
+        /// </summary>
+        [XmlEnum("system")]
+        System = 13,
     }
 }

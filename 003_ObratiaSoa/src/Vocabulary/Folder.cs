@@ -58,14 +58,14 @@ namespace Obratia.Soa.Vocabulary
       get
       {
         // Each read re-encrypts the current location; a null Location throws here.
-        secureLocation = Encryption.Encrypt(this.Location.ToString());
+        secureLocation = Obratia.Soa.Security.Cryptography.Encryption.Encrypt(this.Location.ToString());
 
         return secureLocation;
       }
       set
       {
         // The decrypted text must be an absolute URI or the Uri constructor throws.
-        string decrypted = Encryption.Decrypt(value);
+        string decrypted = Obratia.Soa.Security.Cryptography.Encryption.Decrypt(value);
         SetLocation(new Uri(decrypted));
       }//eof Setter
 

@@ -11,7 +11,7 @@ namespace Obratia.Soa.Vocabulary
         /// No license restrictions
         /// </summary>
         [XmlEnum("none")]
-        None,
+        Unrestricted,
 
         /// <summary>
         /// Some functionality is present but performance is impaired
@@ -24,5 +24,14 @@ namespace Obratia.Soa.Vocabulary
         /// </summary>
         [XmlEnum("inoperable")]
         Inoperable,
+
+        [XmlEnum("bound")]
+        Bound,
+
+        [XmlEnum("output")]
+        Output,
+
+        [XmlEnum("undefined")]
+        Undefined,
     }
 }

@@ -4,7 +4,6 @@ namespace Obratia.Soa.Vocabulary
     using System.ComponentModel;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
-    using Obratia.Soa.Common;
     using Obratia.Soa.Constants;
     using Obratia.Soa.Vocabulary.Tokens;
 

@@ -26,7 +26,7 @@ namespace Obratia.Soa.Vocabulary
 		private MonikerList monikers = null ;
 		private ConditionList conditions = null ;
         private ComponentVersion version = null;
-        private ProcedureLockState lockState = ProcedureLockState.OpenForEdit;
+        private ProcedureLockState lockState = ProcedureLockState.Unlocked;
         private CloudBurstInfo cloudBurst = null;
 
 		/// <summary>

@@ -103,7 +103,7 @@ namespace Obratia.Soa.Vocabulary
 
 			// A blank or whitespace drop path leaves the result as the bare file name.
 			if ( String.IsNullOrWhiteSpace(dropPath)  == false ) 
-				result = Path.Combine ( dropPath , result ) ;
+				result = System.IO.Path.Combine ( dropPath , result ) ;
 
 			return result ;
 		}

@@ -1,6 +1,5 @@
 namespace Obratia.Soa.Vocabulary
 {
-  using Obratia.Soa.Vocabulary.Infrastructure;
 
   using System;
   using System.Collections.Generic;
@@ -347,7 +346,7 @@ namespace Obratia.Soa.Vocabulary
   }
 
   [Serializable()]
-  [Vocabulary.Infrastructure.ComponentKind("6AAAB567-DB8D-4719-96EC-0DE40C6D58B2")]
+  [ComponentKind("6AAAB567-DB8D-4719-96EC-0DE40C6D58B2")]
   [XmlRoot("Filter", Namespace=Constants.Schema.ProcessorNamespace)]
   public class Filter : Component, IComparable, IOrderable, IEnableable
   {
@@ -571,7 +570,7 @@ namespace Obratia.Soa.Vocabulary
       {
         // Selections with essence Unknown are not bound to streams, but their children are still
         // searched.
-        if (selection.StreamEssense != EssenceType.Unknown)
+        if (selection.StreamEssense != EssenceType.None)
           streamSelections.Add(selection);
 
         selection.Collections.ToList().ForEach(c => FindStreamSelections(streamSelections, c));
@@ -833,7 +832,7 @@ namespace Obratia.Soa.Vocabulary
   }
 
   [Serializable()]
-  [Vocabulary.Infrastructure.ComponentKind("A97773A1-9B70-474c-8A49-98FCEE4C1F20")]
+  [ComponentKind("A97773A1-9B70-474c-8A49-98FCEE4C1F20")]
   [XmlRoot("Decoder", Namespace=Constants.Schema.ProcessorNamespace)]
   public class Decoder : Component
   {

@@ -5,6 +5,8 @@ using System.ComponentModel;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 {
+    using Media = Obratia.Soa.Vocabulary.Media;
+
     /// <summary>
     /// Describes where a job reads its source from; InputSourceType chooses which of Media,
     /// Attachment or Path is the one in use.

@@ -6,6 +6,8 @@ using Obratia.Soa.Vocabulary.Tokens;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 {
+    using Media = Obratia.Soa.Vocabulary.Media;
+
     /// <summary>
     /// Describes where and how a job's results are written: location type, storage or path, writer,
     /// collision handling and a naming token pattern.

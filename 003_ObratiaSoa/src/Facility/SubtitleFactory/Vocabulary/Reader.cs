@@ -2,6 +2,8 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using Obratia.Soa.Vocabulary;
+using Component = Obratia.Soa.Vocabulary.Component;
+using Container = Obratia.Soa.Vocabulary.Container;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 {

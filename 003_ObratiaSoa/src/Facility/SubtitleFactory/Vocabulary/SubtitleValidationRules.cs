@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Common;
 using Obratia.Soa.Facility.SubtitleFactory.Vocabulary;
 using Obratia.Soa.Facility.Common.VantageInterfaces;
 

@@ -3,10 +3,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using Obratia.Soa.Vocabulary;
+using Component = Obratia.Soa.Vocabulary.Component;
 using System.Collections.ObjectModel;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 {
+	using Vocabulary = Obratia.Soa.Vocabulary;
+
 	/// <remarks>
 	/// Transcodes source into a destination
 	/// </remarks>

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 using Obratia.Soa.Vocabulary;
+using Component = Obratia.Soa.Vocabulary.Component;
+using Container = Obratia.Soa.Vocabulary.Container;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 {

@@ -1,0 +1,9 @@
+using System;
+
+namespace Obratia.Soa.Vocabulary
+{
+    [Serializable()]
+    public class ExportableSyndicationTemplate : Exportable
+    {
+    }
+}
