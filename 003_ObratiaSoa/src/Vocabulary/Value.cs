@@ -384,7 +384,7 @@ namespace Obratia.Soa.Vocabulary
         case TypeCode.Guid: type = typeof(Guid); break;
         case TypeCode.String: type = typeof(String); break;
         case TypeCode.Uri: type = typeof(Uri); break;
-        case TypeCode.Color: type = typeof(System.Windows.Media.Color); break;
+        case TypeCode.Color: type = ColorType(); break;
         case TypeCode.Image: type = typeof(Image); break;
         case TypeCode.TimeSpan: type = typeof(TimeSpan); break;
         case TypeCode.TimeCode: type = typeof(Obratia.Soa.Media.TimeCode); break;
@@ -393,6 +393,13 @@ namespace Obratia.Soa.Vocabulary
         case TypeCode.Priority: type = typeof(Priority); break;
       }
       return type;
+    }
+
+    // WPF's Color lives in PresentationCore, which Mono lacks; kept apart so that only a Color
+    // value loads it.
+    private static Type ColorType()
+    {
+      return typeof(System.Windows.Media.Color);
     }
 
     // convert a type to its TypeCode enum
@@ -440,7 +447,7 @@ namespace Obratia.Soa.Vocabulary
         return TypeCode.Guid;
       else if (type.Equals(typeof(Uri)))
         return TypeCode.Uri;
-      else if (type.Equals(typeof(System.Windows.Media.Color)))
+      else if (type.FullName == "System.Windows.Media.Color")
         return TypeCode.Color;
       else if (type.Equals(typeof(Image)))
         return TypeCode.Image;

@@ -181,6 +181,8 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 		/// Differs from SccContainerWriterIdentifier; this one is used by the conform stage.
 		/// </summary>
 		public static Guid ConformSccContainerWriterIdentifier = new Guid("{E2259FDC-AEFC-4F93-BB97-87BCD0B7106C}");
+		public static Guid ConformMccContainerWriterIdentifier = new Guid("{B585C973-124E-4F33-9161-AE1330E99C61}");
+		public static Guid ConformImscContainerWriterIdentifier = new Guid("{F71C2596-7AC3-4396-80BD-48AEC325317D}");
 		#endregion
 
 	}
