@@ -5,6 +5,8 @@ namespace Obratia.Soa
 
 	public static class VantageVersion
 	{
+		private static readonly string buildDate = "Friday, April 10, 2020";
+
 		public static string CurrentVantageVersion()
 		{
 			string version = "6.3.0.0";
@@ -38,6 +40,22 @@ namespace Obratia.Soa
 				}
 
 				return systemVersion;
+			}
+		}
+
+		public static DateTime MaintenanceVersion
+		{
+			get
+			{
+				DateTime result = DateTime.MinValue;
+				// A build date that does not parse leaves result at MinValue, which the check
+				// below treats as the signal to use the fixed fallback date.
+				DateTime.TryParse(buildDate, out result);
+				if (result == DateTime.MinValue)
+				{
+					return new DateTime(2018, 10, 15);
+				}
+				return result;
 			}
 		}
 	}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Obratia.Dib;
 using System.IO;
-using Obratia.Soa.Facility.TranscodeService;
 using Obratia.Soa.Media;
 
 namespace Obratia.Soa.Facility.Transcoder

@@ -61,7 +61,7 @@ namespace Obratia.Soa.Facility.Transcoder
             }
 
             // Now Defined: RGB RGB RGB 
-            Obratia.Dib.CDibUtils.SetPixelBufferDataReference(stillSample, buffer, newBitmap.PixelWidth, newBitmap.PixelHeight, newBitmap.PixelWidth * 3);
+            CDibUtils.SetPixelBufferDataReference(stillSample, buffer, newBitmap.PixelWidth, newBitmap.PixelHeight, newBitmap.PixelWidth * 3);
 
 
             // The properties must agree with the buffer just attached: PackedRGB, with the same
@@ -102,7 +102,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 contReader.ReadVideoData(0, origStillSample);
 
             // check is decompression is needed
-            if (Obratia.Dib.CDibUtils.IsVideoUncompressed(srcVideoProperties.GetFormat()))
+            if (CDibUtils.IsVideoUncompressed(srcVideoProperties.GetFormat()))
             {
                 // Uncompressed input is used as read, and the properties are copied so the file's
                 // properties object is not changed.
@@ -112,7 +112,7 @@ namespace Obratia.Soa.Facility.Transcoder
             else
             {
                 // create decompressor
-                Obratia.Dib.CVideoDecompressor decomp = Obratia.Dib.CDibUtils.CreateVideoDecompressor(srcVideoProperties);
+                Obratia.Dib.CVideoDecompressor decomp = CDibUtils.CreateVideoDecompressor(srcVideoProperties);
                 decomp.SetInputProperties(srcVideoProperties);
                 // is the decompressor able to deliver wanted format?
                 using (Obratia.Dib.CFourList fourList = decomp.GetOutputFormats())

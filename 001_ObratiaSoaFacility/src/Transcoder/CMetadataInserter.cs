@@ -3,7 +3,6 @@ using System.Linq;
 using Obratia.Soa.Facility.Transcoder.Model;
 using Obratia.Dib;
 using System.Threading;
-using Obratia.Soa.Qt;
 using Obratia.Soa.Media;
 
 namespace Obratia.Soa.Facility.Transcoder
@@ -26,7 +25,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 // Only InsertRangeModel entries with the ASSEMBLE_MATTE format are kept, ordered
                 // by insert time, because the worker consumes them from the front.
-                var insertRanges = assembleRanges.Where(r => r is InsertRangeModel).Cast<InsertRangeModel>().Where(irm => irm.AssembleFormat == (int)AssembleFormat.ASSEMBLE_MATTE).OrderBy(ir => ir.InsertTime).ToList();
+                var insertRanges = assembleRanges.Where(r => r is InsertRangeModel).Cast<InsertRangeModel>().Where(irm => irm.AssembleFormat == (int)Capability.AssembleFormat.ASSEMBLE_MATTE).OrderBy(ir => ir.InsertTime).ToList();
                 if (insertRanges.Count() > 0)
                 {
                     metadataInserter = new CMetadataInserter(ref inMetadata, ref insertRanges);

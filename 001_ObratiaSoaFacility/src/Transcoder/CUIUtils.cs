@@ -150,7 +150,7 @@ namespace Obratia.Soa.Facility.Transcoder
         {
             // Only audio and timed text streams get a language override. Video and Anc streams are
             // left untouched.
-            if (stream.Essence != EssenceType.Audio && stream.Essence != EssenceType.Timed_Text)
+            if (stream.Essence != EssenceType.Audio && stream.Essence != EssenceType.Subtitle)
                 return;
 
             Parameter param = new Parameter(Vocabulary.Language, typeof(string))

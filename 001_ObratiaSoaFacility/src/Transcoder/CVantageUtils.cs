@@ -6,7 +6,7 @@ namespace Obratia.Soa.Facility.Transcoder
 {
     public class CVantageUtils
     {
-        public static string GetInputPath(Vocabulary.Media media)
+        public static string GetInputPath(Soa.Vocabulary.Media media)
         {
             string inputPath = null;
             // The file with an empty Aspect is taken as the main file. Otherwise the first file is
@@ -36,11 +36,11 @@ namespace Obratia.Soa.Facility.Transcoder
         /// Only the first file's location is replaced. When there are no files, a single file is
         /// added.
         /// </summary>
-        public static void UpdateInputMedia(Vocabulary.Media media, string inputPath)
+        public static void UpdateInputMedia(Soa.Vocabulary.Media media, string inputPath)
         {
             if (media.Files.Count == 0)
             {
-                File file = new Vocabulary.File();
+                File file = new Soa.Vocabulary.File();
                 file.Location = new UriField(new System.Uri(inputPath));
                 media.Files.Add(file);
             }
@@ -50,14 +50,14 @@ namespace Obratia.Soa.Facility.Transcoder
             }
         }
 
-        public static void UpdateOutputMedia(Vocabulary.Media media, string outputPath, string fileName)
+        public static void UpdateOutputMedia(Soa.Vocabulary.Media media, string outputPath, string fileName)
         {
             // The media location holds the output folder, and the file location is relative to it.
             media.Location = new UriField(new System.Uri(outputPath));
             if (media.Files.Count == 0)
             {
                 // create new file
-                File file = new Vocabulary.File();
+                File file = new Soa.Vocabulary.File();
                 file.Location = new UriField(new System.Uri(fileName,UriKind.Relative));
                 media.Files.Add(file);
             }

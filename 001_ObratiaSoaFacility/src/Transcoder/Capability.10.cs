@@ -309,6 +309,15 @@ namespace Obratia.Soa.Facility.Transcoder
             AC3 = 1
         }
 
+        /// <summary>
+        /// Byte order written by the Ec3 compressor. Only MXF is set; other codecs keep the
+        /// compressor's default order (0).
+        /// </summary>
+        public enum Ac3ByteOrder
+        {
+            MXF = 1
+        }
+
         [SuppressMessage("Microsoft.ReliabilityMessage", "CA1816: RequestCultureInfo", Justification = "providing enumeration values - does not use cultured values anywhere")]
         public enum Ac3BitstreamMode
         {

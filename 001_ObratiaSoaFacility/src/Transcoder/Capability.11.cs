@@ -279,23 +279,23 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraLongG6Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 6 720p 50 4:2:0 (1280 x 720)")]
-            AvcULG6_720p50 = 61001,
+            _720p_50 = 61001,
             [System.Xml.Serialization.XmlEnum("Class 6 720p 59.94 4:2:0 (1280 x 720)")]
-            AvcULG6_720p5994 = 61002,
+            _720p_59_94 = 61002,
             [System.Xml.Serialization.XmlEnum("Class 6 1080i 25 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080i25 = 61003,
+            _1080i_50 = 61003,
             [System.Xml.Serialization.XmlEnum("Class 6 1080i 29.97 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080i2997 = 61004,
+            _1080i_59_94 = 61004,
             [System.Xml.Serialization.XmlEnum("Class 6 1080p 23.98 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080p2398 = 61005,
+            _1080p_23_98 = 61005,
             [System.Xml.Serialization.XmlEnum("Class 6 1080p 25 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080p25 = 61006,
+            _1080p_25 = 61006,
             [System.Xml.Serialization.XmlEnum("Class 6 1080p 29.97 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080p2997 = 61007,
+            _1080p_29_97 = 61007,
             [System.Xml.Serialization.XmlEnum("Class 6 1080p 50 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080p50 = 61008,
+            _1080p_50 = 61008,
             [System.Xml.Serialization.XmlEnum("Class 6 1080p 59.94 4:2:0 (1920 x 1080)")]
-            AvcULG6_1080p5994 = 61009,
+            _1080p_59_94 = 61009,
         }
 
 
@@ -306,23 +306,23 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraLongG12Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 12 720p 50 4:2:0 (1280 x 720)")]
-            AvcULG12_720p50 = 12001,
+            _720p_50 = 12001,
             [System.Xml.Serialization.XmlEnum("Class 12 720p 59.94 4:2:0 (1280 x 720)")]
-            AvcULG12_720p5994 = 12002,
+            _720p_59_94 = 12002,
             [System.Xml.Serialization.XmlEnum("Class 12 1080i 25 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080i25 = 12003,
+            _1080i_50 = 12003,
             [System.Xml.Serialization.XmlEnum("Class 12 1080i 29.97 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080i2997 = 12004,
+            _1080i_59_94 = 12004,
             [System.Xml.Serialization.XmlEnum("Class 12 1080p 23.98 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080p2398 = 12005,
+            _1080p_23_98 = 12005,
             [System.Xml.Serialization.XmlEnum("Class 12 1080p 25 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080p25 = 12006,
+            _1080p_25 = 12006,
             [System.Xml.Serialization.XmlEnum("Class 12 1080p 29.97 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080p2997 = 12007,
+            _1080p_29_97 = 12007,
             [System.Xml.Serialization.XmlEnum("Class 12 1080p 50 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080p50 = 12008,
+            _1080p_50 = 12008,
             [System.Xml.Serialization.XmlEnum("Class 12 1080p 59.94 4:2:0 (1920 x 1080)")]
-            AvcULG12_1080p5994 = 12009,
+            _1080p_59_94 = 12009,
         }
 
 
@@ -333,23 +333,23 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraLongG25Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 25 720p 50 4:2:2 (1280 x 720)")]
-            AvcULG25_720p50 = 51001,
+            _720p_50 = 51001,
             [System.Xml.Serialization.XmlEnum("Class 25 720p 59.94 4:2:2 (1280 x 720)")]
-            AvcULG25_720p5994 = 51002,
+            _720p_59_94 = 51002,
             [System.Xml.Serialization.XmlEnum("Class 25 1080i 25 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080i25 = 51003,
+            _1080i_50 = 51003,
             [System.Xml.Serialization.XmlEnum("Class 25 1080i 29.97 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080i2997 = 51004,
+            _1080i_59_94 = 51004,
             [System.Xml.Serialization.XmlEnum("Class 25 1080p 23.98 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080p2398 = 51005,
+            _1080p_23_98 = 51005,
             [System.Xml.Serialization.XmlEnum("Class 25 1080p 25 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080p25 = 51006,
+            _1080p_25 = 51006,
             [System.Xml.Serialization.XmlEnum("Class 25 1080p 29.97 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080p2997 = 51007,
+            _1080p_29_97 = 51007,
             [System.Xml.Serialization.XmlEnum("Class 25 1080p 50 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080p50 = 51008,
+            _1080p_50 = 51008,
             [System.Xml.Serialization.XmlEnum("Class 25 1080p 59.94 4:2:2 (1920 x 1080)")]
-            AvcULG25_1080p5994 = 51009,
+            _1080p_59_94 = 51009,
         }
 
 
@@ -360,19 +360,19 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraLongG50Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 50 720p 50 4:2:2 (1280 x 720)")]
-            AvcULG50_720p50 = 51001,
+            _720p_50 = 51001,
             [System.Xml.Serialization.XmlEnum("Class 50 720p 59.94 4:2:2 (1280 x 720)")]
-            AvcULG50_720p5994 = 51002,
+            _720p_59_94 = 51002,
             [System.Xml.Serialization.XmlEnum("Class 50 1080i 25 4:2:2 (1920 x 1080)")]
-            AvcULG50_1080i25 = 51003,
+            _1080i_50 = 51003,
             [System.Xml.Serialization.XmlEnum("Class 50 1080i 29.97 4:2:2 (1920 x 1080)")]
-            AvcULG50_1080i2997 = 51004,
+            _1080i_59_94 = 51004,
             [System.Xml.Serialization.XmlEnum("Class 50 1080p 23.98 4:2:2 (1920 x 1080)")]
-            AvcULG50_1080p2398 = 51005,
+            _1080p_23_98 = 51005,
             [System.Xml.Serialization.XmlEnum("Class 50 1080p 25 4:2:2 (1920 x 1080)")]
-            AvcULG50_1080p25 = 51006,
+            _1080p_25 = 51006,
             [System.Xml.Serialization.XmlEnum("Class 50 1080p 29.97 4:2:2 (1920 x 1080)")]
-            AvcULG50_1080p2997 = 51007,
+            _1080p_29_97 = 51007,
         }
 
 
@@ -383,29 +383,29 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraIntra2k422Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 100 720p 23.98p 4:2:2 (1280 x 720)")]
-            AvcUI100_720p2398 = 10001,
+            _720p_23_98 = 10001,
             [System.Xml.Serialization.XmlEnum("Class 100 720p 25p 4:2:2 (1280 x 720)")]
-            AvcUI100_720p25 = 10002,
+            _720p_25 = 10002,
             [System.Xml.Serialization.XmlEnum("Class 100 720p 29.97p 4:2:2 (1280 x 720)")]
-            AvcUI100_720p30 = 10003,
+            _720p_29_97 = 10003,
             [System.Xml.Serialization.XmlEnum("Class 100 720p 50p 4:2:2 (1280 x 720)")]
-            AvcUI100_720p50 = 10004,
+            _720p_50 = 10004,
             [System.Xml.Serialization.XmlEnum("Class 100 720p 59.94p 4:2:2 (1280 x 720)")]
-            AvcUI100_720p60 = 10005,
+            _720p_59_94 = 10005,
             [System.Xml.Serialization.XmlEnum("Class 100 1080i 25i 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080i50 = 10006,
+            _1080i_50 = 10006,
             [System.Xml.Serialization.XmlEnum("Class 100 1080i 29.97i 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080i60 = 10007,
+            _1080i_59_94 = 10007,
             [System.Xml.Serialization.XmlEnum("Class 100 1080p 23.98p 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080p2398 = 10008,
+            _1080p_23_98 = 10008,
             [System.Xml.Serialization.XmlEnum("Class 100 1080p 25p 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080p25 = 10009,
+            _1080p_25 = 10009,
             [System.Xml.Serialization.XmlEnum("Class 100 1080p 29.97p 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080p30 = 10010,
+            _1080p_29_97 = 10010,
             [System.Xml.Serialization.XmlEnum("Class 100 1080p 50p 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080p50 = 10011,
+            _1080p_50 = 10011,
             [System.Xml.Serialization.XmlEnum("Class 100 1080p 59.94p 4:2:2 (1920 x 1080)")]
-            AvcUI100_1080p60 = 10012,
+            _1080p_59_94 = 10012,
         }
 
 
@@ -416,27 +416,27 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraIntra2k444Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 23.98 4:4:4 (1920 x 1080)")]
-            AvcUI220_1920p2398 = 22001,
+            _1920x1080p_23_98 = 22001,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 25 4:4:4 (1920 x 1080)")]
-            AvcUI220_1920p25 = 22002,
+            _1920x1080p_25 = 22002,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 29.97 4:4:4 (1920 x 1080)")]
-            AvcUI220_1920p2997 = 22003,
+            _1920x1080p_29_97 = 22003,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 50 4:4:4 (1920 x 1080)")]
-            AvcUI220_1920p50 = 22004,
+            _1920x1080p_50 = 22004,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 59.94 4:4:4 (1920 x 1080)")]
-            AvcUI220_1920p5994 = 22005,
+            _1920x1080p_59_94 = 22005,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 23.98 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p2398 = 22006,
+            _2048x1080p_23_98 = 22006,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 24 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p24 = 22007,
+            _2048x1080p_24 = 22007,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 25 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p25 = 22008,
+            _2048x1080p_25 = 22008,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 29.97 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p2997 = 22009,
+            _2048x1080p_29_97 = 22009,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 50 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p50 = 22010,
+            _2048x1080p_50 = 22010,
             [System.Xml.Serialization.XmlEnum("Class 220 1080p 59.94 4:4:4 (2048 x 1080)")]
-            AvcUI220_2048p5994 = 22011,
+            _2048x1080p_59_94 = 22011,
         }
 
 
@@ -447,46 +447,46 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum AvcUltraIntra4k422Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 300 3840p 23.98 4:2:2 (3840 x 2160)")]
-            AvcUI300_3840p2398 = 30001,
+            _3840x2160p_23_98 = 30001,
             [System.Xml.Serialization.XmlEnum("Class 300 3840p 25 4:2:2 (3840 x 2160)")]
-            AvcUI300_3840p25 = 30002,
+            _3840x2160p_25 = 30002,
             [System.Xml.Serialization.XmlEnum("Class 300 3840p 29.97 4:2:2 (3840 x 2160)")]
-            AvcUI300_3840p2997 = 30003,
+            _3840x2160p_29_97 = 30003,
             [System.Xml.Serialization.XmlEnum("Class 300 3840p 50 4:2:2 (3840 x 2160)")]
-            AvcUI300_3840p50 = 30004,
+            _3840x2160p_50 = 30004,
             [System.Xml.Serialization.XmlEnum("Class 300 3840p 59.94 4:2:2 (3840 x 2160)")]
-            AvcUI300_3840p5994 = 30005,
+            _3840x2160p_59_94 = 30005,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 23.98 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p2398 = 30006,
+            _4096x2160p_23_98 = 30006,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 24 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p24 = 30007,
+            _4096x2160p_24 = 30007,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 25 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p25 = 30008,
+            _4096x2160p_25 = 30008,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 29.97 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p2997 = 30009,
+            _4096x2160p_29_97 = 30009,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 50 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p50 = 30010,
+            _4096x2160p_50 = 30010,
             [System.Xml.Serialization.XmlEnum("Class 300 4096p 59.94 4:2:2 (4096 x 2160)")]
-            AvcUI300_4096p5994 = 30011,
+            _4096x2160p_59_94 = 30011,
         }
 
 
         public enum AvcUltraIntra4k444Profiles : ulong
         {
             [System.Xml.Serialization.XmlEnum("Class 600 3840p 23.98 4:4:4 (3840 x 2160)")]
-            AvcUI600_3840p2398 = 60001,
+            _3840x2160p_23_98 = 60001,
             [System.Xml.Serialization.XmlEnum("Class 600 3840p 25 4:4:4 (3840 x 2160)")]
-            AvcUI600_3840p25 = 60002,
+            _3840x2160p_25 = 60002,
             [System.Xml.Serialization.XmlEnum("Class 600 3840p 29.97 4:4:4 (3840 x 2160)")]
-            AvcUI600_3840p2997 = 60003,
+            _3840x2160p_29_97 = 60003,
             [System.Xml.Serialization.XmlEnum("Class 600 4096p 23.98 4:4:4 (4096 x 2160)")]
-            AvcUI600_4096p2398 = 60004,
+            _4096x2160p_23_98 = 60004,
             [System.Xml.Serialization.XmlEnum("Class 600 4096p 24 4:4:4 (4096 x 2160)")]
-            AvcUI600_4096p24 = 60005,
+            _4096x2160p_24 = 60005,
             [System.Xml.Serialization.XmlEnum("Class 600 4096p 25 4:4:4 (4096 x 2160)")]
-            AvcUI600_4096p25 = 60006,
+            _4096x2160p_25 = 60006,
             [System.Xml.Serialization.XmlEnum("Class 600 4096p 29.97 4:4:4 (4096 x 2160)")]
-            AvcUI600_4096p2997 = 60007,
+            _4096x2160p_29_97 = 60007,
         }
 
 
@@ -538,11 +538,13 @@ namespace Obratia.Soa.Facility.Transcoder
 
 
         /// <summary>
-        /// No member is zero, so the default value of a field of this type has no name and cannot
-        /// be serialized.
+        /// Only ASSEMBLE_MATTE is zero: a matte (black) insert has no format choice and keeps 0.
+        /// It has no XmlEnum name, so it is never offered as a choice and cannot be serialized.
         /// </summary>
         public enum AssembleFormat
         {
+            ASSEMBLE_MATTE = 0,
+
             [System.Xml.Serialization.XmlEnum("Same as input (Legacy)")]
             SameAsInput = 1,
 

@@ -443,6 +443,16 @@ namespace Obratia.Soa.Facility.Transcoder
         }
 
         /// <summary>
+        /// Values of the H.264 compressor's RateControlMethod property, numbered as X264RateControl.
+        /// </summary>
+        public enum X264RateControlMethods
+        {
+            ConstantQuantizer = 0,
+            ConstantRateFactor = 1,
+            AverageBitRate = 2,
+        }
+
+        /// <summary>
         /// NotSet is -1, and values 1 to 18 follow one after another except for 3, which is absent.
         /// </summary>
         public enum X264TransferCharacteristics
@@ -803,49 +813,49 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum Xavc4KIntraProfiles : ulong
         {
             [XmlEnum("Class 300 3840p 23.98 4:2:2 (3840 x 2160)")]
-            Xavci4k300_3840p2398 = 30001ul,
+            XavcHD_L_2160p2398 = 30001ul,
             [XmlEnum("Class 300 3840p 25 4:2:2 (3840 x 2160)")]
-            Xavci4k300_3840p25 = 30002ul,
+            XavcHD_L_2160p25 = 30002ul,
             [XmlEnum("Class 300 3840p 29.97 4:2:2 (3840 x 2160)")]
-            Xavci4k300_3840p2997 = 30003ul,
+            XavcHD_L_2160p2997 = 30003ul,
             [XmlEnum("Class 300 3840p 50 4:2:2 (3840 x 2160)")]
-            Xavci4k300_3840p50 = 30004ul,
+            XavcHD_L_2160p50 = 30004ul,
             [XmlEnum("Class 300 3840p 59.94 4:2:2 (3840 x 2160)")]
-            Xavci4k300_3840p5994 = 30005ul,
+            XavcHD_L_2160p5994 = 30005ul,
             [XmlEnum("Class 300 4096p 23.98 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p2398 = 30006ul,
+            XavcHD_L_420_2160p2398 = 30006ul,
             [XmlEnum("Class 300 4096p 24 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p24 = 30007ul,
+            XavcHD_L_420_2160p24 = 30007ul,
             [XmlEnum("Class 300 4096p 25 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p25 = 30008ul,
+            XavcHD_L_420_2160p25 = 30008ul,
             [XmlEnum("Class 300 4096p 29.97 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p2997 = 30009ul,
+            XavcHD_L_420_2160p2997 = 30009ul,
             [XmlEnum("Class 300 4096p 50 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p50 = 30010ul,
+            XavcHD_L_420_2160p50 = 30010ul,
             [XmlEnum("Class 300 4096p 59.94 4:2:2 (4096 x 2160)")]
-            Xavci4k300_4096p5994 = 30011ul,
+            XavcHD_L_420_2160p5994 = 30011ul,
             [XmlEnum("Class 480 3840p 23.98 4:2:2 (3840 x 2160)")]
-            Xavci4k480_3840p2398 = 48001ul,
+            XavcHD_L_Alpha_2160p2398 = 48001ul,
             [XmlEnum("Class 480 3840p 25 4:2:2 (3840 x 2160)")]
-            Xavci4k480_3840p25 = 48002ul,
+            XavcHD_L_Alpha_2160p25 = 48002ul,
             [XmlEnum("Class 480 3840p 29.97 4:2:2 (3840 x 2160)")]
-            Xavci4k480_3840p2997 = 48003ul,
+            XavcHD_L_Alpha_2160p2997 = 48003ul,
             [XmlEnum("Class 480 3840p 50 4:2:2 (3840 x 2160)")]
-            Xavci4k480_3840p50 = 48004ul,
+            XavcHD_L_Alpha_2160p50 = 48004ul,
             [XmlEnum("Class 480 3840p 59.94 4:2:2 (3840 x 2160)")]
-            Xavci4k480_3840p5994 = 48005ul,
+            XavcHD_L_Alpha_2160p5994 = 48005ul,
             [XmlEnum("Class 480 4096p 23.98 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p2398 = 48006ul,
+            XavcHD_L_Alpha_420_2160p2398 = 48006ul,
             [XmlEnum("Class 480 4096p 24 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p24 = 48007ul,
+            XavcHD_L_Alpha_420_2160p24 = 48007ul,
             [XmlEnum("Class 480 4096p 25 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p25 = 48008ul,
+            XavcHD_L_Alpha_420_2160p25 = 48008ul,
             [XmlEnum("Class 480 4096p 29.97 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p2997 = 48009ul,
+            XavcHD_L_Alpha_420_2160p2997 = 48009ul,
             [XmlEnum("Class 480 4096p 50 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p50 = 48010ul,
+            XavcHD_L_Alpha_420_2160p50 = 48010ul,
             [XmlEnum("Class 480 4096p 59.94 4:2:2 (4096 x 2160)")]
-            Xavci4k480_4096p5994 = 48011ul,
+            XavcHD_L_Alpha_420_2160p5994 = 48011ul,
         }
     }
 }

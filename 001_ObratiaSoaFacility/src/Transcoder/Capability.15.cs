@@ -18,37 +18,37 @@ namespace Obratia.Soa.Facility.Transcoder
             /// 420xxx, 430xxx. A new entry needs a code not already used in this enum.
             /// </summary>
             [XmlEnum("Class 100 3840p 23.98 4:2:2 (3840 x 2160)")]
-            Xavc4k100_3840p2398 = 410001,
+            Xavc4k100_2160p2398 = 410001,
             [XmlEnum("Class 100 3840p 25 4:2:2 (3840 x 2160)")]
-            Xavc4k100_3840p25 = 410002,
+            Xavc4k100_2160p25 = 410002,
             [XmlEnum("Class 100 3840p 29.97 4:2:2 (3840 x 2160)")]
-            Xavc4k100_3840p2997 = 410003,
+            Xavc4k100_2160p2997 = 410003,
             [XmlEnum("Class 140 3840p 23.98 4:2:2 (3840 x 2160)")]
-            Xavc4k140_3840p2398 = 414001,
+            Xavc4k35_2160p2398 = 414001,
             [XmlEnum("Class 140 3840p 25 4:2:2 (3840 x 2160)")]
-            Xavc4k140_3840p25 = 414002,
+            Xavc4k35_2160p25 = 414002,
             [XmlEnum("Class 140 3840p 29.97 4:2:2 (3840 x 2160)")]
-            Xavc4k140_3840p2997 = 414003,
+            Xavc4k35_2160p2997 = 414003,
             [XmlEnum("Class 140 3840p 50 4:2:2 (3840 x 2160)")]
-            Xavc4k140_3840p50 = 414004,
+            Xavc4k35_2160p50 = 414004,
             [XmlEnum("Class 140 3840p 59.94 4:2:2 (3840 x 2160)")]
-            Xavc4k140_3840p5994 = 414005,
+            Xavc4k35_2160p5994 = 414005,
             [XmlEnum("Class 188 3840p 23.98 4:2:0 (3840 x 2160)")]
-            Xavc4k188_3840p2398 = 418801,
+            Xavc4k200_2160p2398 = 418801,
             [XmlEnum("Class 188 3840p 25 4:2:0 (3840 x 2160)")]
-            Xavc4k188_3840p25 = 418802,
+            Xavc4k200_2160p25 = 418802,
             [XmlEnum("Class 188 3840p 29.97 4:2:0 (3840 x 2160)")]
-            Xavc4k188_3840p2997 = 418803,
+            Xavc4k200_2160p2997 = 418803,
             [XmlEnum("Class 200 3840p 23.98 4:2:2 (3840 x 2160)")]
-            Xavc4k200_3840p2398 = 420001,
+            Xavc4k50_2160p2398 = 420001,
             [XmlEnum("Class 200 3840p 25 4:2:2 (3840 x 2160)")]
-            Xavc4k200_3840p25 = 420002,
+            Xavc4k50_2160p25 = 420002,
             [XmlEnum("Class 200 3840p 29.97 4:2:2 (3840 x 2160)")]
-            Xavc4k200_3840p2997 = 420003,
+            Xavc4k50_2160p2997 = 420003,
             [XmlEnum("Class 200 3840p 50 4:2:2 (3840 x 2160)")]
-            Xavc4k200_3840p50 = 420004,
+            Xavc4k50_2160p50 = 420004,
             [XmlEnum("Class 200 3840p 59.94 4:2:2 (3840 x 2160)")]
-            Xavc4k200_3840p5994 = 420005,
+            Xavc4k50_2160p5994 = 420005,
             [XmlEnum("Class 300 3840p 50 4:2:0 (3840 x 2160)")]
             Xavc4k300_3840p50 = 430001,
             [XmlEnum("Class 300 3840p 59.94 4:2:0 (3840 x 2160)")]
@@ -57,52 +57,52 @@ namespace Obratia.Soa.Facility.Transcoder
 
         /// <summary>
         /// Codes run from 0 to 20 with no gaps. Because the first member is 0, an unset field of
-        /// this type reads as Xavci50_1080i50 rather than as "not set".
+        /// this type reads as XavcHDIntra_50mbps_1080i50 rather than as "not set".
         /// </summary>
         public enum XavcHDIntraProfiles : ulong
         {
             [XmlEnum("Class 50 1080i 25 4:2:0 (1440 x 1080)")]
-            Xavci50_1080i50 = 0,
+            XavcHDIntra_50mbps_1080i50 = 0,
             [XmlEnum("Class 50 1080i 29.97 4:2:0 (1440 x 1080)")]
-            Xavci50_1080i60 = 1,
+            XavcHDIntra_50mbps_1080i60 = 1,
             [XmlEnum("Class 50 1080p 23.98 4:2:0 (1440 x 1080)")]
-            Xavci50_1080p2398 = 2,
+            XavcHDIntra_50mbps_1080p24 = 2,
             [XmlEnum("Class 50 1080p 25 4:2:0 (1440 x 1080)")]
-            Xavci50_1080p25 = 3,
+            XavcHDIntra_50mbps_1080p25 = 3,
             [XmlEnum("Class 50 1080p 30 4:2:0 (1440 x 1080)")]
-            Xavci50_1080p30 = 4,
+            XavcHDIntra_50mbps_1080p30 = 4,
             [XmlEnum("Class 100 720p 50 4:2:2 (1280 x 720)")]
-            Xavci100_720p50 = 5,
+            XavcHDIntra_100mbps_720p50 = 5,
             [XmlEnum("Class 100 720p 60 4:2:2 (1280 x 720)")]
-            Xavci100_720p60 = 6,
+            XavcHDIntra_100mbps_720p60 = 6,
             [XmlEnum("Class 100 1080i 25 4:2:2 (1920 x 1080)")]
-            Xavci100_1080i50 = 7,
+            XavcHDIntra_100mbps_1080i50 = 7,
             [XmlEnum("Class 100 1080i 29.97 4:2:2 (1920 x 1080)")]
-            Xavci100_1080i60 = 8,
+            XavcHDIntra_100mbps_1080i60 = 8,
             [XmlEnum("Class 100 1080p 23.98 4:2:2 (1920 x 1080)")]
-            Xavci100_1080p2398 = 9,
+            XavcHDIntra_100mbps_1080p24 = 9,
             [XmlEnum("Class 100 1080p 25 4:2:2 (1920 x 1080)")]
-            Xavci100_1080p25 = 10,
+            XavcHDIntra_100mbps_1080p25 = 10,
             [XmlEnum("Class 100 1080p 30 4:2:2 (1920 x 1080)")]
-            Xavci100_1080p30 = 11,
+            XavcHDIntra_100mbps_1080p30 = 11,
             [XmlEnum("Class 100 1080p 50 4:2:2 (1920 x 1080)")]
-            Xavci100_1080p50 = 12,
+            XavcHDIntra_100mbps_1080p50 = 12,
             [XmlEnum("Class 100 1080p 60 4:2:2 (1920 x 1080)")]
-            Xavci100_1080p60 = 13,
+            XavcHDIntra_100mbps_1080p60 = 13,
             [XmlEnum("Class 200 1080i 25 4:2:2 (1920 x 1080)")]
-            Xavci200_1080i50 = 14,
+            XavcHDIntra_200mbps_1080i50 = 14,
             [XmlEnum("Class 200 1080i 29.97 4:2:2 (1920 x 1080)")]
-            Xavci200_1080i60 = 15,
+            XavcHDIntra_200mbps_1080i60 = 15,
             [XmlEnum("Class 200 1080p 23.98 4:2:2 (1920 x 1080)")]
-            Xavci200_1080p2398 = 16,
+            XavcHDIntra_200mbps_1080p24 = 16,
             [XmlEnum("Class 200 1080p 25 4:2:2 (1920 x 1080)")]
-            Xavci200_1080p25 = 17,
+            XavcHDIntra_200mbps_1080p25 = 17,
             [XmlEnum("Class 200 1080p 30 4:2:2 (1920 x 1080)")]
-            Xavci200_1080p30 = 18,
+            XavcHDIntra_200mbps_1080p30 = 18,
             [XmlEnum("Class 200 1080p 50 4:2:2 (1920 x 1080)")]
-            Xavci200_1080p50 = 19,
+            XavcHDIntra_200mbps_1080p50 = 19,
             [XmlEnum("Class 200 1080p 60 4:2:2 (1920 x 1080)")]
-            Xavci200_1080p60 = 20,
+            XavcHDIntra_200mbps_1080p60 = 20,
         }
 
         /// <summary>
@@ -112,47 +112,47 @@ namespace Obratia.Soa.Facility.Transcoder
         public enum XavcHDProfiles : ulong
         {
             [XmlEnum("Class 25 1080i 25 4:2:2 (1920 x 1080)")]
-            Xavc25_1080i25 = 2501,
+            XavcHD_L2_1080i50 = 2501,
             [XmlEnum("Class 25 1080i 29.97 4:2:2 (1920 x 1080)")]
-            Xavc25_1080i2997 = 2502,
+            XavcHD_L2_1080i5994 = 2502,
             [XmlEnum("Class 25 1080p 23.98 4:2:2 (1920 x 1080)")]
-            Xavc25_1080p2398 = 2503,
+            XavcHD_L2 = 2503,
             [XmlEnum("Class 25 1080p 25 4:2:2 (1920 x 1080)")]
-            Xavc25_1080p25 = 2504,
+            XavcHD_L2_1080p25 = 2504,
             [XmlEnum("Class 25 1080p 29.97 4:2:2 (1920 x 1080)")]
-            Xavc25_1080p2997 = 2505,
+            XavcHD_L2_1080p2997 = 2505,
             [XmlEnum("Class 35 1080i 25 4:2:2 (1920 x 1080)")]
-            Xavc35_1080i25 = 3501,
+            XavcHD_35_1080i50 = 3501,
             [XmlEnum("Class 35 1080i 29.97 4:2:2 (1920 x 1080)")]
-            Xavc35_1080i2997 = 3502,
+            XavcHD_35_1080i5994 = 3502,
             [XmlEnum("Class 35 1080p 23.98 4:2:2 (1920 x 1080)")]
-            Xavc35_1080p2398 = 3503,
+            XavcHD_35 = 3503,
             [XmlEnum("Class 35 1080p 25p 4:2:2 (1920 x 1080)")]
-            Xavc35_1080p25 = 3504,
+            XavcHD_35_1080p25 = 3504,
             [XmlEnum("Class 35 1080p 29.97 4:2:2 (1920 x 1080)")]
-            Xavc35_1080p2997 = 3505,
+            XavcHD_35_1080p2997 = 3505,
             [XmlEnum("Class 35 1080p 50 4:2:2 (1920 x 1080)")]
-            Xavc35_1080p50 = 3506,
+            XavcHD_35_50 = 3506,
             [XmlEnum("Class 35 1080p 59.94 4:2:2 (1920 x 1080)")]
-            Xavc35_1080p5994 = 3507,
+            XavcHD_35_60 = 3507,
             [XmlEnum("Class 50 1080i 25 4:2:2 (1920 x 1080)")]
-            Xavc50_1080i25 = 5101,
+            XavcHD_50_1080i50 = 5101,
             [XmlEnum("Class 50 1080i 29.97 4:2:2 (1920 x 1080)")]
-            Xavc50_1080i2997 = 5102,
+            XavcHD_50_1080i5994 = 5102,
             [XmlEnum("Class 50 1080p 23.98 4:2:2 (1920 x 1080)")]
-            Xavc50_1080p2398 = 5103,
+            XavcHD_50 = 5103,
             [XmlEnum("Class 50 1080p 25 4:2:2 (1920 x 1080)")]
-            Xavc50_1080p25 = 5104,
+            XavcHD_50_1080p25 = 5104,
             [XmlEnum("Class 50 1080p 29.97 4:2:2 (1920 x 1080)")]
-            Xavc50_1080p2997 = 5105,
+            XavcHD_50_1080p2997 = 5105,
             [XmlEnum("Class 50 1080p 50 4:2:2 (1920 x 1080)")]
-            Xavc50_1080p50 = 5106,
+            XavcHD_50_1080p50 = 5106,
             [XmlEnum("Class 50 1080p 59.94 4:2:2 (1920 x 1080)")]
-            Xavc50_1080p5994 = 5107,
+            XavcHD_50_1080p5994 = 5107,
             [XmlEnum("Class 50 720p 50 4:2:2 (1280 x 720)")]
-            Xavc50_720p50 = 5108,
+            XavcHD_720p50 = 5108,
             [XmlEnum("Class 50 720p 59.94 4:2:2 (1280 x 720)")]
-            Xavc50_720p5994 = 5109,
+            XavcHD_720p5994 = 5109,
         }
 
         /// <summary>

@@ -527,5 +527,14 @@ namespace Obratia.Soa.Facility.Transcoder
 
             names.ForEach(n => parameter.AddOptionalValue(n));
         }
+
+        /// <summary>
+        /// As above, and also sets whether the user may disable the parameter.
+        /// </summary>
+        public static void AddEnumParameterValues(Parameter parameter, System.Type type, object value, bool disableable, bool bindable, bool sort = false)
+        {
+            AddEnumParameterValues(parameter, type, value, sort, bindable);
+            parameter.IsDisableable = disableable;
+        }
     }
 }

@@ -5,9 +5,7 @@ using System.Linq;
 using Obratia.Soa.Facility;
 using Obratia.Soa.IO;
 using Obratia.Soa.Media;
-using Obratia.Soa.Transfer;
 using Obratia.Soa.Vocabulary;
-using Action = Obratia.Soa.Facility.Action;
 using File = System.IO.File;
 using Stream = Obratia.Soa.Vocabulary.Stream;
 
@@ -562,7 +560,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 Name = "Overlay start time (inclusive)",
                 Description = "Offset to the start (inclusive) of the section of output media that should have this overlay.  Zero will cause the overlay to be displayed from the beginning of the media.",
-                Editor = EditorType.Timecode,
+                Editor = EditorType.TimeCode,
                 Value = new TimeCode(30.0, false),
             };
 
@@ -572,7 +570,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 Name = "Overlay end time (inclusive)",
                 Description = "Offset to the end (inclusive) of the section of output media that should have this overlay.  Zero will cause the overlay to be displayed until the end of the media.",
-                Editor = EditorType.Timecode,
+                Editor = EditorType.TimeCode,
                 Value = new TimeCode(30.0, false),
             };
 
@@ -582,7 +580,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 Name = "Fade-in duration",
                 Description = "The duration over which the overlay will fade in to the section of media that has the overlay.  Zero will cause the overlay to appear instantaneously.",
-                Editor = EditorType.Timecode,
+                Editor = EditorType.TimeCode,
                 Value = new TimeCode(30.0, false),
             };
 
@@ -592,7 +590,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 Name = "Fade-out duration",
                 Description = "The duration over which the overlay will fade out of the section of media that has the overlay.  Zero will cause the overlay to be removed instantaneously.",
-                Editor = EditorType.Timecode,
+                Editor = EditorType.TimeCode,
                 Value = new TimeCode(30.0, false),
             };
 
@@ -771,7 +769,7 @@ namespace Obratia.Soa.Facility.Transcoder
         /// <summary>
 		/// Adds the Lightspeed processor parameter to the specified category. 
 		/// </summary>
-        protected static void AddProcessorParameter(Component component, Guid category, VplProcessor defaultProcessor, bool lightspeed)
+        protected static void AddProcessorParameter(Component component, Guid category, VplProcessor defaultProcessor, bool lightspeed = false)
         {
             // The helper receives bindable false, and the next line overrides it to true.
             var parameter = new Parameter("Processor", Vocabulary.VplProcessor, typeof(string)) { Category = category };

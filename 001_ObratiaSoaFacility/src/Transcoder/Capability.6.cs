@@ -9,23 +9,15 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
 using Obratia.Soa;
-using Obratia.Soa.Configuration;
-using Obratia.Soa.Facility.Element;
-using Obratia.Soa.Facility.Flow;
-using Obratia.Soa.Facility.Node;
-using Obratia.Soa.Facility.Transcoder.Media;
 using Obratia.Soa.Media;
-using Obratia.Soa.Telligent;
 using Obratia.Soa.Vocabulary;
 using Container = Obratia.Soa.Vocabulary.Container;
 using Filter = Obratia.Soa.Vocabulary.Filter;
-using Image = Obratia.Soa.Vocabulary.Image;
 using Label = Obratia.Soa.Vocabulary.Label;
 using Parameter = Obratia.Soa.Vocabulary.Parameter;
 using Process = Obratia.Soa.Vocabulary.Process;
 using Resource = Obratia.Soa.Vocabulary.Element;
 using Stream = Obratia.Soa.Vocabulary.Stream;
-using Obratia.Soa.Vocabulary.Facility.Schema;
 using Collection = Obratia.Soa.Vocabulary.Collection;
 
 namespace Obratia.Soa.Facility.Transcoder

@@ -71,7 +71,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 Name = "Screen Subtitle XML File",
                 Description = "Provides the path to a Screen subtitle XML file.",
-                Editor = EditorType.FileBrowse,
+                Editor = EditorType.FileBrowser,
                 EditorDetail = "Screen Subtitle XML File(*.xml)|*.xml",
             };
             facilityOpenSubtitleOverlayFilter.Parameters.Add(xmlParameter);

@@ -21,7 +21,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.VideoResizeFilterIdentifier,
+                    Identifier = Vocabulary.VideoResizeFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Resizing",
                     Description = "Controls how the video is sized from one frame size to another.  Includes rules for letterboxing, curtains, cropping, masking, and resizing algorithm selection.",
@@ -40,7 +40,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Collection resizeBilinearCollection =
                 new Collection
                 {
-                    Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.ResizeBilinearCollection,
+                    Identifier = Vocabulary.ResizeBilinearCollection,
                     Name = "Bilinear"
                 };
 
@@ -52,19 +52,19 @@ namespace Obratia.Soa.Facility.Transcoder
             resizeMethodSelection.Collections.Add(
                 new Collection
                 {
-                    Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.ResizeGaussianCollection,
+                    Identifier = Vocabulary.ResizeGaussianCollection,
                     Name = "Gaussian"
                 });
 
             Collection resizeLanczosCollection =
                 new Collection
                 {
-                    Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.ResizeLanczosCollection,
+                    Identifier = Vocabulary.ResizeLanczosCollection,
                     Name = "Lanczos"
                 };
 
             Parameter lanczosParameter =
-                new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.LanczosSensitivityParam, typeof(string))
+                new Parameter(Vocabulary.LanczosSensitivityParam, typeof(string))
                 {
                     Name = "Detail Sensitivity",
                     Description = "Choose whether to preserve detail, or avoid artifacts, when resizing"
@@ -100,12 +100,12 @@ namespace Obratia.Soa.Facility.Transcoder
                 Collection cropMaskAutomatic =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskAutomaticCollection,
+                        Identifier = Vocabulary.CropMaskAutomaticCollection,
                         Name = "Automatic"
                     };
 
                 Parameter aspectRatioChangeMethodParameter =
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskAspectRatioMethodParam, typeof(string))
+                    new Parameter(Vocabulary.CropMaskAspectRatioMethodParam, typeof(string))
                     {
                         Name = "When changing Aspect Ratio",
                         Description = "Choose whether to pad (add curtains or letterboxing) or crop (remove video) when changing aspect ratios."
@@ -121,7 +121,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 // Both aspect flags default to false, so SD input is treated as 4:3 and HD input
                 // as 16:9 unless changed.
                 cropMaskAutomatic.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskSDis169Param, typeof(bool), true)
+                    new Parameter(Vocabulary.CropMaskSDis169Param, typeof(bool), true)
                     {
                         Name = "Treat SD input as 16:9",
                         Description = "If selected, input SD material will be treated as 16:9.  Otherwise, it will be treated as 4:3.",
@@ -130,7 +130,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskAutomatic.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskHDis149Param, typeof(bool), true)
+                    new Parameter(Vocabulary.CropMaskHDis149Param, typeof(bool), true)
                     {
                         Name = "Treat HD input as 14:9",
                         Description = "If selected, input HD material will be treated as 14:9.  Otherwise, it will be treated as 16:9.",
@@ -141,7 +141,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 // Automatic output means HD is treated as 16:9 and SD as 4:3, which mirrors the
                 // input assumptions above.
                 Parameter forceOutputParameter =
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskForceOutputParam, typeof(string))
+                    new Parameter(Vocabulary.CropMaskForceOutputParam, typeof(string))
                     {
                         Name = "Output Aspect Ratio",
                         Description = "Specify the output aspect ratio.  If set to automatic, HD outputs will be treated as 16:9 and SD outputs will be treated as 4:3."
@@ -159,14 +159,14 @@ namespace Obratia.Soa.Facility.Transcoder
                 Collection cropMaskManual =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.CropMaskManualCollection,
+                        Identifier = Vocabulary.CropMaskManualCollection,
                         Name = "Manual",
                     };
 
                 // Top and bottom counts are in lines and capped at 2160; left and right counts are
                 // in pixels and capped at 4096.
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropTopParam, typeof(int))
+                    new Parameter(Vocabulary.CropTopParam, typeof(int))
                     {
                         Name = "Crop Top",
                         Description = "Number of lines to remove from the top of the video.  Cropping is performed before padding.",
@@ -180,7 +180,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropBottomParam, typeof(int))
+                    new Parameter(Vocabulary.CropBottomParam, typeof(int))
                     {
                         Name = "Crop Bottom",
                         Description = "Number of lines to remove from the bottom of the video.  Cropping is performed before padding.",
@@ -194,7 +194,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropLeftParam, typeof(int))
+                    new Parameter(Vocabulary.CropLeftParam, typeof(int))
                     {
                         Name = "Crop Left",
                         Description = "Number of pixels to remove from the left of the video.  Cropping is performed before padding.",
@@ -208,7 +208,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.CropRightParam, typeof(int))
+                    new Parameter(Vocabulary.CropRightParam, typeof(int))
                     {
                         Name = "Crop Right",
                         Description = "Number of pixels to remove from the right of the video.  Cropping is performed before padding.",
@@ -225,7 +225,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 // 140 and Pad Top 140 stays 1080 lines tall, but its top 140 lines become pad
                 // colour.
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.MaskTopParam, typeof(int))
+                    new Parameter(Vocabulary.MaskTopParam, typeof(int))
                     {
                         Name = "Pad Top",
                         Description = "Number of lines to add at the top of the video.  Cropping is performed before padding.",
@@ -239,7 +239,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.MaskBottomParam, typeof(int))
+                    new Parameter(Vocabulary.MaskBottomParam, typeof(int))
                     {
                         Name = "Pad Bottom",
                         Description = "Number of lines to add at the bottom of the video.  Cropping is performed before padding.",
@@ -253,7 +253,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.MaskLeftParam, typeof(int))
+                    new Parameter(Vocabulary.MaskLeftParam, typeof(int))
                     {
                         Name = "Pad Left",
                         Description = "Number of pixels to add at the left of the video.  Cropping is performed before padding.",
@@ -267,7 +267,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     });
 
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.MaskRightParam, typeof(int))
+                    new Parameter(Vocabulary.MaskRightParam, typeof(int))
                     {
                         Name = "Pad Right",
                         Description = "Number of pixels to add at the right of the video.  Cropping is performed before padding.",
@@ -283,7 +283,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 // The pad colour defaults to opaque black: alpha 255 with red, green and blue all
                 // 0.
                 cropMaskManual.Parameters.Add(
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.MaskColorParam, typeof(Color))
+                    new Parameter(Vocabulary.MaskColorParam, typeof(Color))
                     {
                         TypeCode = global::Obratia.Soa.Vocabulary.TypeCode.Color,
                         Name = "Pad Color",
@@ -306,7 +306,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Selection transformSelection =
                     new Selection
                     {
-                        Identifier = Vocabulary.Vocabulary.TransformSelection,
+                        Identifier = Vocabulary.TransformSelection,
                         Name = "Transform",
                         Description = "Controls orientation of video.",
                         Order = 1
@@ -315,42 +315,42 @@ namespace Obratia.Soa.Facility.Transcoder
                 Collection transformRotation0 =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.Rotation0Degree,
+                        Identifier = Vocabulary.Rotation0Degree,
                         Name = "0 Degrees"
                     };
 
                 Collection transformRotation90 =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.Rotation90Degree,
+                        Identifier = Vocabulary.Rotation90Degree,
                         Name = "90 Degrees"
                     };
 
                 Collection transformRotation180 =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.Rotation180Degree,
+                        Identifier = Vocabulary.Rotation180Degree,
                         Name = "180 Degrees"
                     };
 
                 Collection transformRotation270 =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.Rotation270Degree,
+                        Identifier = Vocabulary.Rotation270Degree,
                         Name = "270 Degrees"
                     };
 
                 Collection transformFlipHorizontal =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.TransformFlipHorizontally,
+                        Identifier = Vocabulary.TransformFlipHorizontally,
                         Name = "Flip Horizontally"
                     };
 
                 Collection transformFlipVertical =
                     new Collection
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.TransformFlipVertically,
+                        Identifier = Vocabulary.TransformFlipVertically,
                         Name = "Flip Vertically"
                     };
 
@@ -370,7 +370,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Category verticalBlankingCategory =
                     new Category
                     {
-                        Identifier = global::Obratia.Soa.Vocabulary.Vocabulary.VerticalBlankingCategory,
+                        Identifier = Vocabulary.VerticalBlankingCategory,
                         Name = "Vertical Blanking",
                         Order = 2
                     };
@@ -378,11 +378,11 @@ namespace Obratia.Soa.Facility.Transcoder
                 // There is one blanking parameter for each source height: 486 and 512 lines for
                 // NTSC, and 608 lines for PAL. Each has its own enum and its own default.
                 Parameter vbi486LinesHandling =
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.Vbi486LineHandlingParam, typeof(string))
+                    new Parameter(Vocabulary.Vbi486LineHandlingParam, typeof(string))
                     {
                         Name = "Vertical Blanking for 486-line NTSC content",
                         Description = "Specifies where in the content vertical blanking exists (if at all).  Lines for vertical blanking are added or removed based upon the number of lines in the input and output, this is done independently of any padding or cropping.",
-                        Category = global::Obratia.Soa.Vocabulary.Vocabulary.VerticalBlankingCategory
+                        Category = Vocabulary.VerticalBlankingCategory
                     };
                 // The 486-line default places 4 blanking lines at the top.
                 AddEnumParameterValues(vbi486LinesHandling,
@@ -392,11 +392,11 @@ namespace Obratia.Soa.Facility.Transcoder
                 filter.Parameters.Add(vbi486LinesHandling);
 
                 Parameter vbi512LinesHandling =
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.Vbi512LineHandlingParam, typeof(string))
+                    new Parameter(Vocabulary.Vbi512LineHandlingParam, typeof(string))
                     {
                         Name = "Vertical Blanking for 512-line NTSC content",
                         Description = "Specifies where in the content vertical blanking exists (if at all).  Lines for vertical blanking are added or removed based upon the number of lines in the input and output, this is done independently of any padding or cropping.",
-                        Category = global::Obratia.Soa.Vocabulary.Vocabulary.VerticalBlankingCategory
+                        Category = Vocabulary.VerticalBlankingCategory
                     };
                 // The 512-line default places 30 blanking lines at the top.
                 AddEnumParameterValues(vbi512LinesHandling,
@@ -406,11 +406,11 @@ namespace Obratia.Soa.Facility.Transcoder
                 filter.Parameters.Add(vbi512LinesHandling);
 
                 Parameter vbi608LinesHandling =
-                    new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.Vbi608LineHandlingParam, typeof(string))
+                    new Parameter(Vocabulary.Vbi608LineHandlingParam, typeof(string))
                     {
                         Name = "Vertical Blanking for 608-line PAL content",
                         Description = "Specifies where in the content vertical blanking exists (if at all).  Lines for vertical blanking are added or removed based upon the number of lines in the input and output, this is done independently of any padding or cropping.",
-                        Category = global::Obratia.Soa.Vocabulary.Vocabulary.VerticalBlankingCategory
+                        Category = Vocabulary.VerticalBlankingCategory
                     };
                 // The 608-line default places 32 blanking lines at the top.
                 AddEnumParameterValues(vbi608LinesHandling,
@@ -434,7 +434,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = Vocabulary.Vocabulary.FrameRateChangesFilterIdentifier,
+                    Identifier = Vocabulary.FrameRateChangesFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Frame Rate Conversion",
                     Description = "Controls how frame rate changes should be performed.",
@@ -452,12 +452,12 @@ namespace Obratia.Soa.Facility.Transcoder
             Collection automaticCollection =
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.AutomaticCollection,
+                    Identifier = Vocabulary.AutomaticCollection,
                     Name = "Automatic"
                 };
 
             Parameter speedparameter =
-                new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.SpeedQualityParam, typeof(string), true)
+                new Parameter(Vocabulary.SpeedQualityParam, typeof(string), true)
                 {
                     Name = "Quality Level",
                     Description = "Indicates whether processing speed, or visual quality, should be the priority during processing."
@@ -477,21 +477,21 @@ namespace Obratia.Soa.Facility.Transcoder
             selection.Collections.Add(
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.NoneCollection,
+                    Identifier = Vocabulary.NoneCollection,
                     Name = "Use Original Frames"
                 });
 
             selection.Collections.Add(
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.NearestNeighborCollection,
+                    Identifier = Vocabulary.NearestNeighborCollection,
                     Name = "Nearest Neighbor"
                 });
 
             Collection blendedCollection =
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.BlendFramesCollection,
+                    Identifier = Vocabulary.BlendFramesCollection,
                     Name = "Blend Frames"
                 };
 
@@ -499,7 +499,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // ms, so the default of 25% reuses an input frame when it falls within 10 ms of the
             // output time.
             blendedCollection.Parameters.Add(
-                new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.SnapFrameParam, typeof(int), true)
+                new Parameter(Vocabulary.SnapFrameParam, typeof(int), true)
                 {
                     Name = "Use original frame if within",
                     Description = "If an input frame and output frame are very close together, the output will simply use the input (similar to nearest neighbor).  This parameter controls how close to the input and output frames will be when they are treated as the same time, measured as a percentage of a frame duration.",
@@ -517,7 +517,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // This parameter sits on the filter itself, not on a collection, so it applies
             // whichever conversion method is selected.
             Parameter parameter =
-                new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.VariableFrameDurationsParam, typeof(bool), true)
+                new Parameter(Vocabulary.VariableFrameDurationsParam, typeof(bool), true)
                 {
                     Name = "Permit variable frame durations",
                     Description = "Permits the frame rate converter to produce frames with variable duration. This may be useful if the output frame rate is nominally the same as the input frame rate but the input source has variable duration frames.",
@@ -537,7 +537,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = Vocabulary.Vocabulary.ClampingFilterIdentifier,
+                    Identifier = Vocabulary.ClampingFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Color Clipping",
                     Description = "Clip YUV color level.",
@@ -547,7 +547,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Selection selection =
                 new Selection()
                 {
-                    Identifier = Vocabulary.Vocabulary.ClampingFilterColorRangeSelection,
+                    Identifier = Vocabulary.ClampingFilterColorRangeSelection,
                     Name = "Color Range",
                     Description = "These settings apply a hard limit to each channel of a YCbCr output. Select from 8 bit YUV, 10 bit YUV and 16 bit YUV. RGB outputs are unaffected by this filter.",
                     Order = 4
@@ -574,7 +574,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = Vocabulary.Vocabulary.AlphaMaskFilterIdentifier,
+                    Identifier = Vocabulary.AlphaMaskFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Alpha Mask",
                     Description = "Create mask from alpha channel.",
@@ -582,7 +582,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 };
 
             Parameter parameterInvesrseCheckBox =
-                new Parameter(Vocabulary.Vocabulary.InvertedMapping, typeof(bool), true);
+                new Parameter(Vocabulary.InvertedMapping, typeof(bool), true);
             parameterInvesrseCheckBox.Name = "Assume use inverted alpha mask";
             parameterInvesrseCheckBox.Description = "When enabled, use the inverted alpha channel info to create mask";
             parameterInvesrseCheckBox.Value = false; // Check - Alpha mask will be inverted . Uncheck - Alpha mask won't be inverted
@@ -600,7 +600,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = Vocabulary.Vocabulary.GrayscaleImageFilterIdentifier,
+                    Identifier = Vocabulary.GrayscaleImageFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Grayscale Image",
                     Description = "Create grayscale image.",
@@ -621,7 +621,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Filter filter =
                 new Filter
                 {
-                    Identifier = Vocabulary.Vocabulary.InterlacingRulesFilterIdentifier,
+                    Identifier = Vocabulary.InterlacingRulesFilterIdentifier,
                     Essence = EssenceType.Video,
                     Name = "Interlacing Rules",
                     Description = "Clamp the input signal to a certain bit depth and level range.",
@@ -692,14 +692,14 @@ namespace Obratia.Soa.Facility.Transcoder
             progressiveInputCadenceSelection.Collections.Add(
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.Telecine3232Collection,
+                    Identifier = Vocabulary.Telecine3232Collection,
                     Name = "Telecine 3:2:3:2"
                 });
 
             progressiveInputCadenceSelection.Collections.Add(
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.Telecine3322Collection,
+                    Identifier = Vocabulary.Telecine3322Collection,
                     Name = "Telecine 3:3:2:2"
                 });
 
@@ -719,7 +719,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Collection hardCodedDetectFromInputFile = 
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.AutomaticCollection,
+                    Identifier = Vocabulary.AutomaticCollection,
                     Name = "Detect from input file"
                 };
 
@@ -752,7 +752,7 @@ namespace Obratia.Soa.Facility.Transcoder
             Collection hardCodedUseEncoderSettings = 
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.AutomaticCollection,
+                    Identifier = Vocabulary.AutomaticCollection,
                     Name = "Use Encoder Settings"
                 };
 
@@ -784,12 +784,12 @@ namespace Obratia.Soa.Facility.Transcoder
             Collection collection =
                 new Collection
                 {
-                    Identifier = Vocabulary.Vocabulary.ManualCollection,
+                    Identifier = Vocabulary.ManualCollection,
                     Name = "Manual"
                 };
 
             Parameter parameter =
-                new Parameter(global::Obratia.Soa.Vocabulary.Vocabulary.FrameModeParam, typeof(string), true)
+                new Parameter(Vocabulary.FrameModeParam, typeof(string), true)
                 {
                     Name = name,
                     Description = description

@@ -19,9 +19,9 @@ namespace Obratia.Soa.Facility.Transcoder
       var manualCollection = new ts::Collection
       {
         Name = "Manual",
-        Identifier = ts::Vocabulary.ManualCollection,
+        Identifier = Vocabulary.ManualCollection,
       };
-      ts::Parameter frameMode = new ts::Parameter(ts::Vocabulary.FrameModeParam, typeof(string), true)
+      ts::Parameter frameMode = new ts::Parameter(Vocabulary.FrameModeParam, typeof(string), true)
       {
         Name = name,
         Description = description
@@ -47,14 +47,14 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var motionCompCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.MotionCompensatedCollection,
+        Identifier = Vocabulary.MotionCompensatedCollection,
         Name = "Motion Compensated Deinterlacing",
         Description = "Highest quality algorithm at the expense of time, the algorithm converts every field into a frame and keep or reject the frame based upon a full motion-vector search of a given region to discover motion."
       };
 
       // The noise threshold allows whole steps from 3 to 10, with 5 as the default. A higher value
       // treats more pixel noise as motion.
-      motionCompCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.NoiseThresholdParam, typeof(int), true)
+      motionCompCollection.Parameters.Add(new ts::Parameter(Vocabulary.NoiseThresholdParam, typeof(int), true)
       {
         Name = "Noise Threshold",
         Description = "Indicates how sensitive the algorithm will be to pixel noise.  A higher value indicates that pixel noise will be treated as motion.  Lower values will result in more detail, but also a higher chance of pixel noise artifacts.",
@@ -66,7 +66,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
       // Vertical lowpass filtering is bindable but is not typed as required (the third argument is
       // false), unlike the numeric thresholds. Its Value and DefaultValue are both false.
-      motionCompCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.VerticalLowpassFilteringParam, typeof(bool), false)
+      motionCompCollection.Parameters.Add(new ts::Parameter(Vocabulary.VerticalLowpassFilteringParam, typeof(bool), false)
       {
         Name = "Vertical Lowpass Filtering",
         Description = "Provides vertical lowpass filtering before field interpolation.",
@@ -91,14 +91,14 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var zeroMotionCompCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.ZeroMotionCompensatedCollection,
+        Identifier = Vocabulary.ZeroMotionCompensatedCollection,
         Name = "Zero-Motion Compensated Deinterlacing",
         Description = "Converts every field into a progressive frame and either keeps or discards the frame based upon block matching to determine whether a region contains movement."
       };
 
       // The noise threshold range and default match the full motion vector method, so a user sees
       // the same limits in both.
-      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.NoiseThresholdParam, typeof(int), true)
+      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(Vocabulary.NoiseThresholdParam, typeof(int), true)
       {
         Name = "Noise Threshold",
         Description = "Indicates how sensitive the algorithm will be to pixel noise.  A higher value indicates that pixel noise will be treated as motion.  Lower values will result in more detail, but also a higher chance of pixel noise artifacts.",
@@ -110,7 +110,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
       // The frame motion threshold allows whole steps from 5 to 50, with 20 as the default. The
       // motion adaptive groups use the same limits for it.
-      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.FrameThresholdParam, typeof(int), true)
+      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(Vocabulary.FrameThresholdParam, typeof(int), true)
       {
         Name = "Frame Motion Threshold",
         Description = "Indicates how much of a difference in pixel value should be treated as motion.  Lower values will result in less detail, but fewer motion artifacts.",
@@ -120,7 +120,7 @@ namespace Obratia.Soa.Facility.Transcoder
         MaximumValue = 50
       });
 
-      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.VerticalLowpassFilteringParam, typeof(bool), false)
+      zeroMotionCompCollection.Parameters.Add(new ts::Parameter(Vocabulary.VerticalLowpassFilteringParam, typeof(bool), false)
       {
         Name = "Vertical Lowpass Filtering",
         Description = "Provides vertical lowpass filtering before field interpolation.",
@@ -139,13 +139,13 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var yadifDeinterlacingCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.YadifDeinterlacingCollection,
+        Identifier = Vocabulary.YadifDeinterlacingCollection,
         Name = "EDMA Deinterlacing",
         Description = "Converts every field into a progressive frame using edge directed motion adaptive deinterlacing algorithm."
       };
       // The EDMA group has only the spatial check setting. It adds no inverse telecine or
       // reinterlacing settings.
-      yadifDeinterlacingCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.SpatialInterlacingCheckParam, typeof(bool), true)
+      yadifDeinterlacingCollection.Parameters.Add(new ts::Parameter(Vocabulary.SpatialInterlacingCheckParam, typeof(bool), true)
       {
         Name = "Spatial Interlacing Check",
         Description = "Indicates if we allow spatial interlacing check for EDMA deinterlacing",
@@ -161,11 +161,11 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var advancedMotionAdaptiveCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.AdvancedMotionAdaptiveCollection,
+        Identifier = Vocabulary.AdvancedMotionAdaptiveCollection,
         Name = "Advanced Motion Adaptive Deinterlacing",
         Description = "Motion Adaptive Deinterlacing with the ability to specify thresholds for what constitutes motion."
       };
-      advancedMotionAdaptiveCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.FrameThresholdParam, typeof(int), true)
+      advancedMotionAdaptiveCollection.Parameters.Add(new ts::Parameter(Vocabulary.FrameThresholdParam, typeof(int), true)
       {
         Name = "Frame Motion Threshold",
         Description = "Indicates how much of a difference in pixel value should be treated as motion.  Lower values will result in less detail, but fewer motion artifacts.",
@@ -186,11 +186,11 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var motionAdaptiveCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.MotionAdaptiveCollection,
+        Identifier = Vocabulary.MotionAdaptiveCollection,
         Name = "Motion Adaptive Deinterlacing",
         Description = "Every field is converted to a frame and then is kept or discarded based upon the presence of motion."
       };
-      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.FrameThresholdParam, typeof(int), true)
+      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(Vocabulary.FrameThresholdParam, typeof(int), true)
       {
         Name = "Frame Motion Threshold",
         Description = "Indicates how much of a difference in pixel value should be treated as motion.  Lower values will result in less detail, but fewer motion artifacts.",
@@ -202,7 +202,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
       // The field motion threshold uses the same 5 to 50 range and default of 20 as the frame
       // threshold. The two can still be set separately.
-      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.FieldThresholdParam, typeof(int), true)
+      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(Vocabulary.FieldThresholdParam, typeof(int), true)
       {
         Name = "Field Motion Threshold",
         Description = "Indicates how much of a difference in pixel value should be treated as motion.  Lower values will result in less detail, but fewer motion artifacts.",
@@ -216,7 +216,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
       // Smooth Interpolation is added after the reinterlacing setting, so it is listed last in
       // this group.
-      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(ts::Vocabulary.SmoothInterpolationParam, typeof(bool), true)
+      motionAdaptiveCollection.Parameters.Add(new ts::Parameter(Vocabulary.SmoothInterpolationParam, typeof(bool), true)
       {
         Name = "Smooth Interpolation",
         Description = "Provides a smooth transition between interpolation modes at the expense of some spatial resolution.",
@@ -235,7 +235,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var weston3FieldCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.Weston3FieldCollection,
+        Identifier = Vocabulary.Weston3FieldCollection,
         Name = "Weston Three Field Deinterlacing",
         Description = "Low frequencies come from the current field and are free of movement. High frequencies come the current field and the adjacent field."
       };
@@ -250,7 +250,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var keepLowersCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.KeepLowersCollection,
+        Identifier = Vocabulary.KeepLowersCollection,
         Name = "Keep Only Lower Field",
         Description = "The lower field is kept in order to produce a progressive frame."
       };
@@ -267,7 +267,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var keepUppersCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.KeepUppersCollection,
+        Identifier = Vocabulary.KeepUppersCollection,
         Name = "Keep Only Upper Field",
         Description = "The upper field is kept in order to produce a progressive frame."
       };
@@ -286,7 +286,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var keepBothCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.KeepBothCollection,
+        Identifier = Vocabulary.KeepBothCollection,
         Name = "Keep Both Fields",
         Description = "Generates a frame by combining both fields (basically disabling deinterlacing).  Useful for content with no/low motion."
       };
@@ -306,7 +306,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var resizeBothCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.ResizeBothCollection,
+        Identifier = Vocabulary.ResizeBothCollection,
         Name = "Resize Both Fields as Separate Frames",
         Description = "Each field is treated as a progressive frame and scaled to the output resolution."
       };
@@ -320,7 +320,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var blendBothCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.BlendBothCollection,
+        Identifier = Vocabulary.BlendBothCollection,
         Name = "Blend Both Fields",
         Description = "Both fields are blended together to create a progressive frame."
       };
@@ -338,7 +338,7 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var keepBothCollection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.IndependentFieldsCollection,
+        Identifier = Vocabulary.IndependentFieldsCollection,
         Name = "Process Fields Independently",
       };
       AddInverseTelecineParamters(keepBothCollection);
@@ -357,12 +357,12 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var collection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.AutomaticCollection,
+        Identifier = Vocabulary.AutomaticCollection,
         Name = "Automatic",
         Description = "Selects an optimal deinterlacing algorithm based upon the input and output frame size using the user preference (speed vs. quality) to decide."
       };
 
-      var qualityParameter = new ts::Parameter(ts::Vocabulary.SpeedQualityParam, typeof(string), true)
+      var qualityParameter = new ts::Parameter(Vocabulary.SpeedQualityParam, typeof(string), true)
       {
         Name = "Quality Level",
         Description = "Indicates whether processing speed, or visual quality, should be the priority during processing."
@@ -388,12 +388,12 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var collection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.AutomaticCollection,
+        Identifier = Vocabulary.AutomaticCollection,
         Name = "Automatic",
         Description = "Selects an optimal deinterlacing algorithm based upon the input and output frame size using the user preference (speed vs. quality) to decide."
       };
 
-      var qualityParameter = new ts::Parameter(ts::Vocabulary.SpeedQualityParam, typeof(string), true)
+      var qualityParameter = new ts::Parameter(Vocabulary.SpeedQualityParam, typeof(string), true)
       {
         Name = "Quality Level",
         Description = "Indicates whether processing speed, or visual quality, should be the priority during processing."
@@ -415,11 +415,11 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var collection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.YUV8bitCollection,
+        Identifier = Vocabulary.YUV8bitCollection,
         Name = "8 bit YUV color range",
       };
 
-      var minimumValueParameter = new ts::Parameter(ts::Vocabulary.MinimumValueY, typeof(int), true)
+      var minimumValueParameter = new ts::Parameter(Vocabulary.MinimumValueY, typeof(int), true)
       {
         Name = "Minimum for Y channel",
         Value = BodyIndex,
@@ -430,7 +430,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var maximumValueParameter = new ts::Parameter(ts::Vocabulary.MaximumValueY, typeof(int), true)
+      var maximumValueParameter = new ts::Parameter(Vocabulary.MaximumValueY, typeof(int), true)
       {
         Name = "Maximum for Y channel",
         Value = 235,
@@ -441,7 +441,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var minimumValueParameterU = new ts::Parameter(ts::Vocabulary.MinimumValueU, typeof(int), true)
+      var minimumValueParameterU = new ts::Parameter(Vocabulary.MinimumValueU, typeof(int), true)
       {
         Name = "Minimum for U channel",
         Value = BodyIndex,
@@ -452,7 +452,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var maximumValueParameterU = new ts::Parameter(ts::Vocabulary.MaximumValueU, typeof(int), true)
+      var maximumValueParameterU = new ts::Parameter(Vocabulary.MaximumValueU, typeof(int), true)
       {
         Name = "Maximum for U channel",
         Value = 235,
@@ -462,7 +462,7 @@ namespace Obratia.Soa.Facility.Transcoder
         MinimumValue = 0,
         Editor = ts::EditorType.Numerical,
       };
-      var minimumValueParameterV = new ts::Parameter(ts::Vocabulary.MinimumValueV, typeof(int), true)
+      var minimumValueParameterV = new ts::Parameter(Vocabulary.MinimumValueV, typeof(int), true)
       {
         Name = "Minimum for V channel",
         Value = BodyIndex,
@@ -473,7 +473,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var maximumValueParameterV = new ts::Parameter(ts::Vocabulary.MaximumValueV, typeof(int), true)
+      var maximumValueParameterV = new ts::Parameter(Vocabulary.MaximumValueV, typeof(int), true)
       {
         Name = "Maximum for V channel",
         Value = 235,
@@ -507,11 +507,11 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var collection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.YUV10bitCollection,
+        Identifier = Vocabulary.YUV10bitCollection,
         Name = "10 bit YUV color range",
       };
 
-      var minimumValueParameter = new ts::Parameter(ts::Vocabulary.MinimumValueY, typeof(int), true)
+      var minimumValueParameter = new ts::Parameter(Vocabulary.MinimumValueY, typeof(int), true)
       {
         Name = "Minimum for Y channel",
         Value = FooterIndex,
@@ -522,7 +522,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var maximumValueParameter = new ts::Parameter(ts::Vocabulary.MaximumValueY, typeof(int), true)
+      var maximumValueParameter = new ts::Parameter(Vocabulary.MaximumValueY, typeof(int), true)
       {
         Name = "Maximum for Y channel",
         Value = 940,
@@ -533,7 +533,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var minimumValueParameterU = new ts::Parameter(ts::Vocabulary.MinimumValueU, typeof(int), true)
+      var minimumValueParameterU = new ts::Parameter(Vocabulary.MinimumValueU, typeof(int), true)
       {
         Name = "Minimum for U channel",
         Value = FooterIndex,
@@ -544,7 +544,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var maximumValueParameterU = new ts::Parameter(ts::Vocabulary.MaximumValueU, typeof(int), true)
+      var maximumValueParameterU = new ts::Parameter(Vocabulary.MaximumValueU, typeof(int), true)
       {
         Name = "Maximum for U channel",
         Value = 940,
@@ -555,7 +555,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var minimumValueParameterV = new ts::Parameter(ts::Vocabulary.MinimumValueV, typeof(int), true)
+      var minimumValueParameterV = new ts::Parameter(Vocabulary.MinimumValueV, typeof(int), true)
       {
         Name = "Minimum for V channel",
         Value = FooterIndex,
@@ -566,7 +566,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var maximumValueParameterV = new ts::Parameter(ts::Vocabulary.MaximumValueV, typeof(int), true)
+      var maximumValueParameterV = new ts::Parameter(Vocabulary.MaximumValueV, typeof(int), true)
       {
         Name = "Maximum for V channel",
         Value = 940,
@@ -597,11 +597,11 @@ namespace Obratia.Soa.Facility.Transcoder
     {
       var collection = new ts::Collection
       {
-        Identifier = ts::Vocabulary.YUV16bitCollection,
+        Identifier = Vocabulary.YUV16bitCollection,
         Name = "16 bit YUV color range",
       };
 
-      var minimumValueParameter = new ts::Parameter(ts::Vocabulary.MinimumValueY, typeof(int), true)
+      var minimumValueParameter = new ts::Parameter(Vocabulary.MinimumValueY, typeof(int), true)
       {
         Name = "Minimum for Y channel",
         Value = 4096,
@@ -612,7 +612,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var maximumValueParameter = new ts::Parameter(ts::Vocabulary.MaximumValueY, typeof(int), true)
+      var maximumValueParameter = new ts::Parameter(Vocabulary.MaximumValueY, typeof(int), true)
       {
         Name = "Maximum for Y channel",
         Value = 60160,
@@ -623,7 +623,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical,
       };
 
-      var minimumValueParameterU = new ts::Parameter(ts::Vocabulary.MinimumValueU, typeof(int), true)
+      var minimumValueParameterU = new ts::Parameter(Vocabulary.MinimumValueU, typeof(int), true)
       {
         Name = "Minimum for U channel",
         Value = 4096,
@@ -634,7 +634,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var maximumValueParameterU = new ts::Parameter(ts::Vocabulary.MaximumValueU, typeof(int), true)
+      var maximumValueParameterU = new ts::Parameter(Vocabulary.MaximumValueU, typeof(int), true)
       {
         Name = "Maximum for U channel",
         Value = 60160,
@@ -645,7 +645,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var minimumValueParameterV = new ts::Parameter(ts::Vocabulary.MinimumValueV, typeof(int), true)
+      var minimumValueParameterV = new ts::Parameter(Vocabulary.MinimumValueV, typeof(int), true)
       {
         Name = "Minimum for V channel",
         Value = 4096,
@@ -656,7 +656,7 @@ namespace Obratia.Soa.Facility.Transcoder
         Editor = ts::EditorType.Numerical
       };
 
-      var maximumValueParameterV = new ts::Parameter(ts::Vocabulary.MaximumValueV, typeof(int), true)
+      var maximumValueParameterV = new ts::Parameter(Vocabulary.MaximumValueV, typeof(int), true)
       {
         Name = "Maximum for V channel",
         Value = 60160,

@@ -6,6 +6,7 @@ namespace Obratia.Soa.Facility.Transcoder
     using System.Linq;
 
     using Obratia.Soa.Vocabulary;
+    using Container = Obratia.Soa.Vocabulary.Container;
 
     /// <summary>
     /// Class to describe this components capability
@@ -13,12 +14,6 @@ namespace Obratia.Soa.Facility.Transcoder
     public partial class Capability : SoaCapability
     {
         #region Construction
-
-        /// <summary>
-        /// Lower bound of the broadcast gamut. 16 to 235 keeps values inside the nominal video
-        /// range, so the span is 235 - 16 = 219 steps.
-        /// </summary>
-        const int BodyIndex = 16;
 
         /// <summary>
         /// Builds one gamut choice. The colour space can be chosen, but the limits are read-only
@@ -615,7 +610,7 @@ namespace Obratia.Soa.Facility.Transcoder
             {
                 // The order is given to the static HDR metadata collection.
                 int metadataSetCollectionOrder = 1;
-                this.AddStaticHdrMetadata(container, metadataSetCollectionOrder, "Description", "Description 1");
+                AddStaticHdrMetadata(container, metadataSetCollectionOrder, "Description", "Description 1");
                 metadataSetCollectionOrder++;
             }
         }

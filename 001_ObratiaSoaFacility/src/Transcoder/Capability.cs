@@ -31,12 +31,12 @@ namespace Obratia.Soa.Facility.Transcoder
         /// Vocabulary.Unique and only its Identifier is stored on the parameter, so the category
         /// itself must be registered elsewhere.
         /// </summary>
-        protected static void AddParameter(Vocabulary.Collection parent, string name, System.Guid guid, System.Type type, string description, object value, Vocabulary.Category category, bool bindable = true)
+        protected static void AddParameter(Soa.Vocabulary.Collection parent, string name, System.Guid guid, System.Type type, string description, object value, Soa.Vocabulary.Category category, bool bindable = true)
         {
-            var parameter = new Vocabulary.Parameter(name, guid, type)
+            var parameter = new Soa.Vocabulary.Parameter(name, guid, type)
             {
                 Description = description,
-                Category = ((Vocabulary.Unique)category).Identifier,
+                Category = ((Soa.Vocabulary.Unique)category).Identifier,
                 Value = value,
                 Bindable = bindable
             };
@@ -48,9 +48,9 @@ namespace Obratia.Soa.Facility.Transcoder
         /// passed as object, so their boxed types should match the type argument, for example 0.0
         /// rather than 0 for a double.
         /// </summary>
-        protected static void AddParameter(Vocabulary.Collection parent, string name, System.Guid guid, System.Type type, string description, object value, object defaultValue, object minValue, object maxValue, object incValue, string units, bool bindable, Vocabulary.Category category)
+        protected static void AddParameter(Soa.Vocabulary.Collection parent, string name, System.Guid guid, System.Type type, string description, object value, object defaultValue, object minValue, object maxValue, object incValue, string units, bool bindable, Soa.Vocabulary.Category category)
         {
-            var parameter = new Vocabulary.Parameter(name, guid, type)
+            var parameter = new Soa.Vocabulary.Parameter(name, guid, type)
             {
                 Category = category.Identifier,
                 Description = description,
@@ -69,20 +69,20 @@ namespace Obratia.Soa.Facility.Transcoder
         /// it, with a floor of 24 kbps. If maxBitrate is below 24, the default sits under the
         /// minimum.
         /// </summary>
-        protected static void AddVP9RateControlSelection(Vocabulary.Collection collection, int maxBitrate)
+        protected static void AddVP9RateControlSelection(Soa.Vocabulary.Collection collection, int maxBitrate)
         {
-            var selection = new Vocabulary.Selection
+            var selection = new Soa.Vocabulary.Selection
             {
                 Name = "Rate Control",
                 Description = "Selects the rate control method."
             };
 
-            var vbr = new Vocabulary.Collection
+            var vbr = new Soa.Vocabulary.Collection
             {
                 Name = "Average Bit Rate",
                 Identifier = Vocabulary.VP9VariableBitRateCollection
             };
-            var vbrBitrate = new Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
+            var vbrBitrate = new Soa.Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
             {
                 Name = "Target Bit Rate",
                 Description = "Sets the target bit rate for this stream when using Variable Bit Rate (VBR) mode.",
@@ -96,13 +96,13 @@ namespace Obratia.Soa.Facility.Transcoder
             vbr.Parameters.Add(vbrBitrate);
             selection.Collections.Add(vbr);
 
-            var cqpRateFactor = new Vocabulary.Collection
+            var cqpRateFactor = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Bit Rate",
                 Description = "Parameterizes the Average Bitrate mode in order to achieve a constant bit rate.",
                 Identifier = Vocabulary.VP9ConstantBitRateCollection
             };
-            var cqpBitrate = new Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
+            var cqpBitrate = new Soa.Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
             {
                 Name = "Bit Rate",
                 Description = "Sets the bit rate for this stream.",
@@ -119,12 +119,12 @@ namespace Obratia.Soa.Facility.Transcoder
             // Because the same object is referenced, those modes still appear in it.
             collection.ParameterSelections.Add(selection);
 
-            var cq = new Vocabulary.Collection
+            var cq = new Soa.Vocabulary.Collection
             {
                 Name = "Constrained Quality",
                 Identifier = Vocabulary.VP9ConstrainedQualityCollection
             };
-            var cqBitrate = new Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
+            var cqBitrate = new Soa.Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
             {
                 Name = "Target Bit Rate",
                 Description = "Sets the target bit rate for this stream when using Constrained Quality mode.",
@@ -140,7 +140,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // The quality scale runs from 0 to 63, and lower numbers mean higher quality. No Value
             // is set here, so only DefaultValue is given, and the same holds for the Constant
             // Quality level.
-            var qualityValue = new Vocabulary.Parameter(Vocabulary.VP9ConstrainedQualityLevel, typeof(int), true)
+            var qualityValue = new Soa.Vocabulary.Parameter(Vocabulary.VP9ConstrainedQualityLevel, typeof(int), true)
             {
                 Name = "Quality value",
                 Description = "Sets the target quality value when using Constrained Quality mode. Lower number = higher quality",
@@ -152,12 +152,12 @@ namespace Obratia.Soa.Facility.Transcoder
             cq.Parameters.Add(qualityValue);
             selection.Collections.Add(cq);
 
-            var cqq = new Vocabulary.Collection
+            var cqq = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Quality",
                 Identifier = Vocabulary.VP9ConstantQualityCollection
             };
-            var cqQuality = new Vocabulary.Parameter(Vocabulary.VP9ConstQualityLevel, typeof(int), true)
+            var cqQuality = new Soa.Vocabulary.Parameter(Vocabulary.VP9ConstQualityLevel, typeof(int), true)
             {
                 Name = "Quality value",
                 Description = "Sets the target quality value when using Constant Quality mode. Lower number = higher quality",
@@ -173,9 +173,9 @@ namespace Obratia.Soa.Facility.Transcoder
             selection.SelectedCollection = vbr;
         }
 
-        protected static void AddVP9ThreadsParameter(Vocabulary.Collection collection)
+        protected static void AddVP9ThreadsParameter(Soa.Vocabulary.Collection collection)
         {
-            var threadsControl = new Vocabulary.Parameter(Vocabulary.VP9ThreadsParameter, typeof(int), true)
+            var threadsControl = new Soa.Vocabulary.Parameter(Vocabulary.VP9ThreadsParameter, typeof(int), true)
             {
                 Name = "Threads control",
                 Description = "Sets the number of threads for processing",
@@ -187,9 +187,9 @@ namespace Obratia.Soa.Facility.Transcoder
             collection.Parameters.Add(threadsControl);
         }
 
-        protected static void AddVP9SpeedParameter(Vocabulary.Collection collection)
+        protected static void AddVP9SpeedParameter(Soa.Vocabulary.Collection collection)
         {
-            var speedControl = new Vocabulary.Parameter(Vocabulary.VP9SpeedParameter, typeof(int), true)
+            var speedControl = new Soa.Vocabulary.Parameter(Vocabulary.VP9SpeedParameter, typeof(int), true)
             {
                 Name = "Speed control",
                 Description = "Sets the encoding speed vs. quality. 0 = slowest, 4 = fastest",
@@ -205,9 +205,9 @@ namespace Obratia.Soa.Facility.Transcoder
         /// Tile Columns is capped by maxTiles. A maxTiles of 0 leaves only the value 0 valid, which
         /// puts the default of 1 outside the range.
         /// </summary>
-        protected static void AddVP9TileColumnParameter(Vocabulary.Collection collection, int maxTiles)
+        protected static void AddVP9TileColumnParameter(Soa.Vocabulary.Collection collection, int maxTiles)
         {
-            var tileColumn = new Vocabulary.Parameter(Vocabulary.VP9TileColumnParameter, typeof(int), true)
+            var tileColumn = new Soa.Vocabulary.Parameter(Vocabulary.VP9TileColumnParameter, typeof(int), true)
             {
                 Name = "Tile Columns",
                 Description = "Sets the tile-columns encoding setting used by the decoder.",
@@ -219,11 +219,11 @@ namespace Obratia.Soa.Facility.Transcoder
             collection.Parameters.Add(tileColumn);
         }
 
-        protected static void AddVP9FrameParallelParameter(Vocabulary.Collection collection)
+        protected static void AddVP9FrameParallelParameter(Soa.Vocabulary.Collection collection)
         {
             // This is a bool with no Value or DefaultValue, so it keeps whatever default the
             // Parameter constructor gives it.
-            var frameParallel = new Vocabulary.Parameter(Vocabulary.VP9FrameParallelParameter, typeof(bool), true)
+            var frameParallel = new Soa.Vocabulary.Parameter(Vocabulary.VP9FrameParallelParameter, typeof(bool), true)
             {
                 Name = "Frame Parallel",
                 Description = "Sets the frame-parallel encoding setting used by the decoder.",
@@ -231,10 +231,10 @@ namespace Obratia.Soa.Facility.Transcoder
             collection.Parameters.Add(frameParallel);
         }
 
-        protected static void AddVP9MaxKeyframeParameter(Vocabulary.Collection collection)
+        protected static void AddVP9MaxKeyframeParameter(Soa.Vocabulary.Collection collection)
         {
             // The keyframe interval ranges from 0 to 1000 frames and defaults to 30.
-            var frameParallel = new Vocabulary.Parameter(Vocabulary.VP9MaxKeyframeParameter, typeof(int), true)
+            var frameParallel = new Soa.Vocabulary.Parameter(Vocabulary.VP9MaxKeyframeParameter, typeof(int), true)
             {
                 Name = "Max Keyframe distance",
                 Description = "Sets the maximum interval between key frames.",
@@ -253,19 +253,19 @@ namespace Obratia.Soa.Facility.Transcoder
         /// mode named in its description (--qp, --crf, --bitrate). The selection is added to the
         /// codec only after all modes are filled in.
         /// </summary>
-        protected static void AddX264RateControlSelection(Vocabulary.Codec codec)
+        protected static void AddX264RateControlSelection(Soa.Vocabulary.Codec codec)
         {
-            var selection = new Vocabulary.Selection
+            var selection = new Soa.Vocabulary.Selection
             {
                 Name = "Rate Control",
                 Description = "Selects the rate control method (--qp, --crf, --bitrate)."
             };
-            var constantQuantizer = new Vocabulary.Collection
+            var constantQuantizer = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Quantizer",
                 Identifier = Vocabulary.X264ConstantQuantizerCollection
             };
-            var quantizer = new Vocabulary.Parameter("Quantizer", Vocabulary.X264Quantizer, typeof(int))
+            var quantizer = new Soa.Vocabulary.Parameter("Quantizer", Vocabulary.X264Quantizer, typeof(int))
             {
                 Description = "Sets the quantizer (--qp).",
                 Value = 25,
@@ -278,14 +278,14 @@ namespace Obratia.Soa.Facility.Transcoder
             constantQuantizer.Parameters.Add(quantizer);
             selection.Collections.Add(constantQuantizer);
 
-            var crf = new Vocabulary.Collection
+            var crf = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Rate Factor",
                 Identifier = Vocabulary.X264ConstantRateFactorCollection
             };
             // The rate factor is a double, so its value, default, limits and increment are all
             // written as double literals (23d and so on) to match the declared type.
-            var rateFactor = new Vocabulary.Parameter("Rate factor", Vocabulary.X264RateFactor, typeof(double))
+            var rateFactor = new Soa.Vocabulary.Parameter("Rate factor", Vocabulary.X264RateFactor, typeof(double))
             {
                 Description = "Sets the rate factor (--crf).",
                 Value = 23d,
@@ -298,12 +298,12 @@ namespace Obratia.Soa.Facility.Transcoder
             crf.Parameters.Add(rateFactor);
             selection.Collections.Add(crf);
 
-            var vbr = new Vocabulary.Collection
+            var vbr = new Soa.Vocabulary.Collection
             {
                 Name = "Average Bit Rate",
                 Identifier = Vocabulary.X264AverageBitRateCollection
             };
-            var vbrBitrate = new Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
+            var vbrBitrate = new Soa.Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
             {
                 Name = "Target Bit Rate",
                 Description = "Sets the target bit rate for this stream when using Average Bit Rate (ABR) mode (--bitrate).",
@@ -317,7 +317,7 @@ namespace Obratia.Soa.Facility.Transcoder
             vbr.Parameters.Add(vbrBitrate);
             // The VBV limits allow 0 to 100000 kbps, while the target bit rate allows up to
             // 125000, so a target above 100000 cannot be matched by the VBV maximum.
-            var vbvMax = new Vocabulary.Parameter("VBV Maximum Rate", Vocabulary.X264VbvMaximumRate, typeof(int))
+            var vbvMax = new Soa.Vocabulary.Parameter("VBV Maximum Rate", Vocabulary.X264VbvMaximumRate, typeof(int))
             {
                 Description = "Sets the maximum rate the VBV buffer should be assumed to refill at (--vbv-maxrate).",
                 Value = 9000,
@@ -328,7 +328,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Bindable = true
             };
             vbr.Parameters.Add(vbvMax);
-            var vbvBufferSize = new Vocabulary.Parameter("VBV Buffer Size", Vocabulary.X264VbvBufferSize, typeof(int))
+            var vbvBufferSize = new Soa.Vocabulary.Parameter("VBV Buffer Size", Vocabulary.X264VbvBufferSize, typeof(int))
             {
                 Description = "Sets the size of the VBV buffer (--vbv-bufsize).",
                 Value = 9000,
@@ -341,7 +341,7 @@ namespace Obratia.Soa.Facility.Transcoder
             vbr.Parameters.Add(vbvBufferSize);
             // Entered as a percentage from 0 to 99. With the defaults of 90 and 9000 kbit, the
             // initial fill comes to 0.9 × 9000 = 8100 kbit.
-            var initialFill = new Vocabulary.Parameter("VBV Initial Fill", Vocabulary.X264VbvInitialFill, typeof(int))
+            var initialFill = new Soa.Vocabulary.Parameter("VBV Initial Fill", Vocabulary.X264VbvInitialFill, typeof(int))
             {
                 Description = "Sets how full the VBV Buffer must be before playback starts (--vbv-init).  Initial fill is  vbv-init * vbv-bufsize.",
                 Value = 90,
@@ -354,7 +354,7 @@ namespace Obratia.Soa.Facility.Transcoder
             vbr.Parameters.Add(initialFill);
             // HRD signalling relies on all three VBV parameters above, which is why it sits in the
             // same collection as them.
-            var hrd = new Vocabulary.Parameter(Vocabulary.X264HrdCompliance, typeof(bool), true)
+            var hrd = new Soa.Vocabulary.Parameter(Vocabulary.X264HrdCompliance, typeof(bool), true)
             {
                 Name = "HRD Compliance",
                 Description = "For CBR streams, specifies HRD information and packs the bitstream to the specified bitrate (--nal-hrd cbr). For VBR streams, specifies HRD information (--nal-hrd vbr). Requires VBV Maximum Rate, VBV Buffer Size and VBV Initial Fill to be specified.",
@@ -365,13 +365,13 @@ namespace Obratia.Soa.Facility.Transcoder
             vbr.Parameters.Add(hrd);
             selection.Collections.Add(vbr);
 
-            var constantVbr = new Vocabulary.Collection
+            var constantVbr = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Bit Rate",
                 Description = "Parameterizes the Average Bitrate mode in order to achieve a constant bit rate.",
                 Identifier = Vocabulary.X264ConstantBitRateCollection
             };
-            var cstVbrBitrate = new Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
+            var cstVbrBitrate = new Soa.Vocabulary.Parameter(Vocabulary.Bitrate, typeof(int), true)
             {
                 Name = "Bit Rate",
                 Description = "Sets the bit rate for this stream (--bitrate).",
@@ -385,7 +385,7 @@ namespace Obratia.Soa.Facility.Transcoder
             constantVbr.Parameters.Add(cstVbrBitrate);
             // The buffer is sized as bit rate × window. For example, 9000 kbps with a 2 s window
             // gives an 18000 kbit buffer. The window runs from 0.25 to 10 s in steps of 0.25.
-            var bufferTime = new Vocabulary.Parameter(Vocabulary.X264ConstantBitRateWindowSize, typeof(double), true)
+            var bufferTime = new Soa.Vocabulary.Parameter(Vocabulary.X264ConstantBitRateWindowSize, typeof(double), true)
             {
                 Name = "Buffer Delay",
                 Description = "Modifies the VBV buffer for an equivalent window size (i.e. the VBV buffer will be the same as the bitrate for a 1 second window).",
@@ -399,7 +399,7 @@ namespace Obratia.Soa.Facility.Transcoder
             constantVbr.Parameters.Add(bufferTime);
             // Unlike the HRD parameter in Average Bit Rate, this one has no explicit Bindable
             // assignment and relies on the constructor's bindable argument.
-            var cstVbrHrd = new Vocabulary.Parameter(Vocabulary.X264HrdCompliance, typeof(bool), true)
+            var cstVbrHrd = new Soa.Vocabulary.Parameter(Vocabulary.X264HrdCompliance, typeof(bool), true)
             {
                 Name = "HRD Compliance",
                 Description = "For CBR streams, specifies HRD information and packs the bitstream to the specified bitrate (--nal-hrd cbr). For VBR streams, specifies HRD information (--nal-hrd vbr).",
@@ -419,16 +419,16 @@ namespace Obratia.Soa.Facility.Transcoder
         /// the transcoder, tagged with the category identifier. The GUID is fixed so the category
         /// keeps the same identity across builds.
         /// </summary>
-        protected static void AddX265AnalysisCategory(Vocabulary.Component transcoder, int order)
+        protected static void AddX265AnalysisCategory(Soa.Vocabulary.Component transcoder, int order)
         {
-            var category = new Vocabulary.Category(new System.Guid("{26BE6AB6-B3A3-479F-AAD9-FFB86503BBE4}"))
+            var category = new Soa.Vocabulary.Category(new System.Guid("{26BE6AB6-B3A3-479F-AAD9-FFB86503BBE4}"))
             {
                 Name = "Analysis",
                 Order = order
             };
             transcoder.Categories.Add(category);
 
-            var lightSpeedPreAnalysis = new Vocabulary.Parameter(Vocabulary.X264Lightspeed, typeof(bool), true)
+            var lightSpeedPreAnalysis = new Soa.Vocabulary.Parameter(Vocabulary.X264Lightspeed, typeof(bool), true)
             {
                 Name = "Lightspeed Pre-analysis",
                 Category = category.Identifier,
@@ -439,7 +439,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
             // The lookahead must be at least the maximum number of consecutive B-frames. This is
             // not checked here, and the allowed range is 0 to 250 frames.
-            var lookAhead = new Vocabulary.Parameter("Look Ahead", Vocabulary.X265Lookahead, typeof(int))
+            var lookAhead = new Soa.Vocabulary.Parameter("Look Ahead", Vocabulary.X265Lookahead, typeof(int))
             {
                 Category = category.Identifier,
                 Description = "Sets the number of frames used for rate control (--rc-lookahead). Must be at least as great as the maximum number of consecutive B-frames.",
@@ -455,7 +455,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
             // Values start at 1.0 and go up to 10.0. The default of 1.4 means I-frame quantizers
             // are set higher than P-frame quantizers.
-            var ipRatio = new Vocabulary.Parameter("IP Ratio", Vocabulary.X265IPRatio, typeof(double))
+            var ipRatio = new Soa.Vocabulary.Parameter("IP Ratio", Vocabulary.X265IPRatio, typeof(double))
             {
                 Category = category.Identifier,
                 Description = "Sets the target average increase in quantizer for I-frames as compared to P-frames (--ipratio).",
@@ -468,7 +468,7 @@ namespace Obratia.Soa.Facility.Transcoder
             };
             transcoder.Parameters.Add(ipRatio);
 
-            var aqStrength = new Vocabulary.Parameter("Adaptive Quantization Strength", Vocabulary.X265AdapativeQuantizationStrength, typeof(double))
+            var aqStrength = new Soa.Vocabulary.Parameter("Adaptive Quantization Strength", Vocabulary.X265AdapativeQuantizationStrength, typeof(double))
             {
                 Category = category.Identifier,
                 Description = "Sets the strength of AQ bias towards low detail ('flat') macroblocks (--aq-strength).",
@@ -486,7 +486,7 @@ namespace Obratia.Soa.Facility.Transcoder
         /// Adds one toggle (off by default) and then the eight chromaticity coordinates, x and y
         /// for R, G, B and the white point. Each coordinate ranges from 0 to 1 in steps of 0.0001.
         /// </summary>
-        protected static void AddSmpte2086MasterDisplayMetadata(Vocabulary.Collection collection, string description2086, Vocabulary.Category category)
+        protected static void AddSmpte2086MasterDisplayMetadata(Soa.Vocabulary.Collection collection, string description2086, Soa.Vocabulary.Category category)
         {
             AddParameter(collection, "Add SMPTE 2086 Master Display Metadata",
                 Vocabulary.AddMasterDisplayMetadata, typeof(bool),
@@ -532,7 +532,7 @@ namespace Obratia.Soa.Facility.Transcoder
             }
         }
 
-        protected static void AddCta8613ContentLightLevelMetadata(Vocabulary.Collection collection, string descriptionCTA_861_3, Vocabulary.Category category)
+        protected static void AddCta8613ContentLightLevelMetadata(Soa.Vocabulary.Collection collection, string descriptionCTA_861_3, Soa.Vocabulary.Category category)
         {
             // A null description falls back to the standard text. An empty string is not treated
             // as null and is kept as given.
@@ -566,9 +566,9 @@ namespace Obratia.Soa.Facility.Transcoder
         /// CTA-861.3 parameters, so they appear in that order. The category must exist before the
         /// helpers tag parameters with its identifier.
         /// </summary>
-        protected static void AddStaticHdrMetadata(Vocabulary.Collection transcoder, int order, string description2086 = null, string descriptionCTA_861_3 = null)
+        protected static void AddStaticHdrMetadata(Soa.Vocabulary.Collection transcoder, int order, string description2086 = null, string descriptionCTA_861_3 = null)
         {
-            var category = new Vocabulary.Category(new System.Guid("{E84C96FA-F176-4029-82CD-007DD83F12A2}"))
+            var category = new Soa.Vocabulary.Category(new System.Guid("{E84C96FA-F176-4029-82CD-007DD83F12A2}"))
             {
                 Name = "HDR Metadata",
                 Order = order
@@ -587,16 +587,16 @@ namespace Obratia.Soa.Facility.Transcoder
         /// Adds the profile, level, preset, tuning and free-form command-line parameters under a
         /// fixed-GUID Presets category.
         /// </summary>
-        protected static void AddX265PresetCategory(Vocabulary.Component transcoder, int order)
+        protected static void AddX265PresetCategory(Soa.Vocabulary.Component transcoder, int order)
         {
-            var category = new Vocabulary.Category(new System.Guid("{FD90C43A-E36A-4DF6-B6BA-CFBC51C85010}"))
+            var category = new Soa.Vocabulary.Category(new System.Guid("{FD90C43A-E36A-4DF6-B6BA-CFBC51C85010}"))
             {
                 Name = "Presets",
                 Order = order
             };
             transcoder.Categories.Add(category);
 
-            var profile = new Vocabulary.Parameter("Profile", Vocabulary.X265Profile, typeof(string))
+            var profile = new Soa.Vocabulary.Parameter("Profile", Vocabulary.X265Profile, typeof(string))
             {
                 Category = category.Identifier,
                 Description = "Limits the profile of the encoded streams."
@@ -607,7 +607,7 @@ namespace Obratia.Soa.Facility.Transcoder
             profile.Bindable = true;
             transcoder.Parameters.Add(profile);
 
-            var level = new Vocabulary.Parameter("Level", Vocabulary.X265Level, typeof(string))
+            var level = new Soa.Vocabulary.Parameter("Level", Vocabulary.X265Level, typeof(string))
             {
                 Category = category.Identifier,
                 Description = "Sets the level flag in the encoded streams (--level). If Not set, the encoder will autodetect the level."
@@ -617,7 +617,7 @@ namespace Obratia.Soa.Facility.Transcoder
             level.Bindable = true;
             transcoder.Parameters.Add(level);
 
-            var preset = new Vocabulary.Parameter("Preset", Vocabulary.X265Preset, typeof(string))
+            var preset = new Soa.Vocabulary.Parameter("Preset", Vocabulary.X265Preset, typeof(string))
             {
                 Category = category.Identifier,
                 Description = "Sets various options that balance compression efficiency and encoding speed (--preset)."
@@ -626,7 +626,7 @@ namespace Obratia.Soa.Facility.Transcoder
             preset.Bindable = true;
             transcoder.Parameters.Add(preset);
 
-            var tuning = new Vocabulary.Parameter("Tuning", Vocabulary.X265Tuning, typeof(string))
+            var tuning = new Soa.Vocabulary.Parameter("Tuning", Vocabulary.X265Tuning, typeof(string))
             {
                 Category = category.Identifier,
                 Description = "Optimize settings for specific types of source content types or encoding characteristics (--tune)."
@@ -637,7 +637,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
             // Raw x265 command-line syntax. It has no value list or limits, so the shown code
             // applies no validation to it.
-            var commandLine = new Vocabulary.Parameter("Command Line", Vocabulary.X265CommandLine, typeof(string))
+            var commandLine = new Soa.Vocabulary.Parameter("Command Line", Vocabulary.X265CommandLine, typeof(string))
             {
                 Category = category.Identifier,
                 Description = "Configure the encoder using the x265 command line syntax.",

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Obratia.Dib;
-using Obratia.Soa.Gui.Controls;
 using Obratia.Soa.Media;
 using Obratia.Soa.Vocabulary;
 

@@ -270,6 +270,8 @@ namespace Obratia.Soa.Facility.Transcoder
 
     public enum VplProcessor
     {
+        None = 0,
+
         [XmlEnum("Multi-core 16-bit YCbCr 4:4:4:4")]
         Multicore = 1,
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using Obratia.Soa.Vocabulary;
 using Obratia.Dib;
-using Obratia.Dib.Celt;
 using System.Reflection;
 using System.Xml.Serialization;
 
@@ -23,7 +22,7 @@ namespace Obratia.Soa.Facility.Transcoder
         /// default(T) when the parameter is null or no field matches, so an unknown string cannot
         /// be told apart from the first enum member.
         /// </summary>
-        public static T Parse<T>(Parameter parameter)
+        public static T Parse<T>(this Parameter parameter)
         {
             if(parameter == null)
                 return default(T);

@@ -308,11 +308,11 @@ namespace Obratia.Soa.Contract
         [DataMember]
         public String TypeName
         {
-            // A null type is sent as an empty string. FullName carries no assembly name.
-            get { return (this.SystemType != null) ? this.SystemType.FullName : String.Empty; }
-            // Type.GetType with a name lacking the assembly resolves only types in the calling
-            // assembly or mscorlib. It returns null when the type is not found, which leaves
-            // SystemType null. A null value throws ArgumentNullException.
+            // A null type is sent as an empty string. The assembly-qualified name lets the
+            // receiver load the type from any assembly.
+            get { return (this.SystemType != null) ? this.SystemType.AssemblyQualifiedName : String.Empty; }
+            // Type.GetType returns null when the type is not found, which leaves SystemType null.
+            // A null value throws ArgumentNullException.
             set { this.SystemType = System.Type.GetType(value); }
         }
     }

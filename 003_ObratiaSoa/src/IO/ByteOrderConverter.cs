@@ -464,10 +464,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public short ToInt16(byte[] value, int offset)
         {
-            // Swaps the bytes in the caller's array in place before reading, so the input buffer
-            // is modified, and reading the same offset twice gives a different result.
+            // Swaps the bytes in a copy, so the caller's buffer is left as it was.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 // The offset must leave at least two bytes in the array, or the swap throws before
                 // the read.
                 byte tmp = value[offset];
@@ -485,10 +485,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public int ToInt32(byte[] value, int offset)
         {
-            // Needs four bytes from offset; the caller's array is left reversed at those positions
-            // afterwards.
+            // Needs four bytes from offset; the swap is made in a copy of the caller's array.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 byte tmp = value[offset];
                 value[offset] = value[offset + 3];
                 value[offset + 3] = tmp;
@@ -508,10 +508,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public long ToInt64(byte[] value, int offset)
         {
-            // Needs eight bytes from offset; the caller's array is altered in place when the
-            // orders differ.
+            // Needs eight bytes from offset; the swap is made in a copy of the caller's array.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 byte tmp = value[offset];
                 value[offset] = value[offset + 7];
                 value[offset + 7] = tmp;
@@ -536,10 +536,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public ushort ToUInt16(byte[] value, int offset)
         {
-            // Modifies the source array in place like ToInt16; the caller should not reuse the
-            // bytes afterwards expecting their original order.
+            // Swaps in a copy like ToInt16.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 byte tmp = value[offset];
                 value[offset] = value[offset + 1];
                 value[offset + 1] = tmp;
@@ -555,9 +555,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public uint ToUInt32(byte[] value, int offset)
         {
-            // Modifies four bytes of the source array in place when the orders differ.
+            // Swaps in a copy when the orders differ.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 byte tmp = value[offset];
                 value[offset] = value[offset + 3];
                 value[offset + 3] = tmp;
@@ -577,9 +578,10 @@ namespace Obratia.Soa.IO
         /// <returns></returns>
         public ulong ToUInt64(byte[] value, int offset)
         {
-            // Modifies eight bytes of the source array in place when the orders differ.
+            // Swaps in a copy when the orders differ.
             if (BitConverter.IsLittleEndian != IsLittleEndian)
             {
+                value = (byte[])value.Clone();
                 byte tmp = value[offset];
                 value[offset] = value[offset + 7];
                 value[offset + 7] = tmp;

@@ -651,9 +651,13 @@ namespace Obratia.Soa.IO
                 return path;
             }
 
-            // The prefix match ignores case and is not limited to whole segments, so parent
-            // "/foo/he" also trims "/foo/hello".
+            // The prefix match ignores case and must end at a segment boundary, so parent
+            // "/foo/he" does not trim "/foo/hello".
             if (!path.ToLower().StartsWith(parent.ToLower()))
+            {
+                return path;
+            }
+            if (path.Length > parent.Length && "/\\".IndexOf(parent[parent.Length - 1]) < 0 && "/\\".IndexOf(path[parent.Length]) < 0)
             {
                 return path;
             }

@@ -167,9 +167,9 @@ namespace Obratia.Soa.IO
                 }
                 else
                 {
-                    // If a predicate is never followed by "]/", the index is -1. This yields an
-                    // empty part, then restarts two characters in.
+                    // A predicate never followed by "]/" ends the last part.
                     int endPred = xpath.IndexOf("]/");
+                    if (endPred < 0) { yield return xpath; yield break; }
                     yield return xpath.Substring(0, endPred + 1);
                     xpath = xpath.Substring(endPred + 2);
                 }

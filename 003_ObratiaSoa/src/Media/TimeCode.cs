@@ -53,14 +53,14 @@ namespace Obratia.Soa.Media
         #region Operators
 
         /// <summary>
-        /// Equality compares rate fields and the frame count but not days, so timecodes on
-        /// different days with the same frame count compare equal.
+        /// Equality compares rate fields, days and the frame count.
         /// </summary>
         public static bool operator ==(TimeCode a, TimeCode b)
         {
             if ((Object)a == null && (Object)b == null) { return true; }
             if ((Object)a == null || (Object)b == null) { return false; }
 
+            if (a.days != b.days) { return false; }
             if (a.scale != b.scale) { return false; }
             if (a.duration != b.duration) { return false; }
             if (a.drop != b.drop) { return false; }
@@ -73,6 +73,7 @@ namespace Obratia.Soa.Media
             if ((Object)a == null && (Object)b == null) { return false; }
             if ((Object)a == null || (Object)b == null) { return true; }
 
+            if (a.days != b.days) { return true; }
             if (a.scale != b.scale) { return true; }
             if (a.duration != b.duration) { return true; }
             if (a.drop != b.drop) { return true; }
@@ -206,6 +207,10 @@ namespace Obratia.Soa.Media
                 throw new ArgumentException("Drop frame is only applicable for p30, i60 and p60 systems.");
             }
             this.ComputeMidnight();
+        }
+
+        public TimeCode(double rate) : this(rate, false)
+        {
         }
 
         /// <summary>
@@ -343,18 +348,18 @@ namespace Obratia.Soa.Media
         #region Private Methods
 
         /// <summary>
-        /// Only one day is removed when frames reach midnight, so a value two or more days past
-        /// midnight is left out of range.
+        /// Every whole day past midnight is moved into days; a negative count wraps forward
+        /// into the day without changing days.
         /// </summary>
         private void FramesToTime()
         {
-            if (frames >= midnight)
+            while (midnight > 0 && frames >= midnight)
             {
                 days++;
                 frames -= midnight;
             }
 
-            if (frames < 0)
+            while (midnight > 0 && frames < 0)
             {
                 frames += midnight;
             }
@@ -890,10 +895,11 @@ namespace Obratia.Soa.Media
         }
 
         /// <summary>
-        /// Compares only the frame count within the current day and ignores days and rate.
+        /// Compares days, then the frame count within the day; the rate is ignored.
         /// </summary>
         public int CompareTo(TimeCode other)
         {
+            if (this.days != other.days) return (this.days - other.days);
             return (this.frames - other.frames);
         }
 
@@ -901,7 +907,7 @@ namespace Obratia.Soa.Media
         {
             if (obj is TimeCode)
             {
-                return (this.frames - ((TimeCode)obj).frames);
+                return this.CompareTo((TimeCode)obj);
             }
             else
             {

@@ -42,7 +42,7 @@ public class LicenseResolver : IComponentSigner
 			{
 				this.ProcessObject(actionToResolve);
 			}
-            return featureList;
+            return new List<Feature>(featureList);
 		}
     }
 
@@ -65,7 +65,7 @@ public class LicenseResolver : IComponentSigner
 			{
 				this.ProcessObject(component);
 			}
-			return featureList;
+			return new List<Feature>(featureList);
 		}
 	}
 

@@ -113,10 +113,10 @@ namespace Obratia.Soa.Reflection
         /// <param name="name">Assembly qualified type name</param>
         protected void SetAssemblyQualifiedName(string name)
         {
-            // Splitting at the first comma assumes no comma inside the type part, so a generic
-            // name with bracketed arguments is split in the wrong place. With no comma, or a
-            // leading comma, assembly stays null and Version then throws.
-            int index = name.IndexOf(',');
+            // Splits at the first comma after the type part's last ']', so the bracketed
+            // arguments of a generic name stay in the type part. With no comma, or a leading
+            // comma, assembly stays null and Version then throws.
+            int index = name.IndexOf(',', name.LastIndexOf(']') + 1);
             if (index > 0)
             {
                 full = name.Substring(0, index).Trim();

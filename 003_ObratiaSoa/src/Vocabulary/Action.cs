@@ -682,10 +682,6 @@ namespace Obratia.Soa.Vocabulary
                 {
                     if ((item is Media) || (item is Store))
                         returnList.Add(item);
-
-                    // Every item is added here, and Media and Store items are added a second time
-                    // by the line above, so callers can see duplicates.
-                    returnList.Add(item);
                 }
             }
 

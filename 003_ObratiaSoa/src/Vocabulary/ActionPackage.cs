@@ -1,6 +1,7 @@
 namespace Obratia.Soa.Vocabulary
 {
     using System;
+    using System.Linq;
 	using System.Collections.Generic;
     using System.Xml.Serialization;
 	using System.ServiceModel;
@@ -143,9 +144,9 @@ namespace Obratia.Soa.Vocabulary
                 {
                     var act = System.Xml.Linq.XNamespace.Get("urn:obratia.net:soa:core");
                     // Action holds XML text. Its TechnologyVersion child needs both an id and a
-                    // version attribute.
+                    // version attribute, matched by local name whatever their namespace.
                     var version = System.Xml.Linq.XElement.Parse(Action).Element(act + "TechnologyVersion");
-                    return version.Attribute("id").Value + " " + version.Attribute("version").Value;
+                    return version.Attributes().First(a => a.Name.LocalName == "id").Value + " " + version.Attributes().First(a => a.Name.LocalName == "version").Value;
                 }
                 catch (Exception)
                 {

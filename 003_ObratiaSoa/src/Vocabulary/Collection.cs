@@ -1235,18 +1235,18 @@ namespace Obratia.Soa.Vocabulary
             var items = from p in parameters
                         .Where(p => ! (p is ItemParameter))
                         .Where(p => ! (p is ConditionParameter))
-                        .Where(p => p.Enabled && p.IsRequired && p.RequirementSatisfied == false && p.Condition == null && (ignoreReadOnly || p.IsReadOnly == true))
+                        .Where(p => p.Enabled && p.IsRequired && p.RequirementSatisfied == false && p.Condition == null && (!ignoreReadOnly || p.IsReadOnly == false))
                         select p;
 
             var itemParameterList = from p in parameters.OfType<ItemParameter>()
                                         .Where(p => p.Enabled && p.IsRequired)
-                                        .Where(p => ignoreReadOnly || p.IsReadOnly == true)
+                                        .Where(p => !ignoreReadOnly || p.IsReadOnly == false)
                                         .Where(p => (p.ItemSourceType == ItemSourceType.Item && p.Item == null) || (p.ItemSourceType == ItemSourceType.SpecifyPath && !p.RequirementSatisfied && p.Condition == null))
                                     select p;
 
             var itemConditionList = from p in parameters.OfType<ConditionParameter>()
                                         .Where(p => p.Enabled && p.IsRequired)
-                                        .Where(p => ignoreReadOnly || p.IsReadOnly == true)
+                                        .Where(p => !ignoreReadOnly || p.IsReadOnly == false)
                                         .Where(p => p.ConditionVariable == null)
                                     select p;
 

@@ -44,7 +44,7 @@ namespace Obratia.Soa.Vocabulary
         [XmlIgnore]
         public override string ValueTypeString
         {
-            get { return parent.ValueString; }
+            get { return parent.ValueTypeString; }
         }
 
         /// <summary>

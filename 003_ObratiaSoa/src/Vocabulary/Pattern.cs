@@ -121,7 +121,7 @@ namespace Obratia.Soa.Vocabulary
                 {
                     trimmedString = trimmedString.TrimStart(new char[] { ' ' });
                 }
-                if (MatchInternal(patternString, trimmedString, false))
+                if (MatchInternal(patternString, trimmedString, true))
                 {
                     return true;
                 }

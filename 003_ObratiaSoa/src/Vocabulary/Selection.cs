@@ -313,10 +313,10 @@ namespace Obratia.Soa.Vocabulary
             {
                 try
                 {
-                    // When the new template has no collection with that identifier, a copy of this
-                    // selection replaces it; if copying fails the partly updated newSelection is
-                    // returned.
-                    result = this.Clone();
+                    // When the new template has no collection with that identifier, copies of this
+                    // selection's collections replace the new selection's; if copying fails the
+                    // partly updated newSelection is returned.
+                    result.Collections = this.Clone().Collections;
                 }
                 catch (Exception ex)
                 {

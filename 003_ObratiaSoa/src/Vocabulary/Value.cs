@@ -223,6 +223,7 @@ namespace Obratia.Soa.Vocabulary
     {
       // Text is cleared first, so a null value or a failed type check leaves this value empty.
       text = null;
+      this.value = null;
 
       if (value == null)
         return;
@@ -248,6 +249,8 @@ namespace Obratia.Soa.Vocabulary
         else
           throw new ArgumentException("Incorrect type for this value");
       }
+
+      this.value = ValueType.IsAssignableFrom(valueType) ? value : null;
 
       // if the 'value' is a Complex, we need to set it 'as is' into our value member, it is not 
       // considered a real Value, so text remains null

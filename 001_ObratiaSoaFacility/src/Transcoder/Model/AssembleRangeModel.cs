@@ -1,5 +1,4 @@
 using Obratia.Dib;
-using Obratia.Soa.Job.Graph;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {

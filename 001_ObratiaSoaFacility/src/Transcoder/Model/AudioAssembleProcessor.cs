@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Obratia.Dib;
 using System.Linq;
-using Obratia.Soa.Job.Graph;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {

@@ -8,7 +8,6 @@ using Obratia.Dib;
 using Obratia.Soa;
 using Obratia.Soa.Vocabulary;
 using Obratia.Soa.Media;
-using Obratia.Soa.Model;
 //linq stuff
 
 using Obratia.Soa.Facility.Transcoder.Model;
@@ -1776,7 +1775,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     compressor.SetProperty(CodeBookProperty.DtsXCompressor.FrameRate, tcFrameRate );
                     // The native string wrapper is disposed once the property has been set, so the
                     // compressor must not rely on that buffer afterwards.
-                    using (CString tcString = new CString(timecode.ToString(TimeCode.ShortTimeCodeFormat)))
+                    using (CString tcString = new CString(timecode.ToString(Soa.Media.TimeCode.ShortTimeCodeFormat)))
                     {
                         compressor.SetProperty(CodeBookProperty.DtsXCompressor.StartTimeCode, tcString);
                     }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Obratia.Soa.Infrastructure;
-using Obratia.Soa.Infrastructure.Using;
-using Obratia.Soa.Infrastructure.Util;
 using Obratia.Soa.Vocabulary;
 using Obratia.Soa.Facility.Transcoder.Model;
 
@@ -383,7 +380,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         //  public GetInterlaceMode() returns the interlacing as indicated by the selected profile.
         //  Returns zero if a problem is encountered.
         //
-        public Obratia.Soa.Facility.Transcoder.Model.Capability.FrameType GetInterlaceMode()
+        public Obratia.Soa.Facility.Transcoder.Capability.FrameType GetInterlaceMode()
         {
             if(avcIntraHdProfile.HasValue)
             {
@@ -402,7 +399,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         //  GetInterlaceModeHD() returns the interlacing mode as indicated by the selected profile.
         //  Returns zero if a problem is encountered.
         //
-        private Obratia.Soa.Facility.Transcoder.Model.Capability.FrameType GetInterlaceModeHDIntra()
+        private Obratia.Soa.Facility.Transcoder.Capability.FrameType GetInterlaceModeHDIntra()
         {
             // Interlacing is decided only by the 'i' formats listed below. Every 'p' format,
             // including 1080p50 and 1080p60, which map to p25 and p30 formats, reports

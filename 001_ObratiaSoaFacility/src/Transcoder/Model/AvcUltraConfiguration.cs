@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using Obratia.Soa.Vocabulary;
 using Obratia.Dib;
 
-using Obratia.Soa.Utilities.Util;
-using Obratia.Soa.Utilities.Logging;
-using Obratia.Soa.Facility.Vocabulary;
 using VideoProperty = Obratia.Dib.CodeBookProperty.NabletH264Compressor;
 using VocabularyParameter = Obratia.Soa.Vocabulary.Parameter;
 using VocabularyFilter = Obratia.Soa.Vocabulary.Filter;

@@ -29,7 +29,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 {
                     if (param.Identifier == Vocabulary.DNxHRQuality)
                     {
-                        switch (EnumUtils.Parse<Model.Capability.DNxHRQuality>(param))
+                        switch (EnumUtils.Parse<Capability.DNxHRQuality>(param))
                         {
                             // HQX and HQX12 share one compression id, as do DNX444 and DNX44412;
                             // only CompressorBitDepth (10 or 12) tells them apart.

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Obratia.Soa.Infrastructure;
-using Obratia.Soa.Infrastructure.Using;
-using Obratia.Soa.Infrastructure.Util;
 using Obratia.Soa.Vocabulary;
 using Obratia.Soa.Facility.Transcoder.Model;
 
@@ -64,7 +61,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 switch (DvQuality)
                 {
-                    case Capability.DvQuality.DvQuality_25:
+                    case Capability.DvQuality.Dv:
                         // Any profile other than Dv_NTSC, including no profile at all, selects the
                         // PAL format.
                         if (DvProfile == Capability.DvProfiles.Dv_NTSC)
@@ -72,13 +69,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         else
                             return VideoFormat.DVC25_PAL;
 
-                    case Capability.DvQuality.DvQuality_25_50:
+                    case Capability.DvQuality.DvcPro_25:
                         if (DvProfile == Capability.DvProfiles.Dv_NTSC)
                             return VideoFormat.DVCPRO25_NTSC;
                         else
                             return VideoFormat.DVCPRO25_PAL;
 
-                    case Capability.DvQuality.DvQuality_50:
+                    case Capability.DvQuality.DvcPro_50:
                         if (DvProfile == Capability.DvProfiles.Dv_NTSC)
                             return VideoFormat.DVCPRO50_NTSC;
                         else

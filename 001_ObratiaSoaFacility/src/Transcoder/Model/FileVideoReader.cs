@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
 using Obratia.Dib;
-using Obratia.Soa.Facility.Domain.Model.MediaInfo;
 using Obratia.Soa.Facility.Transcoder.Model;
-using Obratia.Soa.Job.Graph;
 using Obratia.Soa.Media;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

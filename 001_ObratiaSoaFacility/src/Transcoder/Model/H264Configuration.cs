@@ -1,4 +1,4 @@
-using Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 using System;
 using System.Collections.Generic;
 using Obratia.Dib;

@@ -1,5 +1,4 @@
 using Obratia.Dib;
-using Obratia.Soa.Job.Graph;
 using Obratia.Soa.Media;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Obratia.Dib;
-using Obratia.Dib.CodeBookProperty;
+using static Obratia.Dib.CodeBookProperty;
 using Obratia.Soa.Vocabulary;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Obratia.Dib;
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Facility.Transcoder.Model.Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {
@@ -92,13 +92,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 switch (interlaced.Value)
                 {
-                    case Obratia.Soa.Facility.Transcoder.Model.Capability.FrameType.Progressive:
+                    case Obratia.Soa.Facility.Transcoder.Capability.FrameType.Progressive:
                         compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, 1);
                         break;
-                    case Obratia.Soa.Facility.Transcoder.Model.Capability.FrameType.InterlacedUpperFieldFirst:
+                    case Obratia.Soa.Facility.Transcoder.Capability.FrameType.InterlacedUpperFieldFirst:
                         compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, 2);
                         break;
-                    case Obratia.Soa.Facility.Transcoder.Model.Capability.FrameType.InterlacedLowerFieldFirst:
+                    case Obratia.Soa.Facility.Transcoder.Capability.FrameType.InterlacedLowerFieldFirst:
                         compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, 3);
                         break;
                 }

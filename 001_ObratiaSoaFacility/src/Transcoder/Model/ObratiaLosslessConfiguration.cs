@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Obratia.Dib;
-using Obratia.Soa.Interchange;
 using Obratia.Soa.Vocabulary;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

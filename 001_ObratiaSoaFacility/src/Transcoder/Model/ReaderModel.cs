@@ -288,7 +288,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     readerModel.videoStreams.Add(StreamModel.Create(enabledStream, 0, 3.0, 0x40000000)); // 1G
                     readerModel.decompressedVideoStreams.Add(StreamModel.Create(enabledStream, 0, 3.0, 0x80000000)); // 2G
                 }
-                else if ((enabledStream.Essence == EssenceType.Audio) || (enabledStream.Essence == EssenceType.GenericSound))
+                else if (enabledStream.Essence == EssenceType.Audio)
                 {
                     readerModel.audioStreams.Add(StreamModel.Create(enabledStream, 0, 10.0, 0));
                     readerModel.decompressedAudioStreams.Add(StreamModel.Create(enabledStream, 0, 10.0, 0));
@@ -317,7 +317,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         readerModel.subtitleStreams.Add(StreamModel.Create(enabledStream, 1024, 0.0, 0));
                     }
                 }
-                else if (enabledStream.Essence == EssenceType.Vanc || enabledStream.Essence == EssenceType.Ancillary)
+                else if (enabledStream.Essence == EssenceType.Anc)
                 {
                     readerModel.vancStreams.Add(StreamModel.Create(enabledStream, 0, 3.0, 0));
                     readerModel.decompressedVancStreams.Add(StreamModel.Create(enabledStream, 0, 3.0, 0));

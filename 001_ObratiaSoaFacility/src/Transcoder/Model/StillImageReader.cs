@@ -6,18 +6,11 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Facility.Analyzer.Vocabulary;
-using Obratia.Soa.ParameterSchema;
 
-using Obratia.Soa.Gather.Vocabulary;
-using Obratia.Soa.AssetLocator.Vocabulary;
-using Obratia.Soa.Facility.Transcoder.Model.CodecConfigurations;
 
 using Obratia.Soa.Media;
 using Obratia.Dib;
 
-using SubtitleSoa;
-using SubtitleSoa.Common.Subtitle;
 
 
 namespace Obratia.Soa.Facility.Transcoder.Model

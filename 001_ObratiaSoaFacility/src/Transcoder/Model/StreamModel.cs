@@ -151,9 +151,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // the stream is still read.
                 if (stream == null)
                 {
-                    if (properties is CVideoProperties) return Obratia.Soa.Vocabulary.EssenceType.EssenceTypeVideo;
-                    if (properties is CAudioProperties) return Obratia.Soa.Vocabulary.EssenceType.EssenceTypeAudio;
-                    if (properties is CSubtitleProperties) return Obratia.Soa.Vocabulary.EssenceType.EssenceTypeSubtitle;
+                    if (properties is CVideoProperties) return Obratia.Soa.Vocabulary.EssenceType.Video;
+                    if (properties is CAudioProperties) return Obratia.Soa.Vocabulary.EssenceType.Audio;
+                    if (properties is CSubtitleProperties) return Obratia.Soa.Vocabulary.EssenceType.Subtitle;
                 }
 
                 return stream.Essence;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 
 using Obratia.Dib;
-using Obratia.Soa.Facility.Transcoder.Driver.Soa;
 using Obratia.Soa.Media;
 using Obratia.Soa.Vocabulary;
 

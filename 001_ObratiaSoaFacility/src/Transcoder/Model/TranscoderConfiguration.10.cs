@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Obratia.Dib;
-using Obratia.Soa.Client;
 using Facility = Obratia.Soa.Facility;
-using Vocabulary = Obratia.Soa.Vocabulary;
-using Obratia.Soa.SharedConfiguration;
 using System.IO;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {
+    using Vocabulary = Obratia.Soa.Vocabulary;
+
     public class ProResConfiguration: VideoTranscoderConfiguration
     {
         private UInt32   format; // From ProRes.Format class
@@ -33,7 +32,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 {
                     // If several quality parameters are present, the last one wins. With no codec
                     // or no matching parameter, format stays plain ProRes and alpha stays false.
-                    if (currentParameter.Identifier == Obratia.Soa.Facility.Transcoder.Model.Vocabulary.ProResQuality)
+                    if (currentParameter.Identifier == Obratia.Soa.Facility.Transcoder.Vocabulary.ProResQuality)
                     {
                         Capability.ProResQuality value;
 
@@ -254,13 +253,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 foreach (Vocabulary.Selection selection in codec.Selections)
                 {
-                    if (selection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHDResolutionSelection)
+                    if (selection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHDResolutionSelection)
                     {
                         foreach (Vocabulary.Parameter parameter in selection.SelectedCollection.Parameters)
                         {
-                            if (parameter.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHDResolution)
+                            if (parameter.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHDResolution)
                             {
-                                if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p60_Format)
+                                if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p60_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -287,7 +286,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_60and59_94>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p59_94_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p59_94_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -311,7 +310,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_60and59_94>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p50_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p50_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -335,7 +334,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_50>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080i59_94_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080i59_94_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -366,7 +365,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080i_59_94_and_720p_59_94>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080i50_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080i50_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -391,7 +390,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080i_50>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p25_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p25_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -426,7 +425,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_25>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p24_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p24_Format)
                                 {
                                     // The frame type is set after the switch here rather than
                                     // before, but the result is the same, since the switch only
@@ -460,7 +459,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_24_and_1080p_23_976>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p23_976_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p23_976_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -491,7 +490,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_24_and_1080p_23_976>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD1080p29_97_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD1080p29_97_Format)
                                 {
                                     width = 1920;
                                     height = 1080;
@@ -522,7 +521,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080p_29_97>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD720p59_94_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD720p59_94_Format)
                                 {
                                     // Width is picked from a first parse, and the switch below
                                     // sets 960 again for the same tier. Both parses have to agree,
@@ -555,7 +554,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD1080i_59_94_and_720p_59_94>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD720p50_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD720p50_Format)
                                 {
                                     width = 1280;
                                     height = 720;
@@ -580,7 +579,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD720p_50>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD720p29_97_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD720p29_97_Format)
                                 {
                                     width = 1280;
                                     height = 720;
@@ -605,7 +604,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD720p_29_97>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD720p25_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD720p25_Format)
                                 {
                                     width = 1280;
                                     height = 720;
@@ -630,7 +629,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                                     parameter.Parse<Capability.DNxHD720p_25>();
                                 }
-                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHD720p23_976_Format)
+                                else if (selection.SelectedCollection.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHD720p23_976_Format)
                                 {
                                     width = 1280;
                                     height = 720;
@@ -675,7 +674,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                     foreach (Vocabulary.Parameter currentParameter in codec.Parameters)
                     {
-                        if (currentParameter.Identifier == Soa.Facility.Transcoder.Model.Vocabulary.DNxHDQuality)
+                        if (currentParameter.Identifier == Soa.Facility.Transcoder.Vocabulary.DNxHDQuality)
                         {
                             Capability.DNxHDQuality value;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using Obratia.Dib.CodeBookProperty;
+using static Obratia.Dib.CodeBookProperty;
 using Obratia.Soa.Vocabulary;
-using Capability = Obratia.Soa.Facility.Capability;
+using Capability = Obratia.Soa.Facility.Transcoder.Capability;
 using Obratia.Soa.Media;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

@@ -6,6 +6,7 @@ using Obratia.Soa.Media;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using Stream = System.IO.Stream;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {
@@ -420,7 +421,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
       }
 
-      g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+      g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
       g.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
       StringFormat sf = new StringFormat(StringFormat.GenericTypographic);

@@ -1,5 +1,4 @@
 using Obratia.Dib;
-using Obratia.Soa.Processing.Media;
 using Obratia.Soa.Vocabulary;
 using System;
 using System.Collections.Generic;
@@ -7,17 +6,19 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using Obratia.Soa.Media;
-using static Obratia.Soa.Vocabulary.Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.Windows;
-using Obratia.Soa.Facility.Transcoder.Model.Vocabulary;
 using Obratia.Soa.Facility.Transcoder.Model;
 using System.IO;
+using Stream = System.IO.Stream;
 using Obratia.Soa.Xml.Serialization;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {
+    using Vocabulary = Obratia.Soa.Facility.Transcoder;
+
     public abstract partial class TranscoderConfiguration
     {
         /// <summary>

@@ -1,9 +1,5 @@
 using Obratia.Dib;
-using Obratia.Soa.Facility.Schema;
-using Obratia.Soa.Facility.Schema.Model;
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Vocabulary.Schema;
-using SoaLicense = Obratia.Soa.License;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {

@@ -9,13 +9,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 {
 	using static Capability;
 
-	public abstract class TranscoderConfiguration 
+	public abstract partial class TranscoderConfiguration 
 	{
-		protected CProperties namedProperties;
-		protected CProperties mplProperties;
-		public CProperties kantarWatermarkFilterProperties;
-		public CProperties audioOffsetFilterProperties;
-		protected CProperties nielsenId3FilterProperties;
 
 		protected enum LutConversionTypeEnum
 		{

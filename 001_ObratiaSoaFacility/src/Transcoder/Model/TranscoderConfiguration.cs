@@ -7,8 +7,6 @@ namespace Obratia.Soa.Facility.Transcoder.Model
     using System.Runtime.InteropServices;
     using System.Text;
     using Obratia.Dib;
-    using Obratia.Soa.Framework.Extensions.Drawing;
-    using Obratia.Soa.Framework.Extensions.Graphics;
     using Obratia.Soa.Media;
     using Obratia.Soa.Vocabulary;
     public abstract partial class TranscoderConfiguration

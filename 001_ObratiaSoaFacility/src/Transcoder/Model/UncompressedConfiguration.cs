@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Facility.Transcoder.Model.Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 using Obratia.Dib;
 
 namespace Obratia.Soa.Facility.Transcoder.Model

@@ -1,10 +1,7 @@
-using Obratia.Soa.Facility.Analyzer.Vocabulary;
-using Obratia.Soa.ParameterSchema;
 using Obratia.Dib;
 using Obratia.Soa.Vocabulary;
 using System.Collections.Generic;
 using System.Linq;
-using Obratia.Soa.Facility.Transcoder.Model.CodecConfigurations;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {

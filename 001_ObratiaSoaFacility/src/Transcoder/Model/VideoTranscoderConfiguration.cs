@@ -182,13 +182,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // be subtracted.
                 if (Math.Abs(timeCodeRate - anchorFrameSourceTimecode.FrameRate) > 0.01)
                 {
-                    tc = TimeCode.FromTimeSpan(anchorFrameSourceTimecode.ToTimeSpan(), timeCodeRate, anchorFrameSourceTimecode.DropFrame);
+                    tc = Soa.Media.TimeCode.FromTimeSpan(anchorFrameSourceTimecode.ToTimeSpan(), timeCodeRate, anchorFrameSourceTimecode.DropFrame);
                 }
                 CString srcStartTimecodeStr = null;
                 sourceProperties.GetProperty(Dib.ContainerProperty.Container.TimeCode, out srcStartTimecodeStr);
                 if (srcStartTimecodeStr != null)
                 {
-                    TimeCode srcStartTimecode = TimeCode.Parse(srcStartTimecodeStr.GetChars(), timeCodeRate);
+                    TimeCode srcStartTimecode = Soa.Media.TimeCode.Parse(srcStartTimecodeStr.GetChars(), timeCodeRate);
                     // The offset is the anchor frame count minus the source start frame count,
                     // both measured at the source rate. Example: anchor 10:00:01:00 at 25 fps with
                     // source start 10:00:00:00 gives an offset of 25 frames.
@@ -215,7 +215,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             if (srcStartTimecodeStr != null && compositeInstance > 0)
             {
                 double timeCodeRate = sourceProperties.GetTimeScale() / (double)sourceProperties.GetFrameDuration();
-                TimeCode srcStartTimecode = TimeCode.Parse(srcStartTimecodeStr.GetChars(), timeCodeRate);
+                TimeCode srcStartTimecode = Soa.Media.TimeCode.Parse(srcStartTimecodeStr.GetChars(), timeCodeRate);
 
                 for (int i = 0; i < compositeInstance; i++)
                 {
@@ -777,7 +777,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 }
             }
 
-            converter.SetProperty(filter.GetPropertyName("AssembleFormat"), (int)Capability.AssembleFormat.Source);
+            converter.SetProperty(filter.GetPropertyName("AssembleFormat"), (int)Capability.AssembleFormat.SameAsInput);
         }
 
         public CVideoConverter CreateConverter(ref VplProcessor processor, bool allowVplProcessorBypass,

@@ -6,10 +6,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
     using System.Globalization;
     using System.Text;
     using Obratia.Dib;
-    using Obratia.SoSe.Service;
 
-    using Capability = Obratia.SoSe.Service.Vocabulary.CodecCapability;
-    using EQtTimecode = Obratia.SoSe.Service.Vocabulary.CodecCapability.EQtTimecode;
+    using Capability = Obratia.Soa.Facility.Transcoder.Capability;
+    using EQtTimecode = Obratia.Soa.Facility.Transcoder.Capability.EQtTimecode;
     using Vocabulary = Obratia.Soa.Vocabulary.LibraryVocabulary;
 
     /// <summary>
@@ -293,7 +292,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                             var itemParameter = parm as Obratia.Soa.Vocabulary.ItemParameter;
                             // A media item source takes the local path of the item's first file.
                             // Any other source uses the URI text as entered.
-                            if (itemParameter != null && itemParameter.ItemSourceType == Obratia.Soa.Vocabulary.ItemSourceType.ShowMediaItem)
+                            if (itemParameter != null && itemParameter.ItemSourceType == Obratia.Soa.Vocabulary.ItemSourceType.Item)
                             {
                                 properties.SetProperty(ContainerProperty.ManzanitaContainerWriter.Scte35File, itemParameter.Item.Files.FirstOrDefault().Location.Value.LocalPath);
                             }
@@ -584,12 +583,12 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         case Capability.Aperture.EncodedPixels:
                             value = 0x656e636f; // 'enco'
                             break;
-                        case Capability.Aperture.None:
+                        case Capability.Aperture.Disabled:
                         default:
                             value = 0;
                             break;
                     }
-                    if (limit != Capability.Aperture.None)
+                    if (limit != Capability.Aperture.Disabled)
                         properties.SetProperty(ContainerProperty.MovContainerWriter.TaptMode, value);
                     else
                         properties.SetProperty(ContainerProperty.MovContainerWriter.TaptMode, 0);
@@ -765,7 +764,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     // The parameter must be an ItemParameter; any other type gives null here. For
                     // a media file source the URI's local path is used. Otherwise the first file's
                     // location is resolved against the item's location.
-                    if (itemParameter.ItemSourceType == Obratia.Soa.Vocabulary.ItemSourceType.ShowMediaFile)
+                    if (itemParameter.ItemSourceType == Obratia.Soa.Vocabulary.ItemSourceType.SpecifyPath)
                     {
                         properties.SetProperty(PropertyName.Create(Vocabulary.AvidAafFileLocationParam.ToString()), itemParameter.GetValueAs<Uri>().LocalPath);
                     }

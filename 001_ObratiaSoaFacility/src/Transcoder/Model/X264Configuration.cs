@@ -1,10 +1,11 @@
 using Obratia.Dib;
 using Obratia.Soa.Vocabulary;
-using Obratia.Soa.Facility.Transcoder.Model.Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using Stream = Obratia.Soa.Vocabulary.Stream;
 
 namespace Obratia.Soa.Facility.Transcoder.Model
 {
@@ -768,7 +769,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         compressor.SetProperty(CodeBookProperty.H264Compressor.RemoveOptionsSei, disableOptionsSei.Value);
                     }
 
-                    foreach (Vocabulary.Parameter p in outVid.Key.SelectedCodec.Parameters)
+                    foreach (Soa.Vocabulary.Parameter p in outVid.Key.SelectedCodec.Parameters)
                     {
                         if (p.Identifier == Vocabulary.X264Lightspeed)
                         {

@@ -1,4 +1,4 @@
-using Obratia.Soa.Facility.Transcoder.Capability;
+using static Obratia.Soa.Facility.Transcoder.Capability;
 using Obratia.Soa.Vocabulary;
 using System;
 using System.Collections.Generic;

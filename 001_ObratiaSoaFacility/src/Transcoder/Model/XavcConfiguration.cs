@@ -142,44 +142,44 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 switch( xavcHdIntraProfile )
                 {
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i50:
                         return Dib.VideoFormat.AVCIntra50_1080i50;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i5994:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i60:
                         return Dib.VideoFormat.AVCIntra50_1080i60;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p25:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p25:
                         return Dib.VideoFormat.AVCIntra50_1080p25;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p2997:
-                    // The plain XavcHDIntra_50 profile is treated as a 1080p30 format for
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p30:
+                    // The XavcHDIntra_50mbps_1080p24 profile is treated as a 1080p30 format for
                     // encoding. Its frame rate, set separately, is 24000/1001.
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p24:
                         return Dib.VideoFormat.AVCIntra50_1080p30;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p50:
                         return Dib.VideoFormat.AVCIntra100_720p50;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p60:
                         return Dib.VideoFormat.AVCIntra100_720p60;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i50:
                         return Dib.VideoFormat.AVCIntra100_1080i50;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i5994:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i60:
                         return Dib.VideoFormat.AVCIntra100_1080i60;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p25:
-                    // The _Minus 720p profiles are given the 1080p format codes. Every size and
-                    // scan mode derived from GetFormat follows these codes.
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50_Minus:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p25:
+                    // The 100 Mbps 1080p50 and 1080p60 profiles are given the 1080p25 and 1080p30 format
+                    // codes. Every size and scan mode derived from GetFormat follows these codes.
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p50:
                         return Dib.VideoFormat.AVCIntra100_1080p25;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p2997:
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994_Minus:
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p30:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p60:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p24:
                         return Dib.VideoFormat.AVCIntra100_1080p30;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i50:
                         return Dib.VideoFormat.AVCIntra200_1080i50;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i5994:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i60:
                         return Dib.VideoFormat.AVCIntra200_1080i60;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p25:
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p50:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p25:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p50:
                         return Dib.VideoFormat.AVCIntra200_1080p25;
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p2997:
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p5994:
-                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p30:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p60:
+                    case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p24:
                         return Dib.VideoFormat.AVCIntra200_1080p30;
                     default:
                         break;
@@ -444,32 +444,32 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         {
             switch( xavcHdIntraProfile )
             {
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i50:
                     return 25;
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i5994:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i60:
                     return 29.97002997002997;
                 // Profiles without a rate suffix are encoded at 24000/1001.
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p24:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p24:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p24:
                     return 23.976023976023978;
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50_Minus:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p50:
                     return 50;
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994_Minus:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p5994:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p60:
                     return 59.94005994005994;
                 default:
                     break;
@@ -756,29 +756,29 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         {
             switch( xavcHdIntraProfile )
             {
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080i5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080i60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_50mbps_1080p24:
                     return Dib.CodeBookProperty.NabletH264Compressor.ConstraintType.XAVC_50_HD_INTRA_CLASS;
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080i5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p5994_Minus:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_100_720p50_Minus:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_720p60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080i60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p24:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_100mbps_1080p50:
                     return Dib.CodeBookProperty.NabletH264Compressor.ConstraintType.XAVC_100_HD_INTRA_CLASS;
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080i5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p25:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_1080p2997:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p50:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200_720p5994:
-                case Capability.XavcHDIntraProfiles.XavcHDIntra_200:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080i60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p25:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p30:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p50:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p60:
+                case Capability.XavcHDIntraProfiles.XavcHDIntra_200mbps_1080p24:
                     return Dib.CodeBookProperty.NabletH264Compressor.ConstraintType.XAVC_200_HD_INTRA_CLASS;
                 default:
                     break;

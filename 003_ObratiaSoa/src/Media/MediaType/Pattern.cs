@@ -182,10 +182,10 @@ namespace Obratia.Soa.Media.MediaType
 					pl.Add(new Pattern(offset, length, mask, data));
 				}
 				catch (FormatException)
-				{ }
+				{ throw new ArgumentException(); }
 			}
 
-			// A list where every quadruple failed throws, so the caller can skip the whole entry.
+			// A malformed quadruple throws, so the caller can skip the whole entry.
 			if (pl.Count == 0)
 			{
 				throw new ArgumentException();
@@ -224,7 +224,7 @@ namespace Obratia.Soa.Media.MediaType
 					plist.Add(new Pattern(offset, length, mask, data));
 				}
 				catch (FormatException)
-				{ }
+				{ throw new ArgumentException(); }
 
 			}
 			if (plist.Count == 0)

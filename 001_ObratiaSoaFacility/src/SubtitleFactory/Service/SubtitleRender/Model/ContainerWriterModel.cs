@@ -34,15 +34,15 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
             foreach (Stream s in streams)
             {
                 ContainerStreamModel streamModel = null;
-                if (s.Essence == EssenceType.VIDEO)
+                if (s.Essence == EssenceType.Video)
                 {
                     streamModel = new VideoStreamModel(this, s);                    
                 }
-                else if (s.Essence == EssenceType.AUDIO)
+                else if (s.Essence == EssenceType.Audio)
                 {
                     streamModel = new AudioStreamModel(this, s);
                 }
-                else if(s.Essence == EssenceType.SUBTITLE)
+                else if(s.Essence == EssenceType.Subtitle)
                 {
                     streamModel = new SubtitleStreamModel(this, s, output);
                 }
@@ -84,7 +84,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
         {   
             messages = new MessageList();
 
-            this.state = SubtitleRenderState.ACTIVE;
+            this.state = SubtitleRenderState.Rendering;
 
             foreach (ContainerStreamModel model in this.writerStreams)
             {

@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
 using Obratia.Dib;
-using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Vocabulary.SubtitleRender;
 using Obratia.Soa.Facility.SubtitleFactory.Vocabulary;
 using Obratia.Soa.Facility.Transcoder.Model;
-using Obratia.Soa.Facility.Transcoder.Vocabulary;
 using Obratia.Soa.Vocabulary;
 using Stream = Obratia.Soa.Vocabulary.Stream;
 
 namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 {
+    using SubtitleFactory = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory;
+
     /// <summary>
     /// Maps a subtitle service input onto the shared reader model by turning its reader identifier
     /// into a container format value.
@@ -64,135 +64,135 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
             }
             else if (identifier == SubtitleFactory.Mpeg4ContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MPEG4;
+                Format = Obratia.Dib.ContainerFormat.MPEG4;
             }
             else if (identifier == SubtitleFactory.MovContainerReaderIdentifier)
             {
                 // MOV is read with the same MPEG4 format value as MP4.
-                Format = ContainerFormat.MPEG4;
+                Format = Obratia.Dib.ContainerFormat.MPEG4;
             }
             else if (identifier == SubtitleFactory.Mpeg2ProgramContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MPEG2_PS;
+                Format = Obratia.Dib.ContainerFormat.MPEG2_PS;
             }
             else if (identifier == SubtitleFactory.Mpeg2TransportContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MPEG2_TS;
+                Format = Obratia.Dib.ContainerFormat.MPEG2_TS;
             }
             else if (identifier == SubtitleFactory.MxfOp1aContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MXF_OP1A;
+                Format = Obratia.Dib.ContainerFormat.MXF_OP1A;
             }
             else if (identifier == SubtitleFactory.TifoContainerReaderIdentifier)
             {
-                Format = ContainerFormat.TIFO;
+                Format = Obratia.Dib.ContainerFormat.TIFO;
             }
             else if (identifier == SubtitleFactory.AviContainerReaderIdentifier)
             {
-                Format = ContainerFormat.AVI;
+                Format = Obratia.Dib.ContainerFormat.AVI;
             }
             else if (identifier == SubtitleFactory.Y4mContainerReaderIdentifier)
             {
-                Format = ContainerFormat.Y4M;
+                Format = Obratia.Dib.ContainerFormat.Y4M;
             }
             else if (identifier == SubtitleFactory.MxfAs02ContainerReaderIdentifier)
             {
                 // The AS-02 identifier maps to the extended OP1b format, not to OP1a.
-                Format = ContainerFormat.MXF_OP1B_EXT;
+                Format = Obratia.Dib.ContainerFormat.MXF_OP1B_EXT;
             }
             else if (identifier == SubtitleFactory.GxfContainerReaderIdentifier)
             {
-                Format = ContainerFormat.GXF;
+                Format = Obratia.Dib.ContainerFormat.GXF;
             }
             else if (identifier == SubtitleFactory.LxfContainerReaderIdentifier)
             {
-                Format = ContainerFormat.LXF;
+                Format = Obratia.Dib.ContainerFormat.LXF;
             }
             else if (identifier == SubtitleFactory.MxfOpAtomContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MXF_OPATOM;
+                Format = Obratia.Dib.ContainerFormat.MXF_OPATOM;
             }
             else if (identifier == SubtitleFactory.DirectShowContainerReaderIdentifier)
             {
-                Format = ContainerFormat.DirectShow;
+                Format = Obratia.Dib.ContainerFormat.DirectShow;
             }
             else if (identifier == SubtitleFactory.Ac3ContainerReaderIdentifier)
             {
-                Format = ContainerFormat.AC3;
+                Format = Obratia.Dib.ContainerFormat.AC3;
             }
             else if (identifier == SubtitleFactory.WaveContainerReaderIdentifier)
             {
-                Format = ContainerFormat.WAV;
+                Format = Obratia.Dib.ContainerFormat.WAV;
             }
             else if (identifier == SubtitleFactory.DvContainerReaderIdentifier)
             {
-                Format = ContainerFormat.DV;
+                Format = Obratia.Dib.ContainerFormat.DV;
             }
             else if (identifier == SubtitleFactory.Mpeg2ElementaryContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MPEG2_VIDEO;
+                Format = Obratia.Dib.ContainerFormat.MPEG2_VIDEO;
             }
             else if (identifier == SubtitleFactory.PacContainerReaderIdentifier)
             {
-                Format = ContainerFormat.PAC;
+                Format = Obratia.Dib.ContainerFormat.PAC;
             }
             else if (identifier == SubtitleFactory.SccContainerReaderIdentifier)
             {
-                Format = ContainerFormat.SCC;
+                Format = Obratia.Dib.ContainerFormat.SCC;
             }
             else if (identifier == SubtitleFactory.SrtContainerReaderIdentifier)
             {
-                Format = ContainerFormat.SRT;
+                Format = Obratia.Dib.ContainerFormat.SRT;
             }
             else if (identifier == SubtitleFactory.StlContainerReaderIdentifier)
             {
-                Format = ContainerFormat.STL;
+                Format = Obratia.Dib.ContainerFormat.STL;
             }
             else if (identifier == SubtitleFactory.TtmlContainerReaderIdentifier)
             {
-                Format = ContainerFormat.TTML;
+                Format = Obratia.Dib.ContainerFormat.TTML;
             }
             else if (identifier == SubtitleFactory.WebVttContainerReaderIdentifier)
             {
-                Format = ContainerFormat.VTT;
+                Format = Obratia.Dib.ContainerFormat.VTT;
             }
             else if (identifier == SubtitleFactory.MCCContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MCC;
+                Format = Obratia.Dib.ContainerFormat.MCC;
             }
             else if (identifier == SubtitleFactory.LambdaCapContainerReaderIdentifier)
             {
-                Format = ContainerFormat.LambdaCAP;
+                Format = Obratia.Dib.ContainerFormat.LambdaCAP;
             }
             else if (identifier == SubtitleFactory.C890ContainerReaderIdentifier)
             {
-                Format = ContainerFormat.C890;
+                Format = Obratia.Dib.ContainerFormat.C890;
             }
             else if (identifier == LocalGuids.DcpContainerReaderIdentifier)
             {
-                Format = ContainerFormat.DCP_SUBTITLE;
+                Format = Obratia.Dib.ContainerFormat.DCP_SUBTITLE;
             }
             else if (identifier == LocalGuids.DvbContainerReaderIdentifier)
             {
                 // DVB and DVB teletext both map to MPEG2 transport stream, so the format value
                 // alone does not tell them apart from a plain transport stream.
-                Format = ContainerFormat.MPEG2_TS;
+                Format = Obratia.Dib.ContainerFormat.MPEG2_TS;
             }
             else if (identifier == LocalGuids.DvbTeletextContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MPEG2_TS;
+                Format = Obratia.Dib.ContainerFormat.MPEG2_TS;
             }
             else if (identifier == LocalGuids.SpruceContainerReaderIdentifier)
             {
-                Format = ContainerFormat.SSF;
+                Format = Obratia.Dib.ContainerFormat.SSF;
             }
             else if (identifier == LocalGuids.ImfContainerReaderIdentifier)
             {
-                Format = ContainerFormat.MXF_IMF;
+                Format = Obratia.Dib.ContainerFormat.MXF_IMF;
             }
             else if (identifier == LocalGuids.CheetahContainerReaderIdentifier)
             {
-                Format = ContainerFormat.CHEETAH;
+                Format = Obratia.Dib.ContainerFormat.CHEETAH;
             }
             else
             {

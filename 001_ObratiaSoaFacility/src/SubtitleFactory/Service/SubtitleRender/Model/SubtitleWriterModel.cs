@@ -15,6 +15,7 @@ using Obratia.Soa.Vocabulary;
 namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 {
 	using SubtitleFactory = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory;
+	using Media = Obratia.Soa.Vocabulary.Media;
 
 	/// <summary>
 	/// This represents a render for a single output.

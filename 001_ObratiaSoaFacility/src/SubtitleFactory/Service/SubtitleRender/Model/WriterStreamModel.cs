@@ -80,7 +80,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 		/// <summary>
 		/// Pass thru metric functions to the input stream.
 		/// </summary>
-		public EssenceType Essence { get { return (inputStream == null) ? EssenceType.Unknown : inputStream.Essence; } }
+		public EssenceType Essence { get { return (inputStream == null) ? EssenceType.None : inputStream.Essence; } }
 		/// <summary>
 		/// Pass thru metric functions to the input stream.
 		/// </summary>
