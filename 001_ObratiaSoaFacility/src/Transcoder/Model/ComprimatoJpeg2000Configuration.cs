@@ -440,7 +440,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                  if (parameter.Identifier == Vocabulary.ComprimatoJpeg2000PacketProgression)
                 {
                     var value = CodeBookProperty.ComprimatoJpeg2000Compressor.PROGRESSION.PROGRESSION_RES_COMP;
-                    value = EnumUtils.Parse<Capability.ComprimatoJPEG2000PacketProgression>(parameter);
+                    value = (CodeBookProperty.ComprimatoJpeg2000Compressor.PROGRESSION)EnumUtils.Parse<Capability.ComprimatoJPEG2000PacketProgression>(parameter);
                     compressor.SetProperty(CodeBookProperty.ComprimatoJpeg2000Compressor.Progression, (int)value);
                 }
                 else
