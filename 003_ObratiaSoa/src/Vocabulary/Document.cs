@@ -41,7 +41,8 @@ namespace Obratia.Soa.Vocabulary
         }
 
         /// <summary>
-        /// Serializes using the runtime type rather than Document, so derived members are written.
+        /// Serializes using the runtime type rather than Document, so derived members are written,
+        /// under the same default namespace that Deserialize reads.
         /// </summary>
         public virtual void Serialize(XmlWriter writer)
         {
@@ -59,7 +60,7 @@ namespace Obratia.Soa.Vocabulary
                 count++;
                 try
                 {
-                    serializer = new XmlSerializer(type);
+                    serializer = new XmlSerializer(type, "urn:obratia.net:soa:core");
                     succeeded = true;
                 }
                 catch (Exception e)

@@ -121,5 +121,24 @@ namespace Obratia.Soa.Vocabulary
                 OnPropertyChanged("Condition");
             }
         }
+
+        /// <summary>
+        /// A property equals its identifier, or another property with the same identifier, as
+        /// Collection's indexer and duplicate check expect.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (obj is Guid)
+                return identifier == (Guid)obj;
+            Property other = obj as Property;
+            if (other != null)
+                return identifier == other.identifier;
+            return base.Equals(obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return identifier.GetHashCode();
+        }
     }
 }
