@@ -168,7 +168,7 @@ namespace Obratia.Dib
 
         public string GetFormatName()
         {
-            return Tables.NameOf(typeof(ContainerFormat), GetCObjectType()) ?? "Text";
+            return Tables.ContainerName(GetCObjectType());
         }
 
         public Result BeginIndex()
@@ -478,9 +478,11 @@ namespace Obratia.Dib
             return index >= 0 && index < list.Count ? list[index] : null;
         }
 
+        // Ready while the index is open: the next read returns at once, with a sample or, after
+        // the last one, with no sample and end of stream (as the engine reports a finished track).
         private static bool IsReady(TextStream stream)
         {
-            return stream != null && !stream.Ended && stream.Next < stream.Samples.Count;
+            return stream != null && !stream.Ended;
         }
 
         private static Result ReadNext(TextStream stream, out CMediaSample sample)
@@ -557,7 +559,7 @@ namespace Obratia.Dib
 
         public string GetFormatName()
         {
-            return Tables.NameOf(typeof(ContainerFormat), GetCObjectType()) ?? "Text";
+            return Tables.ContainerName(GetCObjectType());
         }
 
         public Result AddVideoMedia(CVideoProperties properties)

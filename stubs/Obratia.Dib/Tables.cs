@@ -15,6 +15,18 @@ namespace Obratia.Dib
             return field == null ? null : field.Name;
         }
 
+        // The display names of the containers whose names the project's writers compare against.
+        public static string ContainerName(uint format)
+        {
+            switch (format)
+            {
+                case ContainerFormat.SCC: return "Scenarist Closed Caption";
+                case ContainerFormat.MCC: return "MacCaption MCC VANC data file";
+                case ContainerFormat.MOV: return "QuickTime Movie";
+                default: return NameOf(typeof(ContainerFormat), format) ?? "Text";
+            }
+        }
+
         public static uint ValueOf(Type table, string name)
         {
             FieldInfo field = table.GetFields(BindingFlags.Public | BindingFlags.Static)

@@ -279,7 +279,8 @@ namespace Obratia.Soa.Facility.Transcoder
                 bufferFormat == VideoFormat.Packed444AYUV_32f ||
                 bufferFormat == VideoFormat.Packed444AYUV_16 ||
                 bufferFormat == VideoFormat.Packed444UYVA ||
-                bufferFormat == VideoFormat.PackedBGRA
+                bufferFormat == VideoFormat.PackedBGRA ||
+                bufferFormat == VideoFormat.PackedRGBA
                 )
             {
                 return true;

@@ -126,14 +126,21 @@ namespace Obratia.Soa.Facility.Transcoder
                     }
                 }
                 // A null dequeued from the main queue marks its end. Any ranges not yet inserted
-                // are flushed, then the null itself is forwarded to end the merge.
+                // are flushed the same way, then the null itself is forwarded to end the merge.
                 metadataSample = metadata.Dequeue();
                 metadataFrameCount++;
                 if (metadataSample == null)
                 {
                     foreach (var ir in sortedRanges)
                     {
-                        ReadInsertRangeMetadata(ir);
+                        if (ir.GenerateMetadata)
+                        {
+                            GenerateMetadata(ir);
+                        }
+                        else
+                        {
+                            ReadInsertRangeMetadata(ir);
+                        }
                     }
                 }
                 mergeMpl.WriteSample(metadataSample);

@@ -99,8 +99,8 @@ namespace Obratia.Soa.Facility.Transcoder
             else
                 parameter.Value = 64;
 
-            // The default is 9000 for every essence, including streams that start at 64.
-            parameter.DefaultValue = 9000;
+            // The default is the starting value of the stream's essence.
+            parameter.DefaultValue = parameter.Value;
             parameter.MinimumValue = 24;
             parameter.MaximumValue = 60000;
             parameter.IncrementValue = 1;

@@ -26,14 +26,14 @@ namespace Obratia.Soa.Facility.Transcoder
                 {
                     aspectRatio = MathUtils.Simplify(aspectRatio);
                 }
-                // AspectHeight takes the numerator and AspectWidth the denominator, so for 16/9
-                // AspectHeight is 16 and AspectWidth is 9.
+                // AspectWidth takes the numerator and AspectHeight the denominator, so for 16/9
+                // AspectWidth is 16 and AspectHeight is 9.
                 summary.Video = new VideoSummary()
                 {
                     Width = new Field<int>(videoProperties.GetWidth()), 
                     Height = new Field<int>(videoProperties.GetHeight()),
-                    AspectHeight = new Field<int>((int)aspectRatio.numerator),
-                    AspectWidth = new Field<int>((int)aspectRatio.denominator),
+                    AspectHeight = new Field<int>((int)aspectRatio.denominator),
+                    AspectWidth = new Field<int>((int)aspectRatio.numerator),
                     Interlaced = new Field<bool>(videoProperties.GetFieldOrder() > CVideoProperties.Progressive),
                     Order = new Field<bool>(videoProperties.GetFieldOrder() == CVideoProperties.UpperFieldFirst),
                     Codec = new Field<string>(videoProperties.GetFormat().ToString()),

@@ -383,7 +383,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 Console.WriteLine("Stream {0}, Timescale {1}, Duration {2}, Elapsed {3}", Name, properties.GetTimeScale(), properties.GetDuration(), elapsed);
 
             // The end-of-stream null write is skipped once a target has reported messages.
-            if (Messages == null)
+            if (Messages == null || Messages.Count == 0)
                 DistributeSample(null);
         }
 

@@ -41,14 +41,12 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             double bRaw = color.B;
             double gRaw = color.G;
             double rRaw = color.R;
-            // The cast to int truncates the weighted sum before scaling, so luma carries 7
-            // fractional bits with the fraction always zero. White (255,255,255) gives 219 * 128 =
-            // 28032.
-            int y = (int)((0.257 * rRaw) + (0.5045 * gRaw) + (0.098 * bRaw)) * 128;
-            // Chroma is scaled by 256 rather than 128, after truncation toward zero. Pure blue
-            // (0,0,255) gives 112 * 256 = 28672, and pure yellow gives -112 * 256 = -28672.
-            int cb = (int)((-0.1483 * rRaw) - (0.2912 * gRaw) + (0.4395 * bRaw)) * 256;
-            int cr = (int)((0.4395 * rRaw) - (0.368 * gRaw) - (0.0715 * bRaw)) * 256;
+            // Studio-range 8-bit values on the 15-bit scale (x128, 7 fractional bits): black
+            // (0,0,0) gives Y 16 * 128 = 2048, white about 235 * 128; pure blue gives Cb about
+            // 112 * 128 = 14336.
+            int y = (int)((16 + (0.257 * rRaw) + (0.5045 * gRaw) + (0.098 * bRaw)) * 128);
+            int cb = (int)(((-0.1483 * rRaw) - (0.2912 * gRaw) + (0.4395 * bRaw)) * 128);
+            int cr = (int)(((0.4395 * rRaw) - (0.368 * gRaw) - (0.0715 * bRaw)) * 128);
 
             // The clamps keep each value inside the short range before the narrowing casts below.
             // Without them a value outside the range would wrap around and change sign.

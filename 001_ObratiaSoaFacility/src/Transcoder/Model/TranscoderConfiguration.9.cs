@@ -170,9 +170,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 					else if (collection.Identifier == Vocabulary.MotionCompensatedCollection)
 					{
 						namedProperties.SetProperty(CodeBookProperty.VplConverter.AutoDetectFrameRateConversion, false);
-						// Unlike the other branches, this passes the enum name as a string, not a
-						// number; numerically MotionCompensated would be 5.
-						namedProperties.SetProperty(CodeBookProperty.VplConverter.UserInterpolationModeChoice, InterpolationMode.MotionCompensated.ToString());
+						// MotionCompensated is 5 in InterpolationMode.
+						namedProperties.SetProperty(CodeBookProperty.VplConverter.UserInterpolationModeChoice, (int)InterpolationMode.MotionCompensated);
 					}
 				}
 			}

@@ -362,15 +362,14 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 if (inputProps.GetWidth() <= 720)
                 {
-                    // The condition is true for any frame rate up to about 25.01, including 23.976
-                    // and 24, not only 25 fps.
-                    if (inputProps.GetFrameRate().ToDouble() - 25 < 0.01)
+                    // 25 fps (625 lines) takes BT.470BG (5); other rates take SMPTE 170M (6).
+                    if (Math.Abs(inputProps.GetFrameRate().ToDouble() - 25) < 0.01)
                     {
-                        colorSpace.matrix_coefficients = (byte)6;
+                        colorSpace.matrix_coefficients = (byte)5;
                     }
                     else
                     {
-                        colorSpace.matrix_coefficients = (byte)5;
+                        colorSpace.matrix_coefficients = (byte)6;
                     }
                 }
                 else if (inputProps.GetWidth() <= 1920)
@@ -392,9 +391,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             // everything in between each get their own set of codes.
             if (inputProps.GetWidth() <= 720)
             {
-                // Same frame-rate test as for the matrix: any rate up to about 25.01 takes the
-                // first branch.
-                if (inputProps.GetFrameRate().ToDouble() - 25 < 0.01)
+                // Same frame-rate test as for the matrix: only 25 fps takes the first branch.
+                if (Math.Abs(inputProps.GetFrameRate().ToDouble() - 25) < 0.01)
                 {
                     colorSpace.color_primaries = (byte)5;
                 }

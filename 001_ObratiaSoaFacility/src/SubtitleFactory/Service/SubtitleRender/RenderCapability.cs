@@ -951,8 +951,8 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
         }
 
         /// <summary>
-        /// The single subtitle transcoder. Its decode stream is added disabled and its encode
-        /// stream enabled.
+        /// The single subtitle transcoder. Its decode and encode streams are numbered as the
+        /// readers' subtitle streams are, and both are enabled.
         /// </summary>
         private Component SubtitleTranscoder()
         {
@@ -974,7 +974,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             {
                 var bytes = SubtitleFactory.Vocabulary.SubtitleFactory.SubtitleStreamX.ToByteArray();
                 bytes[4] = b;
-                AddDataDecodeStream(decode, SubtitleFactory.Vocabulary.SubtitleFactory.SubtitleStreamX, false);
+                AddDataDecodeStream(decode, new Guid(bytes), true);
             }
 
             var encode = new SubtitleFactory.Vocabulary.Encode();
@@ -983,7 +983,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             {
                 var bytes = SubtitleFactory.Vocabulary.SubtitleFactory.SubtitleStreamX.ToByteArray();
                 bytes[4] = b;
-                AddDataEncodeStream(encode, SubtitleFactory.Vocabulary.SubtitleFactory.SubtitleStreamX, true);
+                AddDataEncodeStream(encode, new Guid(bytes), true);
             }
 
             transcoder.Encode = encode;
