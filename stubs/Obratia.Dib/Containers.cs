@@ -335,9 +335,21 @@ namespace Obratia.Dib
             return ReadData(Stream("audio", index), sample);
         }
 
+        // Captions travel in the sample's metadata as well, as they do on video frames.
         public Result ReadSubtitleData(int index, CSubtitleSample sample)
         {
-            return ReadData(Stream("subtitle", index), sample);
+            TextStream stream = Stream("subtitle", index);
+            Result result = ReadData(stream, sample);
+            if (result.Succeeded())
+            {
+                if (sample.GetMetadata() == null)
+                {
+                    sample.SetMetadata(new CMetadata());
+                }
+                string payload = stream.Lines[stream.Samples.IndexOf(sample)].Value;
+                sample.GetMetadata().AddElement(new CMetadataElement(MetadataType.C708, Encoding.UTF8.GetBytes(payload)));
+            }
+            return result;
         }
 
         // A video frame's metadata: its time code and its caption payload.

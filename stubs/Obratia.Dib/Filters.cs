@@ -356,12 +356,17 @@ namespace Obratia.Dib
             return queue;
         }
 
+        protected virtual CMediaProperties OutputFor(CMediaProperties input)
+        {
+            return input.Copy();
+        }
+
         private void RebuildOutputs()
         {
             outputs.Clear();
             foreach (CMediaProperties input in inputs)
             {
-                CMediaProperties output = input.Copy();
+                CMediaProperties output = OutputFor(input);
                 if (outputFormat != 0)
                 {
                     output.SetFormat(outputFormat);
@@ -692,7 +697,9 @@ namespace Obratia.Dib
     // captions, else a video sample.
     public class CMetadataAnalyzer : CMediaFilter
     {
-        private readonly Queue<CMediaSample> results = new Queue<CMediaSample>();
+        // Analysis results stay in the cache; ResetCache rewinds the reading position to the first.
+        private readonly List<CMediaSample> results = new List<CMediaSample>();
+        private int next;
 
         internal CMetadataAnalyzer(uint filterType)
             : base(filterType)
@@ -709,42 +716,54 @@ namespace Obratia.Dib
             return GetInputMedia(0) as CVideoProperties;
         }
 
-        public CVideoProperties GetOutputProperties()
+        // Caption and subtitle outputs are described by subtitle properties, video outputs by
+        // video properties.
+        public CMediaProperties GetOutputProperties()
         {
-            return GetOutputMedia(0) as CVideoProperties;
+            return GetOutputMedia(0);
+        }
+
+        protected override CMediaProperties OutputFor(CMediaProperties input)
+        {
+            return IsSubtitleOutput() ? new CSubtitleProperties(input) : input.Copy();
+        }
+
+        private bool IsSubtitleOutput()
+        {
+            uint format = GetOutputFormat();
+            return Tables.NameOf(typeof(SubtitleFormat), format) != null
+                && format != SubtitleFormat.C608 && format != SubtitleFormat.C708;
         }
 
         public Result WriteSample(CMediaSample sample)
         {
             if (sample != null)
             {
-                results.Enqueue(AsOutputKind(sample));
+                results.Add(AsOutputKind(sample));
             }
             return new ResultOK();
         }
 
         public Result GetAnalysisResult(ref CMediaSample sample)
         {
-            if (results.Count == 0)
+            if (next >= results.Count)
             {
                 sample = null;
                 return new ResultFalse();
             }
-            sample = results.Dequeue();
+            sample = results[next++];
             return new ResultOK();
         }
 
         public Result ResetCache()
         {
-            results.Clear();
+            next = 0;
             return new ResultOK();
         }
 
         private CMediaSample AsOutputKind(CMediaSample sample)
         {
-            uint format = GetOutputFormat();
-            bool subtitle = Tables.NameOf(typeof(SubtitleFormat), format) != null
-                && format != SubtitleFormat.C608 && format != SubtitleFormat.C708;
+            bool subtitle = IsSubtitleOutput();
             if (subtitle && !(sample is CSubtitleSample))
             {
                 return sample.CopyAs(new CSubtitleSample(sample.GetDuration()));

@@ -85,6 +85,7 @@ namespace Obratia.Dib
         private long timeScale;
         private long duration;
         private ushort language;
+        protected long frameDuration;
         private readonly List<CMediaPropertiesExtension> extensions = new List<CMediaPropertiesExtension>();
 
         public CMediaProperties()
@@ -100,8 +101,20 @@ namespace Obratia.Dib
                 timeScale = other.timeScale;
                 duration = other.duration;
                 language = other.language;
+                frameDuration = other.frameDuration;
                 extensions.AddRange(other.extensions);
             }
+        }
+
+        public long GetFrameDuration()
+        {
+            return frameDuration;
+        }
+
+        public Result SetFrameDuration(long frameDuration)
+        {
+            this.frameDuration = frameDuration;
+            return new ResultOK();
         }
 
         public static CMediaProperties Upcast(CMediaProperties properties)
@@ -243,7 +256,6 @@ namespace Obratia.Dib
 
         private int width;
         private int height;
-        private long frameDuration;
         private int fieldOrder;
         private Rational32 pixelAspectRatio = new Rational32(1, 1);
         private byte colorPrimaries = ColorPrimaries_Unspecified;
@@ -264,7 +276,6 @@ namespace Obratia.Dib
             {
                 width = video.width;
                 height = video.height;
-                frameDuration = video.frameDuration;
                 fieldOrder = video.fieldOrder;
                 pixelAspectRatio = video.pixelAspectRatio;
                 colorPrimaries = video.colorPrimaries;
@@ -309,17 +320,6 @@ namespace Obratia.Dib
         public Result SetHeight(int height)
         {
             this.height = height;
-            return new ResultOK();
-        }
-
-        public long GetFrameDuration()
-        {
-            return frameDuration;
-        }
-
-        public Result SetFrameDuration(long frameDuration)
-        {
-            this.frameDuration = frameDuration;
             return new ResultOK();
         }
 

@@ -195,6 +195,7 @@ namespace Obratia.Dib
         public const uint STL = 0x3008;
         public const uint TTML = 0x3009;
         public const uint VTT = 0x300A;
+        public const uint SRT = 0x300B;
     }
 
     public static class ContainerFormat

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Obratia.Dib;
 using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model;
 using Obratia.Soa.Facility.SubtitleFactory.Vocabulary;
 using Obratia.Soa.Facility.Transcoder.Model;
@@ -15,6 +16,22 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
     /// </summary>
     public class Render
     {
+        /// <summary>
+        /// The subtitle format that the transcoder hands to each caption and subtitle writer;
+        /// other writers take the transcoder's rendered output.
+        /// </summary>
+        private static readonly Dictionary<Guid, uint> OutputFormats = new Dictionary<Guid, uint>
+        {
+            { Vocabulary.SubtitleFactory.SccContainerWriterIdentifier, SubtitleFormat.SCC },
+            { Vocabulary.SubtitleFactory.MccContainerWriterIdentifier, SubtitleFormat.MCC },
+            { Vocabulary.SubtitleFactory.SrtContainerWriterIdentifier, SubtitleFormat.SRT },
+            { Vocabulary.SubtitleFactory.TtmlContainerWriterIdentifier, SubtitleFormat.TTML },
+            { Vocabulary.SubtitleFactory.VttContainerWriterIdentifier, SubtitleFormat.VTT },
+            { LocalGuids.EbuStlContainerWriterIdentifier, SubtitleFormat.STL },
+            { Vocabulary.SubtitleFactory.DvbSubContainerWriterIdentifier, SubtitleFormat.DVB },
+            { LocalGuids.DvbTeletextContainerWriterIdentifier, SubtitleFormat.DVBT },
+        };
+
         private readonly Assemble assemble;
         private readonly SubtitleStatus status;
         private readonly List<ReaderModel> readers = new List<ReaderModel>();
@@ -60,6 +77,11 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
                 if (!Succeeded(transcoder, messages))
                 {
                     return false;
+                }
+                uint format;
+                if (output.Writer != null && OutputFormats.TryGetValue(output.Writer.Identifier, out format))
+                {
+                    transcoder.OutputFormat = format;
                 }
                 transcoders.Add(transcoder);
 
@@ -117,10 +139,6 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
                 writer.End(out messages);
                 status.Messages.AddRange(messages);
                 status.Messages.AddRange(writer.StreamMessages ?? new MessageList());
-                if (writer.State == SubtitleRenderState.Error)
-                {
-                    status.State = SubtitleRenderState.Error;
-                }
             }
             foreach (SubtitleTranscoderModel transcoder in transcoders)
             {
@@ -133,14 +151,15 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
                 status.Messages.AddRange(messages);
             }
 
-            status.PercentComplete = writers.Count == 0 ? 0 : writers.Min(w => w.PercentComplete);
             if (status.Messages.Count > 0 || writers.Any(w => w.State != SubtitleRenderState.Success))
             {
                 status.State = SubtitleRenderState.Error;
+                status.PercentComplete = writers.Count == 0 ? 0 : writers.Min(w => w.PercentComplete);
             }
             else
             {
                 status.State = SubtitleRenderState.Success;
+                status.PercentComplete = 100;
             }
         }
 

@@ -206,6 +206,9 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                 }
                 else if (this.subtitleProperties != null)
                 {
+                    // The track's timing is read from video properties in Write.
+                    this.CreateVideoProperties();
+
                     CSubtitleProperties props = new CSubtitleProperties(this.subtitleProperties);
 
                     this.index = this.writerModel.Writer.GetSubtitleMediaCount();
@@ -376,9 +379,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 
                 if (sample == null)
                 {
-                    // Added only once, and only when no summary exists yet. videoProperties is
-                    // used here, so this fails for subtitle-property tracks that have no video
-                    // properties, such as plain subtitle tracks or a null writer.
+                    // Added only once, and only when no summary exists yet.
                     if(this.output.Media.Manifests.GetSummary() == null)
                     {
                         double seconds = this.writerModel.outputDuration;

@@ -562,7 +562,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
             int height = 0;
             if (analyzer != null)
             {
-                CVideoProperties outputProperties = analyzer.GetOutputProperties();
+                CVideoProperties outputProperties = new CVideoProperties(analyzer.GetOutputProperties());
                 framerate = outputProperties.GetFrameRate().ToDouble();
                 dropframe = (Math.Abs(framerate - 29.97) < 0.01) || (Math.Abs(framerate - 59.94) < 0.01);
                 width = outputProperties.GetWidth();
