@@ -7,7 +7,7 @@ using System.Text;
 using System.Threading;
 using Obratia.Dib;
 using Obratia.Soa.Contract;
-using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform.Model;
+using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model;
 using Obratia.Soa.Facility.SubtitleFactory.Vocabulary;
 using Obratia.Soa.Facility.Transcoder;
 using Obratia.Soa.Facility.Transcoder.Model;
@@ -178,7 +178,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
 
         /// <summary>
         /// Runs the whole conform synchronously on the calling thread and signals endEvent whether
-        /// or not any work was done, which releases Run.
+        /// or not any work was done, or an exception ended it, which releases Run.
         /// </summary>
         public void Start()
         {
@@ -187,10 +187,26 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
             {
                 status.State = SubtitleConformState.Running;
 
-                Obratia.Dib.Result result = DoConform();
-                // An exception from DoConform skips both this line and endEvent.Set below, leaving
-                // Run waiting until Shutdown.
+                Obratia.Dib.Result result;
+                try
+                {
+                    result = DoConform();
+                }
+                catch (Exception e)
+                {
+                    // The exception still reaches the caller as a fault; the status keeps it.
+                    status.State = SubtitleConformState.Failed;
+                    status.Messages.Add(e.Message);
+                    status.Completed = DateTime.Now;
+                    endEvent.Set();
+                    throw;
+                }
                 status.State = result.Succeeded() ? SubtitleConformState.Succeeded : SubtitleConformState.Failed;
+                if (result.Succeeded())
+                    status.PercentComplete = 100;
+                else
+                    status.Messages.Add(result.GetDetails());
+                status.Completed = DateTime.Now;
             }
 
             endEvent.Set();
@@ -327,8 +343,8 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     totalFramesPerSecond += writer.FramesPerSecond;
 
                     // Any writer in the Failed state fails the whole job.
-                    ready = ready && (writer.State == SubtitleConformState.Succeeded);
-                    failed = failed || (writer.State == SubtitleConformState.Failed);
+                    ready = ready && (writer.State == SubtitleRenderState.Success);
+                    failed = failed || (writer.State == SubtitleRenderState.Error);
                 }
 
                 foreach (ReaderModel reader in readers)
@@ -565,12 +581,11 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
         #region IProcessIsolation methods
 
         /// <summary>
-        /// Returns the managed thread id of the calling thread, not the operating-system process
-        /// id.
+        /// Returns the operating-system id of the service process.
         /// </summary>
         public int GetProcessId()
         {
-            return Thread.CurrentThread.ManagedThreadId;
+            return System.Diagnostics.Process.GetCurrentProcess().Id;
         }
 
         // -----------------------------------------------------------------------------
@@ -607,9 +622,11 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
             Rational64 cacheFrameRate = null;
             bool cacheDropFrame;
 
-            // The result of ConformCML is not checked; if it returns an error before building a
-            // sequence, the caches stay null and the frame rate stays at its 30000/1001 default.
-            ConformCML(cml, path, out seqUltCache,out seqSubtitleCache, out cacheFrameRate, out cacheDropFrame);
+            // A failed ConformCML ends the job: its caches would be null, or hold only the segments
+            // before the one that failed.
+            Obratia.Dib.Result cmlResult = ConformCML(cml, path, out seqUltCache,out seqSubtitleCache, out cacheFrameRate, out cacheDropFrame);
+            if (cmlResult.Failed())
+                return cmlResult;
 
             foreach (var outputRecord in outputs)
             {
@@ -752,7 +769,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
 			        scc_writer.EndIndex();
 
                 }
-                else if (outputRecord.Writer.Identifier == LocalGuids.ConformMccContainerWriterIdentifier)
+                else if (outputRecord.Writer.Identifier == Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory.ConformMccContainerWriterIdentifier)
                 {
                     // MCC keeps the sequence's drop-frame setting and the snapped output rate,
                     // unlike SCC.
@@ -792,7 +809,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     scc_writer.WriteVideoSample(0, (CVideoSample)null);
 			        scc_writer.EndIndex();
                 }
-                else if (outputRecord.Writer.Identifier == LocalGuids.ConformImscContainerWriterIdentifier)
+                else if (outputRecord.Writer.Identifier == Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory.ConformImscContainerWriterIdentifier)
                 {
                 CCiem outputCiem = null;
                     CreateOutputCiem(SubtitleFormat.TTML, 
