@@ -9,7 +9,7 @@ namespace Obratia.Soa.Vocabulary
     /// an optional condition reference.
     /// </summary>
     [Serializable]
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     public class BindableField<T> : Value, IBindableValue
     {
         public BindableField() : base(){ }
@@ -82,7 +82,7 @@ namespace Obratia.Soa.Vocabulary
         /// </summary>
         private GuidField condition;
         [DataMember]
-        [XmlElement(ElementName = "ConditionReference", Namespace = "urn:vendor.example:soa:core")]
+        [XmlElement(ElementName = "ConditionReference", Namespace = "urn:obratia.net:soa:core")]
         public GuidField Condition
         {
             get { return condition; }

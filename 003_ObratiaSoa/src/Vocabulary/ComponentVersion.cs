@@ -36,14 +36,14 @@ namespace Obratia.Soa.Vocabulary
         }
 
 
-        [XmlAttribute("id", Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute("id", Namespace = "urn:obratia.net:soa:core")]
         public string ComponentPacId
         {
             get { return componentPacId; }
             set { componentPacId = value; }
         }
 
-        [XmlAttribute("version", Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute("version", Namespace = "urn:obratia.net:soa:core")]
         public string Version
         {
             get { return version; }

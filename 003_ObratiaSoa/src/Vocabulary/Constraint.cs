@@ -9,7 +9,7 @@ namespace Obratia.Soa.Vocabulary
     /// the parent, so they throw while Parent is null.
     /// </summary>
     [Serializable]
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     [KnownType(typeof(Value))]
     public class Constraint : Value
     {

@@ -9,7 +9,7 @@ namespace Obratia.Soa.Vocabulary
     /// type check is part of it.
     /// </summary>
     [Serializable]
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     public class Field<T> : Value
     {
         /// <summary>

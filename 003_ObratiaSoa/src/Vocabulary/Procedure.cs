@@ -12,7 +12,7 @@ namespace Obratia.Soa.Vocabulary
 	/// work that the domain provides
 	/// </summary>
 	[Serializable]
-	[ DataContract ( Namespace = "http://vantage-sdk.example/2010/07" )]
+	[ DataContract ( Namespace = "http://Obratia.Vantage.Sdk/2010/07" )]
 	[ KnownType ( typeof( ConditionList ))]
 	[XmlRoot ( "Procedure", Namespace = Schema.VANTAGE_URI )]
     public partial class Procedure : Unique, IVersionable

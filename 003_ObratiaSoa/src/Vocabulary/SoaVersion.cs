@@ -7,7 +7,7 @@ namespace Obratia.Soa.Vocabulary
     /// This class represents the version of the overall Soa system.
     /// </summary>
     [Serializable]
-    [XmlRoot("SoaVersion", Namespace = "urn:vendor.example:soa:core")]
+    [XmlRoot("SoaVersion", Namespace = "urn:obratia.net:soa:core")]
     public class SoaVersion : Document
     {
         /// <summary>

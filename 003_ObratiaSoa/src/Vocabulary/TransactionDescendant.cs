@@ -8,7 +8,7 @@ using Obratia.Soa.Constants;
 namespace Obratia.Soa.Vocabulary
 {
     [Serializable]
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     [ KnownType ( typeof( List<Guid> ))]
     [ XmlRoot ( "Descendants" , Namespace=Schema.VANTAGE_URI)]
     public partial class TransactionDescendant : Document

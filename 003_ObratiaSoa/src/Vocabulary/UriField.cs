@@ -8,7 +8,7 @@ namespace Obratia.Soa.Vocabulary
     /// This class declares a <see cref="Uri"/> whose value can be further constrained by a <see cref="ConstraintReference"/>.
     /// </summary>
     [Serializable]
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     [KnownType(typeof(BindableField<Uri>))]
     public class UriField : BindableField<Uri>
     {

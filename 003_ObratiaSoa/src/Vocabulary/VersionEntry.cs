@@ -9,7 +9,7 @@ namespace Obratia.Soa.Vocabulary
     /// One on these is defined per Soa.dll object.
     /// </summary>
     [Serializable]
-    [XmlRoot("Entry", Namespace = "urn:vendor.example:soa:core")]
+    [XmlRoot("Entry", Namespace = "urn:obratia.net:soa:core")]
     public class VersionEntry : Document
     {
         private string name = string.Empty;
@@ -34,7 +34,7 @@ namespace Obratia.Soa.Vocabulary
             this.identifier = identifier;
         }
 
-        [XmlAttribute("name", Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute("name", Namespace = "urn:obratia.net:soa:core")]
         public string Name
         {
             get
@@ -47,7 +47,7 @@ namespace Obratia.Soa.Vocabulary
             }
         }
 
-        [XmlAttribute("version", Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute("version", Namespace = "urn:obratia.net:soa:core")]
         public string Version
         {
             get
@@ -60,7 +60,7 @@ namespace Obratia.Soa.Vocabulary
             }
         }
 
-        [XmlElement("Entry", Namespace = "urn:vendor.example:soa:core")]
+        [XmlElement("Entry", Namespace = "urn:obratia.net:soa:core")]
         public List<VersionEntry> Children
         {
             get

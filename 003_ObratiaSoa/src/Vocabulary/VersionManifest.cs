@@ -12,7 +12,7 @@ namespace Obratia.Soa.Vocabulary
     /// <see cref="VersionManifest"/>s form a collection of multiple versions.
     /// </summary>
     [Serializable]
-    [XmlRoot("VersionManifest", Namespace = "urn:vendor.example:soa:core")]
+    [XmlRoot("VersionManifest", Namespace = "urn:obratia.net:soa:core")]
     public class VersionManifest : Document, IVersionable
     {
         /// <summary>
@@ -48,7 +48,7 @@ namespace Obratia.Soa.Vocabulary
         /// </summary>
         readonly string MySoaVersion = VantageVersion.CurrentVantageVersion();
 
-        [XmlAttribute("machine", Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute("machine", Namespace = "urn:obratia.net:soa:core")]
         public string Machine
         {
             get
@@ -61,7 +61,7 @@ namespace Obratia.Soa.Vocabulary
             }
         }
 
-        [XmlElement("Entry", Namespace = "urn:vendor.example:soa:core")]
+        [XmlElement("Entry", Namespace = "urn:obratia.net:soa:core")]
         public List<VersionEntry> Children
         {
             get
@@ -93,7 +93,7 @@ namespace Obratia.Soa.Vocabulary
             return null;
         }
 
-        [XmlElement("Version", Namespace = "urn:vendor.example:soa:core")]
+        [XmlElement("Version", Namespace = "urn:obratia.net:soa:core")]
         public ComponentVersion Version
         {
             get

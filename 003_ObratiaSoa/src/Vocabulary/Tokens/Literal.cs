@@ -6,7 +6,7 @@ namespace Obratia.Soa.Vocabulary.Tokens
     /// <summary>
     /// A <see cref="string"/> that represents an arbitrary value that might be included in a <see cref="PathName"/>.
     /// </summary>
-    [DataContract(Namespace = "http://vantage-sdk.example/2010/07")]
+    [DataContract(Namespace = "http://Obratia.Vantage.Sdk/2010/07")]
     public class Literal : Token
     {
         public Literal() : this((ITokenFormatProvider)null){}

@@ -143,7 +143,7 @@ namespace Obratia.Soa.Vocabulary.Tokens
             }
         }
 
-        [XmlAttribute(Namespace = "urn:vendor.example:soa:core")]
+        [XmlAttribute(Namespace = "urn:obratia.net:soa:core")]
         public string StringName
         {
             get { return stringName; }
