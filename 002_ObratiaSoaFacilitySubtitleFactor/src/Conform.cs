@@ -1424,7 +1424,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     {
                         // The SMPTE approx process of timecode does not handle composite rates.
                         // This code goes from base frames to hours, minutes seconds, subframes then back again.
-                        int hrs = (int) Math.Round(head.GetTime() / head.GetTimeScale() / 3600.0);
+                        int hrs = (int) Math.Floor(head.GetTime() / head.GetTimeScale() / 3600.0);
                         long hrFrames = hrs * 3600 * head.GetTimeScale();
                         long sourceHrFrames = hrs * 3600 * cmlSource.GetSubtitleFrameRate().numerator;
                         // subFrame = BaseFrame * CaptionRateNumerator / CaptionRateTimescale;
