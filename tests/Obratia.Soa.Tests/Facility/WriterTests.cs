@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using Obratia.Dib;
+using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model;
+using Obratia.Soa.Facility.Transcoder.Model;
+using Obratia.Soa.Vocabulary;
+using Xunit;
+using Output = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Output;
+using Stream = Obratia.Soa.Vocabulary.Stream;
+using Writer = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Writer;
+
+namespace Obratia.Soa.Tests.Facility
+{
+    // F4: write a container from stream models with the container's parameters.
+    public class WriterTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "f4-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+
+        public WriterTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        static Container SubtitleContainer()
+        {
+            // The first subtitle stream, numbered as the readers number theirs.
+            var bytes = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory.SubtitleStreamX.ToByteArray();
+            bytes[4] = 1;
+            var container = new Container();
+            container.Streams.Add(new Stream { Identifier = new Guid(bytes), Name = "Subtitle 1", Essence = EssenceType.Subtitle, Enabled = true });
+            return container;
+        }
+
+        [Fact]
+        public void F4_ContainerWriterWritesItsStreamsWithTheContainersParameters()
+        {
+            System.IO.File.WriteAllText(dir + "in.txt", "format=SCC\ntimecode=01:00:00;00\n01:00:00;00\tHELLO\n01:00:01;00\tWORLD\n");
+            var input = new Obratia.Soa.Vocabulary.Media();
+            var inputFile = new Obratia.Soa.Vocabulary.File();
+            inputFile.SetLocation(new Uri(dir + "in.txt"));
+            input.Files.Add(inputFile);
+            MessageList messages;
+            ReaderModel reader = ReaderModel.Create(ContainerFormat.SCC, input, SubtitleContainer(), TranscoderType.Subtitle, out messages);
+
+            Container container = SubtitleContainer();
+            var advanced = new Collection { Identifier = LibraryVocabulary.GuiAdvancedSettingsCollection };
+            advanced.Parameters.Add(new Parameter(LibraryVocabulary.TransportIDParam, typeof(int)) { Value = 7 });
+            var selection = new Selection();
+            selection.Collections.Add(advanced);
+            selection.Collection = advanced.Identifier;
+            container.Selections.Add(selection);
+            var output = new Output
+            {
+                Writer = new Writer { Identifier = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory.SrtContainerWriterIdentifier, Container = container },
+                Media = new Obratia.Soa.Vocabulary.Media { Location = new UriField(new Uri(dir)) }
+            };
+            output.Media.Files.Add(new Obratia.Soa.Vocabulary.File { Location = new UriField(new Uri("out.srt", UriKind.Relative)) });
+
+            var writer = (ContainerWriterModel)SubtitleWriterModel.Create(output, uint.MaxValue, null, out messages);
+            writer.Attach(new IStreamSource[] { reader });
+            Assert.True(reader.Configure());
+            writer.Start(out messages);
+            Assert.Empty(messages);
+            int transportId;
+            writer.Writer.GetProperty(ContainerProperty.ManzanitaContainerWriter.Id, out transportId);
+            Assert.Equal(7, transportId);
+            Assert.All(reader.Start(out messages), t => Assert.True(t.Join(10000)));
+            writer.End(out messages);
+            reader.End(out messages);
+
+            Assert.Empty(messages);
+            Assert.Equal(Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleRenderState.Success, writer.State);
+            Assert.Equal(new[] { "01:00:00;00\tHELLO", "01:00:01;00\tWORLD" },
+                System.IO.File.ReadAllLines(dir + "out.srt").Where(l => l.Contains("\t")));
+        }
+    }
+}
