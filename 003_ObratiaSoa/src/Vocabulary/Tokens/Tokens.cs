@@ -9,6 +9,7 @@ namespace Obratia.Soa.Vocabulary.Tokens
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Text;
+    using TypeCode = Obratia.Soa.Vocabulary.TypeCode;
 
     public class Date : Token
     {
