@@ -5,13 +5,13 @@ using System.Linq;
 
 namespace Obratia.Dib
 {
-    // A filter keeps the properties set on it, takes its input media, and hands every sample
-    // written to input i back, unchanged, from output i. A null sample marks the end of the stream.
-    public class CMediaFilter : CObject, IProperties
+    // A filter is a property bag that keeps the properties set on it; it takes its input media and
+    // hands every sample written to input i back, unchanged, from output i. A null sample marks the
+    // end of the stream.
+    public class CMediaFilter : CProperties
     {
         public delegate int GetInputSample(IntPtr outputSample, int index, IntPtr context1, IntPtr context2);
 
-        internal readonly PropertyStore store = new PropertyStore();
         private readonly uint filterType;
         private readonly List<CMediaProperties> inputs = new List<CMediaProperties>();
         private readonly List<CMediaProperties> outputs = new List<CMediaProperties>();
@@ -31,171 +31,6 @@ namespace Obratia.Dib
         public override uint GetCObjectType()
         {
             return filterType;
-        }
-
-        public Result SetProperty(PropertyName name, bool value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, byte value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, short value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, ushort value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, int value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, uint value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, long value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, ulong value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, float value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, double value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, string value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, CString value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, CVariant value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, CVariantArray value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, CProperties value)
-        {
-            return store.Set(name, value);
-        }
-
-        public Result SetProperty(PropertyName name, CByteArray value)
-        {
-            return store.Set(name, value);
-        }
-
-        public CVariant GetProperty(PropertyName name)
-        {
-            return store.Get(name);
-        }
-
-        public Result GetProperty(PropertyName name, out CString value)
-        {
-            return store.Get(name, CVariant.AsCString, out value);
-        }
-
-        public Result GetProperty(PropertyName name, out int value)
-        {
-            return store.Get(name, CVariant.AsInt32, out value);
-        }
-
-        public Result GetProperty(PropertyName name, out CVariant value)
-        {
-            return store.Get(name, CVariant.AsVariant, out value);
-        }
-
-        public Result GetProperty(PropertyName name, ref bool value)
-        {
-            bool found;
-            Result result = store.Get(name, CVariant.AsBoolean, out found);
-            if (result.Succeeded())
-            {
-                value = found;
-            }
-            return result;
-        }
-
-        public Result GetProperty(PropertyName name, ref double value)
-        {
-            double found;
-            Result result = store.Get(name, CVariant.AsDouble, out found);
-            if (result.Succeeded())
-            {
-                value = found;
-            }
-            return result;
-        }
-
-        public Result GetProperty(PropertyName name, ref uint value)
-        {
-            uint found;
-            Result result = store.Get(name, CVariant.AsUInt32, out found);
-            if (result.Succeeded())
-            {
-                value = found;
-            }
-            return result;
-        }
-
-        public Result GetProperty(PropertyName name, ref float value)
-        {
-            float found;
-            Result result = store.Get(name, CVariant.AsFloat, out found);
-            if (result.Succeeded())
-            {
-                value = found;
-            }
-            return result;
-        }
-
-        public Result GetProperty(PropertyName name, ref long value)
-        {
-            long found;
-            Result result = store.Get(name, CVariant.AsInt64, out found);
-            if (result.Succeeded())
-            {
-                value = found;
-            }
-            return result;
-        }
-
-        public Result SetProperties(CProperties properties)
-        {
-            if (properties == null)
-            {
-                return new ResultNullPointer("properties");
-            }
-            store.Merge(properties.store);
-            return new ResultOK();
         }
 
         public Result AddInputMedia(CMediaProperties properties)
