@@ -282,6 +282,11 @@ namespace Obratia.Dib
                 GetProperty(CodeBookProperty.CiemAnalyzer.CaptionRippleTimecode, ref ripple);
                 startFrame = (long)Math.Round(ripple * framesPerSecond);
             }
+            else
+            {
+                // StartFrame counts frames of the rate given with SetFrameRate.
+                startFrame = (long)Math.Round((double)startFrame * rate.numerator * frameRate.denominator / ((double)rate.denominator * frameRate.numerator));
+            }
             bool dropFrame = OutputDropFrame(rate);
             bool captions = format == SubtitleFormat.C608 || format == SubtitleFormat.C708
                 || format == SubtitleFormat.SCC || format == SubtitleFormat.MCC;

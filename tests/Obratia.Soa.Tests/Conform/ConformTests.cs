@@ -96,6 +96,24 @@ namespace Obratia.Soa.Tests.Conform
         }
 
         [Fact]
+        public void S2_AnSccConformOfA25FpsSourceStartsAtTheSequenceStart()
+        {
+            using (var service = new ConformService())
+            {
+                // Source A's captions at 25 fps, B's left at 29.97: the SCC leaves at 29.97 drop
+                // frame from 01:00:00;00 like the other outputs.
+                string clipA = service.Dir + "clipA.scc.txt";
+                System.IO.File.WriteAllText(clipA, System.IO.File.ReadAllText(clipA)
+                    .Replace("framerate=30000/1001", "framerate=25/1").Replace(';', ':'));
+
+                Run(service, service.Composition());
+
+                Assert.Equal(SubtitleConformState.Succeeded, service.Status().State);
+                Assert.Equal(Expected, Samples(service.Dir + "out/conformed.scc.txt"));
+            }
+        }
+
+        [Fact]
         public void S2_AnUnknownWriterReachesTheHostAsAnErrorAndTheServiceStillShutsDown()
         {
             using (var service = new ConformService())
