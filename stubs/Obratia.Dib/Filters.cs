@@ -54,11 +54,6 @@ namespace Obratia.Dib
             return index >= 0 && index < inputs.Count ? inputs[index] : null;
         }
 
-        public int GetOutputMediaCount()
-        {
-            return outputs.Count;
-        }
-
         public CMediaProperties GetOutputMedia(int index)
         {
             return index >= 0 && index < outputs.Count ? outputs[index] : null;
@@ -232,11 +227,6 @@ namespace Obratia.Dib
             return SetInput(properties);
         }
 
-        public CVideoProperties GetInputProperties()
-        {
-            return GetInputMedia(0) as CVideoProperties;
-        }
-
         public Result WriteSample(CVideoSample sample)
         {
             return WriteSample(0, sample);
@@ -370,16 +360,6 @@ namespace Obratia.Dib
         {
             return GetOutputMedia(0) as CAudioProperties;
         }
-
-        public Result WriteSample(CAudioSample sample)
-        {
-            return WriteSample(0, sample);
-        }
-
-        public Result ReadSample(out CAudioSample sample)
-        {
-            return ReadTyped(0, out sample);
-        }
     }
 
     public class CAudioFanInConverter : CAudioConverter
@@ -405,16 +385,6 @@ namespace Obratia.Dib
         internal CAudioCompressor(uint filterType)
             : base(filterType)
         {
-        }
-
-        public Result SetInputProperties(CAudioProperties properties)
-        {
-            return SetInput(properties);
-        }
-
-        public CAudioProperties GetOutputProperties()
-        {
-            return GetOutputMedia(0) as CAudioProperties;
         }
 
         public Result WriteSample(CAudioSample sample)
@@ -628,11 +598,6 @@ namespace Obratia.Dib
             this.items = items;
         }
 
-        public int GetCount()
-        {
-            return items.Count;
-        }
-
         public CVideoDecompressor Get(int index)
         {
             return index >= 0 && index < items.Count ? items[index] : null;
@@ -646,11 +611,6 @@ namespace Obratia.Dib
         internal CAudioDecompressorList(List<CAudioDecompressor> items)
         {
             this.items = items;
-        }
-
-        public int GetCount()
-        {
-            return items.Count;
         }
 
         public CAudioDecompressor Get(int index)

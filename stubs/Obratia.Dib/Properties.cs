@@ -22,53 +22,13 @@ namespace Obratia.Dib
     {
         Result SetProperty(PropertyName name, bool value);
 
-        Result SetProperty(PropertyName name, byte value);
-
-        Result SetProperty(PropertyName name, short value);
-
-        Result SetProperty(PropertyName name, ushort value);
-
         Result SetProperty(PropertyName name, int value);
-
-        Result SetProperty(PropertyName name, uint value);
 
         Result SetProperty(PropertyName name, long value);
 
-        Result SetProperty(PropertyName name, ulong value);
-
-        Result SetProperty(PropertyName name, float value);
-
-        Result SetProperty(PropertyName name, double value);
-
         Result SetProperty(PropertyName name, string value);
 
-        Result SetProperty(PropertyName name, CString value);
-
         Result SetProperty(PropertyName name, CVariant value);
-
-        Result SetProperty(PropertyName name, CVariantArray value);
-
-        Result SetProperty(PropertyName name, CProperties value);
-
-        Result SetProperty(PropertyName name, CByteArray value);
-
-        CVariant GetProperty(PropertyName name);
-
-        Result GetProperty(PropertyName name, out CString value);
-
-        Result GetProperty(PropertyName name, out int value);
-
-        Result GetProperty(PropertyName name, out CVariant value);
-
-        Result GetProperty(PropertyName name, ref bool value);
-
-        Result GetProperty(PropertyName name, ref double value);
-
-        Result GetProperty(PropertyName name, ref uint value);
-
-        Result GetProperty(PropertyName name, ref float value);
-
-        Result GetProperty(PropertyName name, ref long value);
     }
 
     public class PropertyName
@@ -131,17 +91,6 @@ namespace Obratia.Dib
         public IList<string> Keys
         {
             get { return keys; }
-        }
-
-        public bool Contains(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public object Raw(string key)
-        {
-            object value;
-            return values.TryGetValue(key, out value) ? value : null;
         }
 
         public void Put(string key, object value)
@@ -349,10 +298,6 @@ namespace Obratia.Dib
 
         private readonly object value;
         private readonly string description;
-
-        public CVariant()
-        {
-        }
 
         public CVariant(CProperties value)
         {

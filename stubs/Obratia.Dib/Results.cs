@@ -59,11 +59,6 @@ namespace Obratia.Dib
             : base(Type, true, "OK", null)
         {
         }
-
-        public ResultOK(string details)
-            : base(Type, true, "OK", details)
-        {
-        }
     }
 
     public class ResultFalse : Result
@@ -72,11 +67,6 @@ namespace Obratia.Dib
 
         public ResultFalse()
             : base(Type, true, "False", null)
-        {
-        }
-
-        public ResultFalse(string details)
-            : base(Type, true, "False", details)
         {
         }
     }
@@ -104,21 +94,11 @@ namespace Obratia.Dib
             : base(Type, true, "End of stream", null)
         {
         }
-
-        public ResultEndOfStream(string details)
-            : base(Type, true, "End of stream", details)
-        {
-        }
     }
 
     public class ResultInvalidOperation : Result
     {
         public const int Type = -2;
-
-        public ResultInvalidOperation()
-            : base(Type, false, "Invalid operation", null)
-        {
-        }
 
         public ResultInvalidOperation(string details)
             : base(Type, false, "Invalid operation", details)
@@ -134,11 +114,6 @@ namespace Obratia.Dib
             : base(Type, false, "Unexpected", null)
         {
         }
-
-        public ResultUnexpected(string details)
-            : base(Type, false, "Unexpected", details)
-        {
-        }
     }
 
     public class ResultNotSupported : Result
@@ -147,11 +122,6 @@ namespace Obratia.Dib
 
         public ResultNotSupported()
             : base(Type, false, "Not supported", null)
-        {
-        }
-
-        public ResultNotSupported(string details)
-            : base(Type, false, "Not supported", details)
         {
         }
     }
@@ -177,11 +147,6 @@ namespace Obratia.Dib
 
         public ResultNotImplemented()
             : base(Type, false, "Not implemented", null)
-        {
-        }
-
-        public ResultNotImplemented(string details)
-            : base(Type, false, "Not implemented", details)
         {
         }
     }

@@ -527,8 +527,6 @@ namespace Obratia.Dib
     public class CVideoSample : CMediaSample
     {
         public const int I = 1;
-        public const int P = 2;
-        public const int B = 3;
 
         private readonly int pictureType;
         private readonly long compositionOffset;

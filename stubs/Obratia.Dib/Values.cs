@@ -8,11 +8,6 @@ namespace Obratia.Dib
         public long numerator;
         public long denominator;
 
-        public Rational64()
-        {
-            denominator = 1;
-        }
-
         public Rational64(long numerator, long denominator)
         {
             this.numerator = numerator;
@@ -55,7 +50,7 @@ namespace Obratia.Dib
         }
     }
 
-    public struct Rational32 : IEquatable<Rational32>
+    public struct Rational32
     {
         public int numerator;
         public int denominator;
@@ -66,105 +61,25 @@ namespace Obratia.Dib
             this.denominator = denominator;
         }
 
-        public double ToDouble()
-        {
-            return denominator == 0 ? 0.0 : (double)numerator / denominator;
-        }
-
-        public bool Equals(Rational32 other)
-        {
-            return numerator == other.numerator && denominator == other.denominator;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Rational32 && Equals((Rational32)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return numerator * 31 + denominator;
-        }
-
-        public static bool operator ==(Rational32 a, Rational32 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Rational32 a, Rational32 b)
-        {
-            return !a.Equals(b);
-        }
-
         public override string ToString()
         {
             return numerator + "/" + denominator;
         }
     }
 
-    public struct PointU16 : IEquatable<PointU16>
+    public struct PointU16
     {
         public ushort x;
         public ushort y;
-
-        public bool Equals(PointU16 other)
-        {
-            return x == other.x && y == other.y;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is PointU16 && Equals((PointU16)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return (x << 16) | y;
-        }
-
-        public static bool operator ==(PointU16 a, PointU16 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(PointU16 a, PointU16 b)
-        {
-            return !a.Equals(b);
-        }
     }
 
-    public struct RangeU32 : IEquatable<RangeU32>
+    public struct RangeU32
     {
         public uint lower;
         public uint upper;
-
-        public bool Equals(RangeU32 other)
-        {
-            return lower == other.lower && upper == other.upper;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is RangeU32 && Equals((RangeU32)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return (int)(lower * 31 + upper);
-        }
-
-        public static bool operator ==(RangeU32 a, RangeU32 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(RangeU32 a, RangeU32 b)
-        {
-            return !a.Equals(b);
-        }
     }
 
-    public struct Range32 : IEquatable<Range32>
+    public struct Range32
     {
         public int lower;
         public int upper;
@@ -174,34 +89,9 @@ namespace Obratia.Dib
             this.lower = lower;
             this.upper = upper;
         }
-
-        public bool Equals(Range32 other)
-        {
-            return lower == other.lower && upper == other.upper;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Range32 && Equals((Range32)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return lower * 31 + upper;
-        }
-
-        public static bool operator ==(Range32 a, Range32 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Range32 a, Range32 b)
-        {
-            return !a.Equals(b);
-        }
     }
 
-    public struct Area32 : IEquatable<Area32>
+    public struct Area32
     {
         public int width;
         public int height;
@@ -211,34 +101,9 @@ namespace Obratia.Dib
             this.width = width;
             this.height = height;
         }
-
-        public bool Equals(Area32 other)
-        {
-            return width == other.width && height == other.height;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Area32 && Equals((Area32)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return width * 31 + height;
-        }
-
-        public static bool operator ==(Area32 a, Area32 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Area32 a, Area32 b)
-        {
-            return !a.Equals(b);
-        }
     }
 
-    public struct Rectangle32 : IEquatable<Rectangle32>
+    public struct Rectangle32
     {
         public int top;
         public int bottom;
@@ -251,31 +116,6 @@ namespace Obratia.Dib
             this.bottom = bottom;
             this.left = left;
             this.right = right;
-        }
-
-        public bool Equals(Rectangle32 other)
-        {
-            return top == other.top && left == other.left && bottom == other.bottom && right == other.right;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Rectangle32 && Equals((Rectangle32)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return ((top * 31 + left) * 31 + bottom) * 31 + right;
-        }
-
-        public static bool operator ==(Rectangle32 a, Rectangle32 b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(Rectangle32 a, Rectangle32 b)
-        {
-            return !a.Equals(b);
         }
     }
 
