@@ -24,7 +24,7 @@ namespace Obratia.Soa.Facility.Transcoder
             var filter = new Filter
             {
                 Identifier = Vocabulary.AfdFilterIdentifier,
-                Essence = EssenceType.Subtitle,
+                Essence = EssenceType.Metadata,
                 Name = "Active Format Description",
                 Description = "Allows specifying of the Active Format Description (AFD) profile.",
                 Order = order++

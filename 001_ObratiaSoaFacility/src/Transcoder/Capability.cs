@@ -55,6 +55,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Category = category.Identifier,
                 Description = description,
                 Value = value,
+                DefaultValue = defaultValue,
                 MinimumValue = minValue,
                 MaximumValue = maxValue,
                 IncrementValue = incValue,

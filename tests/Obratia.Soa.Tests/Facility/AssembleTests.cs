@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Obratia.Dib;
 using Obratia.Soa.Facility.Transcoder;
@@ -10,7 +12,7 @@ using Xunit;
 
 namespace Obratia.Soa.Tests.Facility
 {
-    // F8: insert metadata for matte ranges; F9: keyframe thumbnails.
+    // F8: insert metadata for matte ranges, map audio channels; F9: keyframe thumbnails.
     public class AssembleTests
     {
         static CVideoProperties Video(uint format)
@@ -60,6 +62,19 @@ namespace Obratia.Soa.Tests.Facility
             });
             Assert.True(read.Wait(10000), "the inserter never ended the merge");
             Assert.Equal(2 + 3, read.Result);
+        }
+
+        [Fact]
+        public void F8_AudioChannelsWrapAtTheSourceChannelCount()
+        {
+            var source = new CAudioProperties();
+            source.SetChannels(2);
+            var target = new CAudioProperties();
+            target.SetChannels(6);
+            var mix = (CAudioConverter)typeof(AudioAssembleProcessor).GetField("mixConverter", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(new AudioAssembleProcessor(source, target));
+            Assert.Equal(new[] { 1, 2, 1, 2, 1, 2 },
+                Enumerable.Range(0, 6).Select(i => mix.GetProperty(CodeBookProperty.AudioConverter.GetChannelLabel(i)).ToInt32()));
         }
 
         [Fact]

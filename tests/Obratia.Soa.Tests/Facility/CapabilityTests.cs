@@ -58,5 +58,21 @@ namespace Obratia.Soa.Tests.Facility
             parameter.SetValue("Avoid Visual Artifacts (smooth)");
             Assert.Equal(Capability.LanczosSensitivity.Smooth, parameter.Parse<Capability.LanczosSensitivity>());
         }
+
+        class Builders : Capability
+        {
+            public static Collection Hdr() { var c = new Collection(); AddStaticHdrMetadata(c, 0); return c; }
+
+            public static Filter Afd() { int order = 0; return CreateAfdProcessingFilter(ref order); }
+        }
+
+        [Fact]
+        public void F11_HdrLimitsKeepTheirDefaultsAndTheAfdFilterIsMetadata()
+        {
+            var hdr = Builders.Hdr();
+            Assert.Equal(0, hdr.Parameters.First(p => p.Identifier == Ids.HdrMetadataMaxCLL).DefaultValue);
+            Assert.Equal(0.0, hdr.Parameters.First(p => p.Identifier == Ids.HdrMetadataMaxMasterLuminance).DefaultValue);
+            Assert.Equal(EssenceType.Metadata, Builders.Afd().Essence);
+        }
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using Obratia.Dib;
 using Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model;
 using Obratia.Soa.Facility.Transcoder.Model;
@@ -9,6 +12,7 @@ using Xunit;
 using Output = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Output;
 using Stream = Obratia.Soa.Vocabulary.Stream;
 using Writer = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Writer;
+using Ids = Obratia.Soa.Facility.Transcoder.Vocabulary;
 
 namespace Obratia.Soa.Tests.Facility
 {
@@ -72,6 +76,35 @@ namespace Obratia.Soa.Tests.Facility
             Assert.Equal(Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleRenderState.Success, writer.State);
             Assert.Equal(new[] { "01:00:00;00\tHELLO", "01:00:01;00\tWORLD" },
                 System.IO.File.ReadAllLines(dir + "out.srt").Where(l => l.Contains("\t")));
+        }
+
+        [Fact]
+        public void F4_TransportStreamTracksTakeTheirIntPidAndDescriptorBytes()
+        {
+            var video = new Stream { Name = "Video 1", Essence = EssenceType.Video, Enabled = true };
+            video.Parameters.Add(new Parameter(Ids.VideoDescriptor5Param, typeof(string)) { Value = "0A 1B 2C" });
+            var audio = new Stream { Name = "Audio 1", Essence = EssenceType.Audio, Enabled = true };
+            audio.Parameters.Add(new Parameter(Ids.PidParam, typeof(int)) { Value = 257 });
+            audio.Parameters.Add(new Parameter(Ids.AudioDescriptor1Param, typeof(string)) { Value = "0A 1B 2C" });
+            var writer = new ContainerWriterModel(dir + "out.ts", ContainerFormat.MPEG2_TS, new[] { video, audio }, new CProperties(), null);
+            writer.WriterStreams.First().Begin(null, new CVideoProperties(), null);
+            writer.WriterStreams.Last().Begin(StreamModel.Create(audio, 1), new CAudioProperties(), null);
+            MessageList messages;
+            writer.Start(out messages);
+
+            // The stand-in writer keeps each track's properties in its private media list.
+            var media = (List<KeyValuePair<string, CMediaProperties>>)typeof(CContainerWriter)
+                .GetField("media", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(writer.Writer);
+            Func<int, string, byte[]> bytes = (m, name) =>
+            {
+                CByteArray array = media[m].Value.GetProperty(name).ToByteArray();
+                var copy = new byte[array.GetLength()];
+                Marshal.Copy(array.GetData(), copy, 0, copy.Length);
+                return copy;
+            };
+            Assert.Equal(257, media[1].Value.GetProperty(MediaProperty.Mpeg2TransportStreamPid).ToInt32());
+            Assert.Equal(new byte[] { 0x0A, 0x1B, 0x2C }, bytes(0, ContainerProperty.ManzanitaContainerWriter.VideoDescriptor5));
+            Assert.Equal(new byte[] { 0x0A, 0x1B, 0x2C }, bytes(1, ContainerProperty.ManzanitaContainerWriter.AudioDescriptor1));
         }
     }
 }

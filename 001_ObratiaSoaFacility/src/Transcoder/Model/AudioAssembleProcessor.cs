@@ -75,9 +75,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 {
                     // Target labels repeat over the source channels. With 2 source and 6 target
                     // channels the labels are 1,2,1,2,1,2, because the counter resets to 0 once it
-                    // passes the source count.
+                    // reaches the source count.
                     mixConverter.SetProperty(CodeBookProperty.AudioConverter.GetChannelLabel(i), (int)(channels = (short)(channels + 1)));
-                    if (channels > aplConverter.GetOutputProperties().GetChannels())
+                    if (channels >= aplConverter.GetOutputProperties().GetChannels())
                     {
                         channels = 0;
                     }

@@ -171,9 +171,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                     // Set audio properties
                     if (this.pidParameter != null)
                     {
-                        // The PID is cast to uint here, while the video track casts its PID to
-                        // int.
-                        audioProperties.SetProperty(MediaProperty.Mpeg2TransportStreamPid, (uint)this.pidParameter.Value);
+                        audioProperties.SetProperty(MediaProperty.Mpeg2TransportStreamPid, (int)this.pidParameter.Value);
                     }
                     if (this.dvbAc3Descriptor != null)
                     {
@@ -193,38 +191,37 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                     }
                     if (this.descriptor1Parameter != null)
                     {
-                        // ToString on a byte array yields the type name, not the bytes. A null or
-                        // empty descriptor makes HexStringToByteArray return null, and ToString
-                        // then throws.
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor1Parameter.Value).ToString()))
+                        // A null or empty descriptor makes HexStringToByteArray return null, and
+                        // GetDibByteBuffer then throws.
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor1Parameter.Value)))
                         {
                             audioProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.AudioDescriptor1, descriptor);
                         }
                     }
                     if (this.descriptor2Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor2Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor2Parameter.Value)))
                         {
                             audioProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.AudioDescriptor2, descriptor);
                         }
                     }
                     if (this.descriptor3Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor3Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor3Parameter.Value)))
                         {
                             audioProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.AudioDescriptor3, descriptor);
                         }
                     }
                     if (this.descriptor4Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor4Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor4Parameter.Value)))
                         {
                             audioProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.AudioDescriptor4, descriptor);
                         }
                     }
                     if (this.descriptor5Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor5Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor5Parameter.Value)))
                         {
                             audioProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.AudioDescriptor5, descriptor);
                         }

@@ -161,35 +161,35 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                     }
                     if (this.descriptor1Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor1Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor1Parameter.Value)))
                         {
                             videoProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.VideoDescriptor1, descriptor);
                         }
                     }
                     if (this.descriptor2Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor2Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor2Parameter.Value)))
                         {
                             videoProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.VideoDescriptor2, descriptor);
                         }
                     }
                     if (this.descriptor3Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor3Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor3Parameter.Value)))
                         {
                             videoProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.VideoDescriptor3, descriptor);
                         }
                     }
                     if (this.descriptor4Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor4Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor4Parameter.Value)))
                         {
                             videoProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.VideoDescriptor4, descriptor);
                         }
                     }
                     if (this.descriptor5Parameter != null)
                     {
-                        using (CString descriptor = new CString(ContainerWriterModel.HexStringToByteArray((string)this.descriptor5Parameter.Value).ToString()))
+                        using (CByteArray descriptor = CDibUtils.GetDibByteBuffer(ContainerWriterModel.HexStringToByteArray((string)this.descriptor5Parameter.Value)))
                         {
                             videoProperties.SetProperty(ContainerProperty.ManzanitaContainerWriter.VideoDescriptor5, descriptor);
                         }
