@@ -393,18 +393,8 @@ namespace Obratia.Soa.Vocabulary
             foreach (Stream s in result.SelectedContainer.Streams)
                 s.Enabled = false;
 
-            // Search out streams we have already matched up.
-            bool[] foundOld = new bool[SelectedContainer.Streams.Count];
-            int i = 0;
-            foreach (Stream s in SelectedContainer.Streams)
-            {
-                // Disabled streams are never paired.
-                if (s.Enabled == false)
-                    foundOld[i] = true;
-                else
-                    foundOld[i] = false;
-                i++;
-            }
+            // Search out streams of the new container we have already matched up.
+            bool[] foundNew = new bool[result.SelectedContainer.Streams.Count];
 
             //
             //	
@@ -419,35 +409,27 @@ namespace Obratia.Soa.Vocabulary
             {
                 Stream cs = null;
 
-                // This looks the stream up in its own enabled list, so it only finds the stream
-                // itself; a miss would need a duplicate identifier with a different essence.
-                Stream s2 = SelectedContainer.EnabledStreams.FirstOrDefault(S => S.Identifier == stream.Identifier && S.Essence == stream.Essence);
-                if (s2 == null)
-                    throw new ApplicationException(string.Format("Encoder: {0} does not contain a reference to stream: {1}", result.Name, stream.Name));
+                Stream s2 = result.SelectedContainer.Streams.FirstOrDefault(S => S.Identifier == stream.Identifier && S.Essence == stream.Essence);
 
-                // Attempt primitive stream matching (based on index)... if failure goes to a secondary
-                // string like matching type of stream algorithm to find something which is not already
+                // Attempt primitive stream matching (by identifier and essence)... if failure goes to a
+                // secondary matching type of stream algorithm to find something which is not already
                 // ping ponged with an existing stream.
                 //
                 // If this fails, an exception is thrown indicating mismatch and attempt should
                 // be to build a device profile for the encoder with the latest device.
-                int indexOld = SelectedContainer.Streams.IndexOf(s2);
-                // The stream goes to the same index in the new container when that slot is free,
-                // so for containers [video, audio] both streams keep their positions.
-                if (indexOld < foundOld.Length && foundOld[indexOld] == false)
+                int indexFound = result.SelectedContainer.Streams.IndexOf(s2);
+                if (indexFound >= 0 && foundNew[indexFound] == false)
                 {
-                    // Indexing the new container with an index from the old one throws
-                    // ArgumentOutOfRangeException when the new container has fewer streams.
-                    cs = result.SelectedContainer.Streams[indexOld];
-                    foundOld[indexOld] = true;
+                    cs = result.SelectedContainer.Streams[indexFound];
+                    foundNew[indexFound] = true;
                 }
                 else
                 {
                     int indexNew = -1;
-                    // Loop through old to see which is first stream not already paired.
-                    for (int j = 0; j < SelectedContainer.Streams.Count; j++)
+                    // Loop through new to see which is first stream of this essence not already paired.
+                    for (int j = 0; j < result.SelectedContainer.Streams.Count; j++)
                     {
-                        if (foundOld[j] == false)
+                        if (foundNew[j] == false && result.SelectedContainer.Streams[j].Essence == stream.Essence)
                         {
                             indexNew = j;
                             break;
@@ -458,16 +440,16 @@ namespace Obratia.Soa.Vocabulary
                         throw new ApplicationException(string.Format("Encoder: {0} does not contain a reference to stream: {1}", result.Name, stream.Name));
 
                     cs = result.SelectedContainer.Streams[indexNew];
-                    foundOld[indexNew] = true;
+                    foundNew[indexNew] = true;
                 }
-
-                // A pairing that crosses essence types, such as video with audio, ends the upgrade
-                // rather than being skipped.
-                if (cs.Essence != s2.Essence)
-                    throw new ApplicationException(string.Format("Encoder: {0} references streams of an incompatible type", result.Name));
 
                 if (cs == null)
                     throw new ApplicationException(string.Format("Encoder: {0} does not have a reference to stream: {1}", result.Name, stream.Name));
+
+                // A pairing that crosses essence types, such as video with audio, ends the upgrade
+                // rather than being skipped.
+                if (cs.Essence != stream.Essence)
+                    throw new ApplicationException(string.Format("Encoder: {0} references streams of an incompatible type", result.Name));
 
                 // The stream upgrade receives the full filter list passed in, not the encoder's
                 // own filters.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Obratia.Soa.ComponentModel;
@@ -14,6 +15,7 @@ namespace Obratia.Soa.Tests.Core
     {
         static readonly Guid BitrateId = new Guid("6f0b6a43-1d3c-4a47-9d0e-1c2a3b4c5d01");
         static readonly Guid TitleId = new Guid("6f0b6a43-1d3c-4a47-9d0e-1c2a3b4c5d02");
+        static readonly Guid MovId = new Guid("6f0b6a43-1d3c-4a47-9d0e-1c2a3b4c5d03");
 
         static Codec NewCodec()
         {
@@ -111,6 +113,46 @@ namespace Obratia.Soa.Tests.Core
             Assert.NotNull(selected);
             Assert.Equal(chosen.Identifier, selected.Identifier);
             Assert.Equal(5, selected[BitrateId].Value);
+        }
+
+        static Stream NewStream(Guid id, EssenceType essence, int value)
+        {
+            var stream = new Stream { Identifier = id, Essence = essence };
+            stream.AddParameter(BitrateId, typeof(int)).Value = value;
+            stream.Codecs.Add(new Codec { Identifier = TitleId });
+            stream.Codec = TitleId;
+            return stream;
+        }
+
+        static Encoder NewEncoder(params Stream[] streams)
+        {
+            var container = new Obratia.Soa.Vocabulary.Container { Identifier = MovId };
+            foreach (var stream in streams)
+                container.Streams.Add(stream);
+            var encoder = new Encoder { Container = MovId };
+            encoder.Containers.Add(container);
+            return encoder;
+        }
+
+        // Issue 9: the writer was upgraded against itself; the encoder paired streams by the old container's positions.
+        [Fact]
+        public void L2_WriterAndEncoderUpgradesCarryValues()
+        {
+            var saved = new Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Writer();
+            saved.AddParameter(BitrateId, typeof(int)).Value = 5;
+            var template = new Obratia.Soa.Facility.SubtitleFactory.Vocabulary.Writer();
+            template.AddParameter(BitrateId, typeof(int)).Value = 1;
+            Assert.Equal(5, saved.Upgrade(template)[BitrateId].Value);
+
+            Guid video = Guid.NewGuid(), audio = Guid.NewGuid();
+            var encoder = NewEncoder(NewStream(video, EssenceType.Video, 5), NewStream(audio, EssenceType.Audio, 6));
+            var upgraded = encoder.Upgrade(NewEncoder(NewStream(video, EssenceType.Video, 1), NewStream(Guid.NewGuid(), EssenceType.Data, 1),
+                NewStream(audio, EssenceType.Audio, 1)), new List<Filter>(), null);
+            Assert.Equal(new object[] { 5, 1, 6 }, upgraded.SelectedContainer.Streams.Select(s => s[BitrateId].Value));
+
+            encoder.SelectedContainer.Streams[0].Enabled = false;
+            upgraded = encoder.Upgrade(NewEncoder(NewStream(audio, EssenceType.Audio, 1)), new List<Filter>(), null);
+            Assert.Equal(6, upgraded.SelectedContainer.Streams[0][BitrateId].Value);
         }
 
         [Fact]

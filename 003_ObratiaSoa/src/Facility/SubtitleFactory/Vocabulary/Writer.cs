@@ -99,7 +99,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 		/// </summary>
 		public Writer Upgrade(Writer newWriter)
 		{
-			Writer component = (Writer)((Collection)newWriter).Upgrade(newWriter);
+			Writer component = (Writer)base.Upgrade(newWriter);
 			if (Container != null)
 			{
 				component.Container = Container.Upgrade(component.Container);   
