@@ -154,14 +154,14 @@ namespace Obratia.Soa.Media
         }
 
         /// <summary>
-        /// Subtraction starts days at zero and wraps a negative result forward by one day of
-        /// frames, so 00:00:00:00 minus one frame gives the last frame of the day.
+        /// Subtraction carries the days, borrowing one where needed; a negative result wraps forward
+        /// by one day of frames, so 00:00:00:00 minus one frame gives the last frame of the day.
         /// </summary>
         public static TimeCode operator -(TimeCode a, TimeCode b)
         {
             return new TimeCode(a.scale, a.duration, a.modulus, a.drop)
             {
-                TotalFrames = a.frames - b.frames
+                TotalFrames = (a.days - b.days) * a.midnight + a.frames - b.frames
             };
         }
 
@@ -169,7 +169,7 @@ namespace Obratia.Soa.Media
         {
             return new TimeCode(a.scale, a.duration, a.modulus, a.drop)
             {
-                TotalFrames = a.frames - b
+                TotalFrames = a.days * a.midnight + a.frames - b
             };
         }
 

@@ -70,6 +70,13 @@ namespace Obratia.Soa.Tests.Core
             Assert.False(sameClock == nextDay);
             Assert.True(sameClock.CompareTo(nextDay) < 0);
             Assert.Equal(nextDay, sameClock + TimeCode.Parse("24:00:00:00@25"));
+
+            // Issue 9: subtraction dropped the days.
+            var back = TimeCode.Parse("49:00:00:00@25") - 1;
+            Assert.Equal(2, back.Days);
+            Assert.True(back > sameClock);
+            Assert.Equal(back, TimeCode.Parse("49:00:00:00@25") - TimeCode.Parse("00:00:00:01@25"));
+            Assert.Equal(0, (TimeCode.Parse("24:00:00:00@25") - 1).Days);
         }
 
         [Fact]
