@@ -70,6 +70,7 @@ namespace Obratia.Soa.Contract
         /// member, so _reason never travels. DataContractSerializer skips constructors, so a
         /// deserialized instance has a null Reason.
         /// </summary>
+        [DataMember(Name = "Message")]
         private string _messageDetails;
         private  FaultReason _reason;
 
@@ -96,11 +97,10 @@ namespace Obratia.Soa.Contract
         /// <summary>
         /// A description message of the fault.
         /// </summary>
-        [DataMember]
         public String Message
         {
-            // The prefix is added on read only, and the setter stores the raw text. Detail "busy"
-            // reads as "Service Not Idle Message: busy".
+            // The prefix is added on read only, and the setter stores the raw text, which is what
+            // travels; so detail "busy" reads as "Service Not Idle Message: busy" on both ends.
             get { return  String.Format("Service Not Idle Message: {0}", _messageDetails); }
             set { _messageDetails = value; }
         }
@@ -126,6 +126,7 @@ namespace Obratia.Soa.Contract
         /// Same shape as ServiceNotIdleException: only Message is serialized, so Reason is null on
         /// a deserialized instance.
         /// </summary>
+        [DataMember(Name = "Message")]
         private string _messageDetails;
         private FaultReason _reason;
 
@@ -151,11 +152,10 @@ namespace Obratia.Soa.Contract
         /// <summary>
         /// A description message of the fault.
         /// </summary>
-        [DataMember]
         public String Message
         {
-            // The prefix is added on read only. Detail "x" reads as "The action is currently not
-            // hosted within this service: x".
+            // The prefix is added on read only; the raw detail travels. Detail "x" reads as "The
+            // action is currently not hosted within this service: x" on both ends.
             get { return String.Format("The action is currently not hosted within this service: {0}", _messageDetails); }
             set { _messageDetails = value; }
         }
@@ -181,6 +181,7 @@ namespace Obratia.Soa.Contract
         /// Same shape as ServiceNotIdleException: only Message is serialized, so Reason is null
         /// after deserialization.
         /// </summary>
+        [DataMember(Name = "Message")]
         private string _messageDetails;
         private FaultReason _reason;
 
@@ -206,10 +207,9 @@ namespace Obratia.Soa.Contract
         /// <summary>
         /// A description message of the fault.
         /// </summary>
-        [DataMember]
         public String Message
         {
-            // The prefix is added on read only, and the setter keeps the raw text.
+            // The prefix is added on read only, and the setter keeps the raw text, which travels.
             get { return String.Format("The action does not support the pause/resume request: {0}", _messageDetails); }
             set { _messageDetails = value; }
         }

@@ -110,7 +110,7 @@ namespace Obratia.Soa.RegistryHelper
                 {
                     settingsKey = settingsKey.CreateSubKey(subkey, true);
                 }
-                settingsKey.SetValue(name, value);
+                settingsKey.SetValue(name, TypeDescriptor.GetConverter(typeof(T)).ConvertToString(null, CultureInfo.InvariantCulture, value));
             }
             catch { }
             finally

@@ -8,6 +8,7 @@ using Obratia.Soa.Reflection;
 using Obratia.Soa.Vocabulary;
 using Xunit;
 using Container = Obratia.Soa.Vocabulary.Container;
+using Settings = Obratia.Soa.RegistryHelper.RegistryHelper;
 
 namespace Obratia.Soa.Tests.Core
 {
@@ -75,6 +76,24 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal(7, Obratia.Soa.RegistryHelper.RegistryHelper.GetSetting("NoSuchObratiaSetting", 7));
         }
 
+        // Issue 9: the write stored an int, which the reads cast to string. Mono keeps the machine
+        // registry in files (/etc/mono/registry, or MONO_REGISTRY_PATH), which this needs to write.
+        [Fact]
+        public void L18_WrittenSettingReadsBack()
+        {
+            var path = (IntPtr.Size == 8 ? @"SOFTWARE\Wow6432Node\" : @"SOFTWARE\") + @"Obratia\SOA";
+            bool created = Settings.GetSoaSubKey() == null;
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path).Close();
+            Settings.WriteSetting("ObratiaTestLimit", 8);
+            int read = Settings.GetSetting("ObratiaTestLimit", 7), ranged = Settings.GetSetting("ObratiaTestLimit", 1, 10, 7);
+            using (var key = Settings.GetSoaSubKey(true))
+                key.DeleteValue("ObratiaTestLimit", false);
+            if (created)
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKey(path);
+            Assert.Equal(8, read);
+            Assert.Equal(8, ranged);
+        }
+
         static T RoundTrip<T>(T value)
         {
             var dcs = new DataContractSerializer(typeof(T));
@@ -93,6 +112,11 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal("topic", status.Detail);
 
             Assert.Equal(typeof(Parameter), RoundTrip(new SoaType(typeof(Parameter))).SystemType);
+
+            // Issue 9: the prefix added on read was stored back on arrival, so it doubled.
+            Assert.Equal("Service Not Idle Message: busy with 2 jobs", RoundTrip(new ServiceNotIdleException("busy with 2 jobs")).Message);
+            Assert.Equal(new ExecutionNotHostedException("x").Message, RoundTrip(new ExecutionNotHostedException("x")).Message);
+            Assert.Equal(new PauseResumeNotSupportedException("x").Message, RoundTrip(new PauseResumeNotSupportedException("x")).Message);
         }
 
         // Slip 20: SoaType sent FullName, so a type outside mscorlib and Obratia.Soa came back null;
@@ -127,6 +151,10 @@ namespace Obratia.Soa.Tests.Core
             Assert.True(rules.ValidateCloud(new Composition().Serialize(), out message));
             Assert.False(rules.ValidateCloud("<nothing/>", out message));
             Assert.NotEmpty(message);
+
+            // Issue 9: a substring of the font list passed.
+            Assert.True(rules.CheckFont("noto sans arabic") && rules.CheckFont("Ubuntu Light"));
+            Assert.All(new[] { "a", "Noto", ",", "Sans, Noto" }, f => Assert.False(rules.CheckFont(f)));
         }
     }
 }
