@@ -91,7 +91,7 @@ public class LicenseResolver : IComponentSigner
                 Byte[] currBytes = currGuid.ToByteArray();
                 for(int i = 0; i < compositeBytes.Length; i++)
                 {
-                    compositeBytes[t] = (Byte)(compositeBytes[i] ^ currBytes[i]);
+                    compositeBytes[t] = (Byte)(compositeBytes[t] ^ currBytes[i]);
                     t = (t + 1) % 16;
                 }
 

@@ -37,8 +37,8 @@ namespace Obratia.Soa.Vocabulary
         /// <param name="type">The type of the variable.</param>
         public Condition(Type type)
         {
-            // The back-reference is not set here, so the first Value assignment replaces this
-            // ConditionValue with one bound to this condition.
+            // The back-reference is not set here, so the first Value or DefaultValue assignment
+            // replaces this ConditionValue with one bound to this condition.
             this.type = type;
             this.code = Obratia.Soa.Vocabulary.Value.TypeToTypeCode(type);
             this.value = new ConditionValue();
@@ -425,7 +425,7 @@ namespace Obratia.Soa.Vocabulary
             }
             set
             {
-                if (this.value == null)
+                if (this.value == null || this.value.ReferencedCondition == null)
                 {
                     this.value = new ConditionValue(this);
                 }

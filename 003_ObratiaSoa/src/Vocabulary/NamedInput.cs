@@ -72,9 +72,8 @@ namespace Obratia.Soa.Vocabulary
             get { return this.kinds; }
             set 
             {
-                // A HashSet is never equal to an array under Equals, so this test never returns
-                // early; every assignment stores the value and raises a notification.
-                if (new HashSet<Guid>(this.kinds).Equals(value))
+                // The same kinds again, in any order, are neither stored nor notified.
+                if (value != null && new HashSet<Guid>(this.kinds).SetEquals(value))
                 {
                     return;
                 }

@@ -97,6 +97,20 @@ namespace Obratia.Soa.Tests.Core
             public IEnumerable<Item> ItemsAvailable { get; set; }
         }
 
+        // Issue 9: a HashSet was compared with an array by Equals, so the same kinds always raised a change.
+        [Fact]
+        public void L6_NamedInputKindsNotifyOnlyOnChange()
+        {
+            Guid a = Guid.NewGuid(), b = Guid.NewGuid();
+            var input = new NamedInput { Kinds = new[] { a, b } };
+            int changes = 0;
+            input.PropertyChanged += (s, e) => changes++;
+            input.Kinds = new[] { b, a };
+            Assert.Equal(0, changes);
+            input.Kinds = new[] { a };
+            Assert.Equal(1, changes);
+        }
+
         [Fact]
         public void L7_ServiceEvaluatesContextConditions()
         {
@@ -142,6 +156,9 @@ namespace Obratia.Soa.Tests.Core
             var missing = new Evaluation { Condition = NewCondition(typeof(int), 1), Default = true };
             Assert.True(missing.Evaluate((Condition)null));
             Assert.False(missing.Evaluate(NewCondition(typeof(string), "1")));
+
+            // Issue 9: the default went into the unbound value the constructor made.
+            Assert.Equal(42, new Condition(typeof(int)) { DefaultValue = 42 }.Value);
         }
 
         [Fact]
@@ -181,6 +198,12 @@ namespace Obratia.Soa.Tests.Core
             Guid sig = resolver.SignComponent(top, top.GetType());
             Assert.Equal(sig, resolver.SignComponent(top, top.GetType()));
             child.Feature = new Feature(Guid.NewGuid(), "other");
+            Assert.NotEqual(sig, resolver.SignComponent(top, top.GetType()));
+
+            // Issue 9: a byte was read at one index and written at another, so these two collided.
+            child.Feature = new Feature(new Guid("00000002-0000-0000-0000-000000000000"), "a");
+            sig = resolver.SignComponent(top, top.GetType());
+            child.Feature = new Feature(new Guid("00000003-0100-0000-0000-000000000000"), "b");
             Assert.NotEqual(sig, resolver.SignComponent(top, top.GetType()));
         }
 
