@@ -1,5 +1,4 @@
 // Stand-in for the native media engine (Obratia.Dib): value types with value equality.
-using System;
 
 namespace Obratia.Dib
 {
