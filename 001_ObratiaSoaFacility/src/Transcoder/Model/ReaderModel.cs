@@ -96,20 +96,18 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             }
             else
             {
-                // Prefers the file whose Aspect is Guid.Empty. Otherwise it takes the first file,
-                // which throws when Files is empty or that file has no Location.
+                // Prefers the file whose Aspect is Guid.Empty. Otherwise it takes the first file. A
+                // message is reported when Files is empty or that file has no Location.
                 var file = media.Files
                     .Where(f => f.Aspect == Guid.Empty)
-                    .FirstOrDefault();
+                    .FirstOrDefault() ?? media.Files.FirstOrDefault();
 
-                if (file != null)
+                if (file == null || file.Location == null || file.Location.Value == null)
                 {
-                    inputFilePath = file.Location.Value.LocalPath;
+                    messages.Add("Input media has no file location");
+                    return null;
                 }
-                else
-                {
-                    inputFilePath = media.Files.FirstOrDefault().Location.Value.LocalPath;
-                }
+                inputFilePath = file.Location.Value.LocalPath;
             }
 
             // For Reader Auto container format doesn't know the instant the object is created

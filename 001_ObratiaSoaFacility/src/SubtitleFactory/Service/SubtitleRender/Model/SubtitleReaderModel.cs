@@ -44,10 +44,16 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
             }
             else if (identifier == SubtitleFactory.VideoContainerReaderIdentifier)
             {
-                // The video identifier probes the first media file to learn its real type. This
-                // throws rather than reporting a message when Files is empty or the first file has
-                // no location.
-                CContainerReader reader = CContainerReader.Create(input.Media.Files.FirstOrDefault().Location.Value.LocalPath);
+                // The video identifier probes the first media file to learn its real type. A
+                // message is reported when Files is empty or the first file has no location.
+                var firstFile = input.Media.Files == null ? null : input.Media.Files.FirstOrDefault();
+                if (firstFile == null || firstFile.Location == null || firstFile.Location.Value == null)
+                {
+                    messages.Add("Input media has no file location");
+                    return null;
+                }
+
+                CContainerReader reader = CContainerReader.Create(firstFile.Location.Value.LocalPath);
 
                 if (reader != null)
                 {
