@@ -512,8 +512,28 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                 }
             }
 
-            // A null sample flushes the frames the compressor still holds. These are drained
-            // before the writer's own end-of-stream marker.
+            // A null sample flushes the frames the converter and then the compressor still hold.
+            // These are drained before the writer's own end-of-stream marker.
+            converter.WriteSample(null);
+
+            CVideoSample flushedSample;
+            converter.ReadSample(out flushedSample);
+            while (flushedSample != null)
+            {
+                compressor.WriteSample(flushedSample);
+                flushedSample.Dispose();
+
+                compressor.ReadSample(out videoSample);
+                while (videoSample != null)
+                {
+                    writer.WriteVideoSample(0, videoSample);
+                    videoSample.Dispose();
+                    compressor.ReadSample(out videoSample);
+                }
+
+                converter.ReadSample(out flushedSample);
+            }
+
             compressor.WriteSample(null);
 
             compressor.ReadSample(out videoSample);
@@ -640,6 +660,21 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                 if (sample == null)
                 {
                     flush = true;
+
+                    if (mpl != null)
+                    {
+                        mpl.WriteSample(null);
+                        while (true)
+                        {
+                            CMediaSample flushedSample;
+                            mpl.ReadSample(out flushedSample);
+                            if (flushedSample == null)
+                                break;
+
+                            analyzer.WriteSample(flushedSample);
+                            flushedSample.Dispose();
+                        }
+                    }
 
                     if (analyzer != null)
                         result = analyzer.WriteSample(null);
@@ -1049,6 +1084,10 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                 analyzer.SetInputProperties(mplProperties);
                 mpl.SetOutputFormat(0);
                 result = mpl.Begin();
+                if (result.Failed())
+                {
+                    throw new SystemException(result.GetErrorMessage());
+                }
 
                 frameRate = (double)(mpl.GetInputProperties().GetTimeScale()) / (double)(mpl.GetInputProperties().GetFrameDuration());
             }
