@@ -634,7 +634,12 @@ namespace Obratia.Soa.Facility.Transcoder
 
                 // Colour change is disabled in the VPL (the true argument), because colour
                 // conversion is handled by the filters built around it.
-                InitVPL(currentProps, cpOut, mxpaPath, out vpl, true, bIsImageOverlay);
+                var vplResult = InitVPL(currentProps, cpOut, mxpaPath, out vpl, true, bIsImageOverlay);
+                if (vplResult.Failed())
+                {
+                    throw new Exception("Video Transcode: VPL initialization error: " +
+                        vplResult.GetDetails());
+                }
                 filterChain.AddFilter(vpl);
                 currentProps = filterChain.GetOutputMediaProperty() as CVideoProperties;
             }
