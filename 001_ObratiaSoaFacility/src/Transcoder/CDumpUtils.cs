@@ -220,7 +220,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
                 //NOTE: ONLY SUPPORTS 64-bit YUVA
 
-                m_Frame = br.ReadBytes(m_Header.m_Width * m_Header.m_Height * 16 * 8);
+                m_Frame = br.ReadBytes((int)(br.BaseStream.Length - br.BaseStream.Position));
                 br.Close();
             }
             public CVideoSample CreateVideoSample()
