@@ -185,7 +185,7 @@ namespace Obratia.Soa.Facility.Transcoder
         public bool IsDraining()
         {
             // Draining starts once every input of the first filter has seen end of stream.
-            return Interlocked.Read(ref this.eosCnt) >= filters[0].GetInputMediaCount();
+            return Interlocked.Read(ref this.eosCnt) >= (this.filtersCount == 0 ? 1 : filters[0].GetInputMediaCount());
         }
 
         void DumpVideoSample(int filterIndex, string prefix, CMediaProperties props, int cnt, CMediaSample sample)
@@ -208,13 +208,11 @@ namespace Obratia.Soa.Facility.Transcoder
 
             if (sample == null)
             {                
-                // eosCnt counts each input only once, but the increment is not atomic, and the
-                // check and the increment are two separate steps.
-                if (Interlocked.Read(ref eosArray[index]) == 0)
+                // eosCnt counts each input only once.
+                if (Interlocked.Increment(ref eosArray[index]) == 1)
                 {
-                    eosCnt++;
+                    Interlocked.Increment(ref eosCnt);
                 }
-                Interlocked.Increment(ref eosArray[index]);
             }
 
             if (bufferringQueue != null)
