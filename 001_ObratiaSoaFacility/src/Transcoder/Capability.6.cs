@@ -480,7 +480,7 @@ namespace Obratia.Soa.Facility.Transcoder
                     // Keys are offered in list order as the only allowed choices, and the first
                     // key becomes the selected value, so the order of the list decides the
                     // default.
-                    for (Byte index = 0; index < keys.Count; index++)
+                    for (int index = 0; index < keys.Count; index++)
                         pKey.AddOptionalValue(keys[index]);
 
                     pKey.Value = keys[0];
