@@ -525,6 +525,8 @@ namespace Obratia.Soa.Facility.Transcoder
             };
             parameters.Add(dynamicRangeAmountParam);
             dynamicRangeSelection.Collections.Add(applyDynamicRangeCorrectionCollection);
+
+            facilityFilter.Selections.Add(dynamicRangeSelection);
             
             // Description of precision dithering
             Selection ditherSelection = new Selection
