@@ -407,7 +407,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Name = "Offset",
                 Description = "Audio offset +/- in milliseconds. A positive value delays the audio from the video and fills the beginning with an equal amount of silence." + Environment.NewLine
                     + " A negative value advances the audio before the video and fills the end with an equal amount of silence.",
-                Value = 100,
+                Value = 0,
                 DefaultValue = 0,
                 MinimumValue = -100,
                 MaximumValue = 100,
