@@ -482,6 +482,10 @@ namespace Obratia.Soa.Facility.Transcoder
                     units, 1, ref subtitled, ref actionNeeded);
                 subtitleConverter.Convert(
                     sample, 0, ref subtitled, ref actionNeeded);
+                if (units != null)
+                {
+                    units.Dispose();
+                }
 
                 // A null result means the converter produced no output for this frame, and the
                 // frame's metadata is left as it was.
@@ -689,7 +693,7 @@ namespace Obratia.Soa.Facility.Transcoder
                         }
                         if (reading != null)
                         {
-                            list.Add(reading);
+                            reading.Dispose();
                         }
                     }
                     while (reading != null);
