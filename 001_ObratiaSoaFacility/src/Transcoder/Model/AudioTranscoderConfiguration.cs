@@ -1690,7 +1690,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         {
             // select the first one 
             //
-            Collection iso = codec.ParameterSelections.FirstOrDefault().SelectedCollection;
+            var firstSelection = codec.ParameterSelections.FirstOrDefault();
+            Collection iso = firstSelection != null ? firstSelection.SelectedCollection : null;
             if( iso != null )
             {
                 bool t1cc = false;
@@ -1714,7 +1715,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 }
 
                 // The bitrate comes from the first nested selection of the chosen collection.
-                Collection bitrate = iso.ParameterSelections.FirstOrDefault().SelectedCollection;
+                var bitrateSelection = iso.ParameterSelections.FirstOrDefault();
+                Collection bitrate = bitrateSelection != null ? bitrateSelection.SelectedCollection : null;
                 if (bitrate != null)
                 {
                     foreach (Parameter parameter in bitrate.Parameters)
