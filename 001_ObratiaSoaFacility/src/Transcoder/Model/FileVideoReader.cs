@@ -199,9 +199,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     continue;
                 }
 
-                if (bLoop && bStop)
+                if ((bLoop || !endOfStream) && bStop)
                 {
-                    // A stopped looping reader still sends end of stream so the chain's reader
+                    // A stopped reader still sends end of stream so the chain's reader
                     // thread can finish.
                     filterChain.WriteSample(null);
                 }
