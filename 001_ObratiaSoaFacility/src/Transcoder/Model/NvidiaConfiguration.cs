@@ -101,8 +101,10 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     case Obratia.Soa.Facility.Transcoder.Capability.FrameType.InterlacedLowerFieldFirst:
                         compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, 3);
                         break;
+                    default:
+                        compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, (int)interlaced.Value);
+                        break;
                 }
-                compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, (int)interlaced.Value);
             }
 
             if (profile.HasValue)
