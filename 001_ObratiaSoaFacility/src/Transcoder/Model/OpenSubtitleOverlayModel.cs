@@ -792,7 +792,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         // BitmapImage can load it.
                         if (!filename.StartsWith("file://"))
                         {
-                            filename = "file://" + filename.Replace('\\', '/');
+                            filename = new Uri(System.IO.Path.GetFullPath(filename)).AbsoluteUri;
                         }
                         // On a load failure this gives null, and the incoming sample is then
                         // disposed.
