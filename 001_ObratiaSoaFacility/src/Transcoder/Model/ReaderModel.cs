@@ -2773,9 +2773,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         CAudioProperties audioProperties = containerReader.GetAudioProperties(trackIndex);
                         if (!CodeBookUtils.CreateAudioDecompressor(audioProperties, out audioDecompressors[trackIndex]))
                         {
-                            // Indexed by track and not by stream position, so this assumes the
-                            // decompressed list order matches track numbers.
-                            decompressedAudioStreams[trackIndex].MarkAsEmpty();
+                            // The stream for this track is marked empty.
+                            sm.MarkAsEmpty();
                         }
 
                         if (audioDecompressors[trackIndex] != null)
