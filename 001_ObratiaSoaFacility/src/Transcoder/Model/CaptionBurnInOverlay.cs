@@ -150,6 +150,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     sendSample = CVideoSample.Upcast(TranspartentSample());
                 }
 
+                outSample.Dispose();
                 outputQueue.Enqueue(CVideoSample.Upcast(sendSample));
             }
             // The null marker tells GetNextOverlayImage to report the end of the stream.

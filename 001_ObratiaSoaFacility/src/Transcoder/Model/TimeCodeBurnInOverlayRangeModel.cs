@@ -203,6 +203,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             source.SetMetadata(mdat);
            
             timeCodeConverter.WriteSample(0, source);
+            source.Dispose();
             CMediaSample sampleOut; 
             timeCodeConverter.ReadSample(0, out sampleOut);
             CVideoSample destination = null;
@@ -212,6 +213,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 destination = new CVideoSample(CVideoSample.I, 1001, 0);
                 destination.SetDataReference(outputReference);
                 outputReference.Dispose();
+                sampleOut.Dispose();
             }
             // With no converter output the range ends, and the previous sample is disposed so it
             // is not kept past the end.
