@@ -41,9 +41,10 @@ namespace Obratia.Soa.Facility.Transcoder.Model
           namedProperties.SetProperty(CodeBookProperty.TeletraxWatermarkConverter.EncodationLogFilename, dibParameter.Value.ToString());
       }
 
-      // FirstOrDefault returns null when there are no selections, and the member access on it
-      // would then throw.
-      Collection programSelect = filter.Selections.FirstOrDefault().SelectedCollection;
+      // FirstOrDefault returns null when there are no selections, and then no program is
+      // selected.
+      var firstSelection = filter.Selections.FirstOrDefault();
+      Collection programSelect = firstSelection != null ? firstSelection.SelectedCollection : null;
 
       if (programSelect != null)
       {
@@ -259,8 +260,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
       bool wrap = true;
       Vocabulary.TextOverlayHorizontalAlign horizontalAlign = Vocabulary.TextOverlayHorizontalAlign.Center;
       Vocabulary.TextOverlayVerticalAlign verticalAlign = Vocabulary.TextOverlayVerticalAlign.Middle;
-      // A TimeCode parameter whose value is not a TimeCode makes the 'as' cast return null, and
-      // that fails later at ToTimeSpan.
+      // A TimeCode parameter whose value is not a TimeCode keeps the default set below.
       TimeCode startTime = new TimeCode(false);
       TimeCode endTime = new TimeCode(false);
       TimeCode fadeInTime = new TimeCode(false);
@@ -270,13 +270,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
       foreach (var param in filter.Parameters)
       {
         if (param.Identifier == Vocabulary.ImageCompositeStartTimeParam)
-          startTime = param.Value as TimeCode;
+          startTime = (param.Value as TimeCode) ?? startTime;
         else if (param.Identifier == Vocabulary.ImageCompositeEndTimeParam)
-          endTime = param.Value as TimeCode;
+          endTime = (param.Value as TimeCode) ?? endTime;
         else if (param.Identifier == Vocabulary.ImageCompositeFadeInTimeParam)
-          fadeInTime = param.Value as TimeCode;
+          fadeInTime = (param.Value as TimeCode) ?? fadeInTime;
         else if (param.Identifier == Vocabulary.ImageCompositeFadeOutTimeParam)
-          fadeOutTime = param.Value as TimeCode;
+          fadeOutTime = (param.Value as TimeCode) ?? fadeOutTime;
         else if (param.Identifier == Vocabulary.TextOvarlayFont)
           fontFamilyStr = (string)param.Value;
         else if (param.Identifier == Vocabulary.TextOvarlayTextString)
@@ -558,17 +558,20 @@ namespace Obratia.Soa.Facility.Transcoder.Model
     /// </summary>
     protected CVideoProperties GetVideoProperties(string filePath)
     {
-      CString cfilePath = new CString(filePath);
-      CContainerReader reader = CContainerReader.Create(cfilePath);
-      // A failed reader creation returns before the path string is disposed.
+      CContainerReader reader;
+      using (CString cfilePath = new CString(filePath))
+        reader = CContainerReader.Create(cfilePath);
+      // The path string is disposed before a failed reader creation returns.
       if (reader == null)
         return null;
-      cfilePath.Dispose();
-      if (reader.BeginIndex().Failed())
-        return null;
-      // Only the first video track, index 0, is read. The reader is not disposed here.
-      CVideoProperties props = reader.GetVideoProperties(0);
-      return props;
+      using (reader)
+      {
+        if (reader.BeginIndex().Failed())
+          return null;
+        // Only the first video track, index 0, is read. The reader is disposed on return.
+        CVideoProperties props = reader.GetVideoProperties(0);
+        return props;
+      }
     }
 
     protected MemoryStream ReadImageResource(Stream stream)

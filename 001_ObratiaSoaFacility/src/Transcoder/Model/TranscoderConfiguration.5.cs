@@ -326,19 +326,19 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     }
                     else if (parameter.Identifier == Vocabulary.Vocabulary.ImageCompositeStartTimeParam)
                     {
-                        startTime = parameter.Value as TimeCode;
+                        startTime = (parameter.Value as TimeCode) ?? startTime;
                     }
                     else if (parameter.Identifier == Vocabulary.Vocabulary.ImageCompositeEndTimeParam)
                     {
-                        endTime = parameter.Value as TimeCode;
+                        endTime = (parameter.Value as TimeCode) ?? endTime;
                     }
                     else if (parameter.Identifier == Vocabulary.Vocabulary.ImageCompositeFadeInTimeParam)
                     {
-                        fadeInTime = parameter.Value as TimeCode;
+                        fadeInTime = (parameter.Value as TimeCode) ?? fadeInTime;
                     }
                     else if (parameter.Identifier == Vocabulary.Vocabulary.ImageCompositeFadeOutTimeParam)
                     {
-                        fadeOutTime = parameter.Value as TimeCode;
+                        fadeOutTime = (parameter.Value as TimeCode) ?? fadeOutTime;
                     }
                     else if (parameter.Identifier == Vocabulary.Vocabulary.ImageCompositeUseSourceDimension)
                     {
