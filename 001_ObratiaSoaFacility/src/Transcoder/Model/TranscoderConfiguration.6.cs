@@ -470,7 +470,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 				{
 					foreach (Parameter param in collection.Parameters)
 					{
-						if (param.Enabled && param.Identifier == Vocabulary.ScreenOpenSubtitleUseMovieStartTimecodeValue)
+						if (param.Enabled && param.Identifier == Vocabulary.ScreenOpenSubtitleUseMovieStartTimecodeValue && param.Value != null)
 						{
 							try
 							{
@@ -489,8 +489,12 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 				}
 			}
 
-			// A subtitleXmlFile cleared by a failed parse ends here, and null is returned, not an
-			// error message.
+			// A subtitleXmlFile cleared by a failed parse ends here, and an error message is
+			// returned.
+			if (String.IsNullOrEmpty(subtitleXmlFile))
+			{
+				return "Open Subtitle Overlay Filter: Invalid start timecode or offset value.";
+			}
 			if (!String.IsNullOrEmpty(subtitleXmlFile))
 			{
 				OpenSubtitleOverlayRangeModel range = new OpenSubtitleOverlayRangeModel(null, overlayInstance);
