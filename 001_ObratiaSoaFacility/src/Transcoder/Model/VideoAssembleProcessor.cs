@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using Obratia.Dib;
 
@@ -77,7 +79,23 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             }
                               
            // A null sample here marks the end of the overlay stream.
-           sample = outputSamples.Dequeue(); 
+           lock (outputSamples)
+           {
+               while (outputSamples.Count == 0)
+               {
+                   Monitor.Wait(outputSamples);
+               }
+               sample = outputSamples.Dequeue();
+               // The end marker stays queued, so later calls also get null.
+               if (sample == null)
+               {
+                   outputSamples.Enqueue(null);
+               }
+           }
+           if (sample == null && readError != null)
+           {
+               ExceptionDispatchInfo.Capture(readError).Throw();
+           }
    
             totalSamples++;
         }
@@ -87,6 +105,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         private CVideoConverter formatConverter;
 
         private Queue<CMediaSample> outputSamples;
+        private Exception readError;
 
         Thread thread = null;
         AssembleRangeModel assembleRangeModel = null;
@@ -104,6 +123,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             Result result = new ResultOK();
             CMediaSample sampleIn=null;
             CMediaSample sourceSample=null;
+            try
+            {
             do
             {
                 sampleIn = assembleRangeModel.GetSampleFromQueue();
@@ -135,7 +156,11 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 
                     if (destination != null)
                     {
-                        outputSamples.Enqueue(destination);
+                        lock (outputSamples)
+                        {
+                            outputSamples.Enqueue(destination);
+                            Monitor.PulseAll(outputSamples);
+                        }
                     }
 
                     sampleIn.Dispose();
@@ -143,7 +168,11 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 else
                 {
                     // Passing null is the only way to end output enqueuement
-                    outputSamples.Enqueue(null);
+                    lock (outputSamples)
+                    {
+                        outputSamples.Enqueue(null);
+                        Monitor.PulseAll(outputSamples);
+                    }
                     // Clearing first also releases GetInput when the input ends before any sample
                     // arrives.
                     first = false;
@@ -156,6 +185,17 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 }
             }
             while (sampleIn != null);
+            }
+            catch (Exception ex)
+            {
+                readError = ex;
+                lock (outputSamples)
+                {
+                    outputSamples.Enqueue(null);
+                    Monitor.PulseAll(outputSamples);
+                }
+                first = false;
+            }
         }
     }
 }
