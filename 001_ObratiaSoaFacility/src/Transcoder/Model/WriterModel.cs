@@ -260,10 +260,10 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     {
                         if (parm.Identifier == Vocabulary.ConfigFileParam)
                         {
-                            // The as cast yields null for a non-Uri value, and OriginalString is
-                            // then read from that null. An empty path sets nothing.
+                            // The as cast yields null for a non-Uri value, and that null sets
+                            // nothing. An empty path sets nothing.
                             var file = parm.Value as Uri;
-                            if (!String.IsNullOrEmpty(file.OriginalString))
+                            if (file != null && !String.IsNullOrEmpty(file.OriginalString))
                             {
                                 properties.SetProperty(ContainerProperty.ManzanitaContainerWriter.ConfigFile, file.OriginalString);
                             }
@@ -296,7 +296,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                             {
                                 properties.SetProperty(ContainerProperty.ManzanitaContainerWriter.Scte35File, itemParameter.Item.Files.FirstOrDefault().Location.Value.LocalPath);
                             }
-                            else if (!String.IsNullOrEmpty(file.OriginalString))
+                            else if (file != null && !String.IsNullOrEmpty(file.OriginalString))
                             {
                                 properties.SetProperty(ContainerProperty.ManzanitaContainerWriter.Scte35File, file.OriginalString);
                             }
