@@ -45,6 +45,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     // off and leaves B-frame adaptation to the preset, so the configured GOP
                     // structure is kept.
                     noSceneCut = true;
+                    sceneChangeIFrames = 0;
                     enableBAdapt = -1;
                 }
             }
