@@ -352,6 +352,8 @@ namespace Obratia.Dib
             public const string AlternativeTransferCharacteristics = "H265Compressor.AlternativeTransferCharacteristics";
             public const string BPyramid = "H265Compressor.BPyramid";
             public const string BufferDelay = "H265Compressor.BufferDelay";
+            public const string ColorMatrix = "H265Compressor.ColorMatrix";
+            public const string ColorPrimaries = "H265Compressor.ColorPrimaries";
             public const string CommandLine = "H265Compressor.CommandLine";
             public const string FixedIdrFrameInterval = "H265Compressor.FixedIdrFrameInterval";
             public const string HRDCompliance = "H265Compressor.HRDCompliance";
@@ -374,6 +376,7 @@ namespace Obratia.Dib
             public const string StatFile = "H265Compressor.StatFile";
             public const string StatRead = "H265Compressor.StatRead";
             public const string StatWrite = "H265Compressor.StatWrite";
+            public const string TransferCharacteristics = "H265Compressor.TransferCharacteristics";
             public const string Tuning = "H265Compressor.Tuning";
             public const string VBVBufferSize = "H265Compressor.VBVBufferSize";
             public const string VBVInitialFill = "H265Compressor.VBVInitialFill";

@@ -442,6 +442,18 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
                 compressor.SetProperty(CodeBookProperty.H265Compressor.VideoFormat, (int)videoFormat);
             }
+            if (colorPrim.HasValue && (colorPrim != X265ColorPrimaries.NotSet))
+            {
+                compressor.SetProperty(CodeBookProperty.H265Compressor.ColorPrimaries, (int)colorPrim.Value);
+            }
+            if (transfer.HasValue && (transfer != X265TransferCharacteristics.NotSet))
+            {
+                compressor.SetProperty(CodeBookProperty.H265Compressor.TransferCharacteristics, (int)transfer.Value);
+            }
+            if (colorMatrix.HasValue && (colorMatrix != X265ColorMatrix.NotSet))
+            {
+                compressor.SetProperty(CodeBookProperty.H265Compressor.ColorMatrix, (int)colorMatrix.Value);
+            }
             if (alternativeTransfer.HasValue && (alternativeTransfer != X265TransferCharacteristics.NotSet))
             {
                 compressor.SetProperty(CodeBookProperty.H265Compressor.AlternativeTransferCharacteristics, (int)alternativeTransfer.Value);
