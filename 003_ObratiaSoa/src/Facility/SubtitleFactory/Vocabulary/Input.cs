@@ -232,8 +232,16 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
 
         public override int GetHashCode()
         {
-            // The hash stays with the base, so it does not follow the source-based equality in
-            // Equals.
+            // The hash follows the source picked by InputSourceType, as Equals does.
+            switch (this.InputSourceType)
+            {
+                case InputSourceType.Media:
+                    return ((object)media == null) ? 0 : media.GetHashCode();
+                case InputSourceType.Attachment:
+                    return ((object)attachment == null) ? 0 : attachment.GetHashCode();
+                case InputSourceType.SpecifyPath:
+                    return ((object)path == null || path.ValueString == null) ? 0 : StringComparer.InvariantCultureIgnoreCase.GetHashCode(path.ValueString);
+            }
             return base.GetHashCode();
         }
         #endregion
