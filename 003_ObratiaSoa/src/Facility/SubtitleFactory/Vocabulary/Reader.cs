@@ -89,10 +89,10 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
             // The cast expects the base to return a Reader and throws otherwise.
             Reader reader = (Reader)base.Upgrade(newReader);
 
-            if (reader.Container != null)
+            if (reader.Container != null && Container != null)
             {
-                // Called on this reader's Container, so it throws if this instance has no
-                // container while the result has one.
+                // Called on this reader's Container, so it is skipped when this instance has no
+                // container.
                 reader.Container = Container.Upgrade(reader.Container);
             }
 
