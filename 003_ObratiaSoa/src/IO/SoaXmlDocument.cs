@@ -199,11 +199,18 @@ namespace Obratia.Soa.IO
 
             string prefix = testPart.Substring(0, testPart.Length - tagName.Length);
             string suffix = part.Substring(testPart.Length);
+            // Node tests, wildcards and self/parent steps are left as written.
+            if (tagName == "*" || tagName == "." || tagName == ".." || tagName.EndsWith(")"))
+            {
+                return part;
+            }
             // treat empty prefixes as local-name() functions because otherwise, the
             // XPath query will fail
             if (string.IsNullOrEmpty(prefix) || !nsmgr.HasNamespace(prefix.TrimEnd(':')))
             {
-                // Make this namespace insensitive
+                // Make this namespace insensitive; an axis such as descendant:: stays
+                int axisEnd = prefix.LastIndexOf("::");
+                prefix = axisEnd < 0 ? string.Empty : prefix.Substring(0, axisEnd + 2);
                 tagName = string.Format("*[local-name()='{0}']", tagName);
             }
 
@@ -241,7 +248,7 @@ namespace Obratia.Soa.IO
             }
 
             string pathToUse = ProcessXPath(xPath);
-            string relativePathToUse = "." + pathToUse;
+            string relativePathToUse = (pathToUse.Length == 0 || pathToUse.StartsWith("/")) ? "." + pathToUse : pathToUse;
             return node.SelectSingleNode(relativePathToUse, nsmgr);
         }
 
@@ -333,7 +340,7 @@ namespace Obratia.Soa.IO
                 case XmlNodeType.Element:
                     // We're going to do this brutally at the moment, since it eliminates all comments and
                     // entity references
-                    return string.Join(string.Empty, node.ChildNodes.OfType<XmlText>().Select(text => text.Value)).Trim();
+                    return string.Join(string.Empty, node.ChildNodes.OfType<XmlNode>().Where(child => child is XmlText || child is XmlCDataSection).Select(text => text.Value)).Trim();
                 case XmlNodeType.Document:
                     return string.Empty;
                 default:
