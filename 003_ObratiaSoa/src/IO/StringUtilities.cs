@@ -106,15 +106,14 @@ namespace Obratia.Soa.IO
                 throw new ArgumentException(String.Format("UniquifyName: argument tokenizedOrigName must contain the specified token '{0}'", token));
             }
 
-            tokenizedOrigName = tokenizedOrigName.Replace(token, "{0}");
-            string zeroName = tokenizedOrigName.Replace("{0}", "");
+            string zeroName = tokenizedOrigName.Replace(token, "");
             string tryName = zeroName;
             string numbering = GetUniquifyNumberFormat(type);
             int startValue = (type == UniquifyType.Dot) ? 1 : 2;
             while (alreadyUsedMethod(tryName))
             {
                 tryName = string.Format(numbering, startValue);
-                tryName = string.Format(tokenizedOrigName, tryName);
+                tryName = tokenizedOrigName.Replace(token, tryName);
                 startValue++;
             }
             return tryName;
