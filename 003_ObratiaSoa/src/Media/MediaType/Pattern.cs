@@ -164,7 +164,7 @@ namespace Obratia.Soa.Media.MediaType
 
 			PatternList pl = new PatternList();
 
-			foreach (string p in pattern.Split('&'))
+			foreach (string p in pattern.Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				//	Not quite the same as the DirectShow delimiter.
 				String[] split = p.Split(',');
