@@ -886,12 +886,19 @@ namespace Obratia.Soa.Media
         }
 
         /// <summary>
-        /// The base hash is per instance, so equal timecodes can hash differently and will not
-        /// match as dictionary or set keys.
+        /// The hash uses the same fields as equality, so equal timecodes hash alike and match as
+        /// dictionary or set keys.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = this.scale.GetHashCode();
+                hash = (hash * 397) ^ this.duration.GetHashCode();
+                hash = (hash * 397) ^ this.drop.GetHashCode();
+                hash = (hash * 397) ^ this.frames;
+                return hash;
+            }
         }
 
         /// <summary>
