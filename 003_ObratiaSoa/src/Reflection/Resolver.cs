@@ -103,10 +103,13 @@ namespace Obratia.Soa.Reflection
         /// <param name="repository">Repository of condition values used to resolve the target</param>
         public static void ResolveElement(Object target, Type targetType, IConditionRepository repository)
         {
-            // ResolveSuccessful is a shared static flag; only Resolve takes syncObj, so concurrent
-            // calls through the other entry points can overwrite each other's outcome.
-            ResolveSuccessful = true;
-            InnerResolve(target, targetType, repository);
+            // ResolveSuccessful is a shared static flag; every entry point that resets it takes
+            // syncObj so concurrent calls cannot overwrite each other's outcome.
+            lock (syncObj)
+            {
+                ResolveSuccessful = true;
+                InnerResolve(target, targetType, repository);
+            }
         }
 
         /// <summary>
@@ -117,10 +120,13 @@ namespace Obratia.Soa.Reflection
         /// <param name="type">Type of parameters to extract</param>
         public static System.Collections.Generic.List<ParameterLookupResult> ExtractParameters(Object target, Type targetType, TypeCode type)
         {
-            ResolveSuccessful = true;
             List<ParameterLookupResult> guidList = new List<ParameterLookupResult>();
             ActionVisitorType visitor = ExtractParameterValue;
-            InnerResolve(target, targetType, type, guidList, visitor);
+            lock (syncObj)
+            {
+                ResolveSuccessful = true;
+                InnerResolve(target, targetType, type, guidList, visitor);
+            }
             return guidList;
         }
 
@@ -143,10 +149,13 @@ namespace Obratia.Soa.Reflection
         /// <param name="identifier">Guid of parameter to extract</param>
         public static Parameter ExtractParameter(Object target, Type targetType, Guid identifier)
         {
-            ResolveSuccessful = true;
             List<ParameterLookupResult> guidList = new List<ParameterLookupResult>();
             ActionVisitorType visitor = ExtractParameterValue;
-            InnerResolve(target, targetType, identifier, guidList, visitor);
+            lock (syncObj)
+            {
+                ResolveSuccessful = true;
+                InnerResolve(target, targetType, identifier, guidList, visitor);
+            }
             // Any count other than one, including several parameters sharing the id, yields null.
             if (guidList.Count == 1)
                 return guidList[0].Parameter;
@@ -160,9 +169,12 @@ namespace Obratia.Soa.Reflection
         /// </summary>
         public static void SetParameters(Object target, Type targetType, TypeCode type, List<ParameterLookupResult> data)
         {
-            ResolveSuccessful = true;
             ActionVisitorType visitor = SetParameterValue;
-            InnerResolve(target, targetType, type, data, visitor);
+            lock (syncObj)
+            {
+                ResolveSuccessful = true;
+                InnerResolve(target, targetType, type, data, visitor);
+            }
         }
 
         #region Public Methods
@@ -634,8 +646,8 @@ namespace Obratia.Soa.Reflection
                                 object item = list[i];
                                 if (BindableValueCriteria.IsAssignableFrom(item.GetType()))
                                 {
+                                    index[0] = i;
                                     ProcessObject(itemProperty, list, item, index, repository);
-                                    index[0] = (int)index[0] + 1;
                                 }
                                 else
                                 {
