@@ -30,7 +30,7 @@ namespace Obratia.Soa.Reflection
                     result = System.Text.Encoding.UTF8.GetBytes(inValue);
                     break;
                 case TypeCode.DateTime:
-                    result = DateTime.Parse(inValue);
+                    result = DateTime.Parse(inValue, System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case TypeCode.Image:
                     // Image and Complex have no text form here and always yield null.
@@ -47,8 +47,8 @@ namespace Obratia.Soa.Reflection
                     break;
                 default:
                     // All other types go through the component-model converter with the invariant
-                    // culture, whereas the DateTime and Priority cases above parse using the
-                    // current culture.
+                    // culture, as does the DateTime case above, whereas the Priority case above
+                    // parses using the current culture.
                     result = TypeDescriptor.GetConverter(Value.TypeCodeToType(newType)).ConvertFromString(null, System.Globalization.CultureInfo.InvariantCulture, inValue);
                     break;
             }
