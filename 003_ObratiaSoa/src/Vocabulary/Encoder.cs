@@ -369,6 +369,9 @@ namespace Obratia.Soa.Vocabulary
             //
             //	Upgrade the container.
             //
+            if (result.SelectedContainer == null || this.SelectedContainer == null)
+                return result;
+
             result.SelectedContainer = (Obratia.Soa.Vocabulary.Container)this.SelectedContainer.Upgrade(result.SelectedContainer, null, collectionResolver);
 
             //	
