@@ -22,6 +22,7 @@ namespace Obratia.Soa.Vocabulary
         public FileSystem()
         {
             files = new ObservableCollection<UriField>();
+            files.CollectionChanged += new NotifyCollectionChangedEventHandler(files_CollectionChanged);
         }
 
         #endregion
