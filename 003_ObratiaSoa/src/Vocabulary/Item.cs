@@ -369,9 +369,9 @@ namespace Obratia.Soa.Vocabulary
         /// <returns>The updated Media instance.</returns>
         public Media Upgrade(Media newMedia)
         {
-            // The upgrade runs on newMedia with itself as the argument; container and package are
+            // The upgrade runs on this instance with newMedia as the argument; container and package are
             // then upgraded from this instance into the result.
-            Media retVal = (Media)((Collection)newMedia).Upgrade((Collection)newMedia);
+            Media retVal = (Media)((Collection)this).Upgrade((Collection)newMedia);
 
             // Upgrade the container describing the media file.
             if (this.Container != null)
