@@ -62,9 +62,7 @@ namespace Obratia.Soa.Vocabulary
             get { return description; }
             set
             {
-                // Description and Summary compare case-insensitively, so a change of case alone is
-                // ignored. Name and CustomEditorType do detect a case change.
-                if (string.Compare(description, value, true) == 0)
+                if (string.Compare(description, value, StringComparison.Ordinal) == 0)
                     return;
 
                 description = value;
@@ -94,7 +92,7 @@ namespace Obratia.Soa.Vocabulary
             get { return summary; }
             set
             {
-                if (string.Compare(summary, value, true) == 0)
+                if (string.Compare(summary, value, StringComparison.Ordinal) == 0)
                     return;
 
                 summary = value;

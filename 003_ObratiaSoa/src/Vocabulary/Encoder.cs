@@ -483,9 +483,7 @@ namespace Obratia.Soa.Vocabulary
             get { return name; }
             set
             {
-                // The comparison ignores case, so changing only the case of the name is discarded
-                // and raises no change.
-                if (string.Compare(name, value, true) == 0)
+                if (string.Compare(name, value, StringComparison.Ordinal) == 0)
                     return;
                 name = value;
                 OnPropertyChanged("Name");
@@ -499,9 +497,7 @@ namespace Obratia.Soa.Vocabulary
             get { return description; }
             set
             {
-                // Same case-insensitive rule as Name: a change that only alters letter case is
-                // ignored.
-                if (string.Compare(description, value, true) == 0)
+                if (string.Compare(description, value, StringComparison.Ordinal) == 0)
                     return;
                 description = value;
                 OnPropertyChanged("Description");

@@ -42,9 +42,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				// Ignoring case means a change only in letter case keeps the old value and raises
-				// no event.
-				if (string.Compare(name, value, true) == 0)
+				if (string.Compare(name, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}
@@ -61,7 +59,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(description, value, true) == 0)
+				if (string.Compare(description, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}

@@ -97,7 +97,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(description, value, true) == 0)
+				if (string.Compare(description, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}
@@ -115,7 +115,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(name, value, true) == 0)
+				if (string.Compare(name, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}
@@ -133,9 +133,7 @@ namespace Obratia.Soa.Vocabulary
             }
             set
             {
-                // Ignoring case means a change only in letter case raises no event and keeps the
-                // old spelling.
-                if (string.Compare(qualifier, value, true) == 0)
+                if (string.Compare(qualifier, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
@@ -219,7 +217,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(map, value, true) == 0)
+				if (string.Compare(map, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}

@@ -40,9 +40,7 @@ namespace Obratia.Soa.Vocabulary
             }
             set
             {
-                // The comparison ignores case, so a change that only alters letter case raises no
-                // notification and keeps the old value.
-                if (String.Compare(name, value, true) != 0)
+                if (String.Compare(name, value, StringComparison.Ordinal) != 0)
                 {
                     name = value;
                     OnPropertyChanged("Name");
@@ -59,7 +57,7 @@ namespace Obratia.Soa.Vocabulary
             }
             set
             {
-                if (String.Compare(description, value, true) != 0)
+                if (String.Compare(description, value, StringComparison.Ordinal) != 0)
                 {
                     description = value;
                     OnPropertyChanged("Description");

@@ -48,9 +48,9 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				// The comparison ignores case, so a change only in letter case keeps the old
-				// spelling and raises no event.
-				if (string.Compare(name, value, true) == 0)
+				// The comparison respects case, so a change only in letter case is stored and
+				// raises an event.
+				if (string.Compare(name, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}
@@ -70,7 +70,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(description, value, true) == 0)
+				if (string.Compare(description, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}

@@ -34,9 +34,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.name; }
             set
             {
-                // Names that differ only in case count as equal, so changing only the case is
-                // ignored and no notification is raised.
-                if (string.Compare(this.name, value, true) == 0)
+                if (string.Compare(this.name, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
@@ -53,9 +51,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.description; }
             set
             {
-                // Same case-insensitive rule as Name: a change of case alone is neither stored nor
-                // notified.
-                if (string.Compare(this.description, value, true) == 0)
+                if (string.Compare(this.description, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }

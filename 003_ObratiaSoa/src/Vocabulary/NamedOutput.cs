@@ -131,9 +131,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.name; }
             set
             {
-                // Case-insensitive comparison: a change of case alone is neither stored nor
-                // notified.
-                if (string.Compare(this.name, value, true) == 0)
+                if (string.Compare(this.name, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
@@ -153,7 +151,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.description; }
             set
             {
-                if (string.Compare(this.description, value, true) == 0)
+                if (string.Compare(this.description, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }

@@ -96,9 +96,7 @@ namespace Obratia.Soa.Vocabulary
 
             set
             {
-                // The comparison ignores case, so changing only the letter case keeps the old
-                // value and raises nothing.
-                if (String.Compare(defaultVariant, value, true) == 0)
+                if (String.Compare(defaultVariant, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }

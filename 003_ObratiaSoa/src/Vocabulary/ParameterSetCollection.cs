@@ -48,7 +48,7 @@ namespace Obratia.Soa.Vocabulary
 
 			set
 				{
-				if (String.Compare(this.name, value, true) != 0)
+				if (String.Compare(this.name, value, StringComparison.Ordinal) != 0)
 					{
 					this.name	= value;
 
@@ -71,7 +71,7 @@ namespace Obratia.Soa.Vocabulary
 
 			set
 				{
-				if (String.Compare(this.description, value, true) != 0)
+				if (String.Compare(this.description, value, StringComparison.Ordinal) != 0)
 					{
 					this.description	= value;
 

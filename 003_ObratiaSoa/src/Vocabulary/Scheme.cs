@@ -69,7 +69,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(name, value, true) == 0)
+				if (string.Compare(name, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}
@@ -87,7 +87,7 @@ namespace Obratia.Soa.Vocabulary
 			}
 			set
 			{
-				if (string.Compare(description, value, true) == 0)
+				if (string.Compare(description, value, StringComparison.Ordinal) == 0)
 				{
 					return;
 				}

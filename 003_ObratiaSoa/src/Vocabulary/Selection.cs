@@ -24,8 +24,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.name; }
             set 
             {
-                // Case-insensitive, so renaming "Main" to "main" is ignored and raises no event.
-                if (string.Compare(this.name, value, true) == 0)
+                if (string.Compare(this.name, value, StringComparison.Ordinal) == 0)
                     return;
 
                 this.name = value;
@@ -40,7 +39,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.description; }
             set 
             {
-                if (string.Compare(description, value, true) == 0)
+                if (string.Compare(description, value, StringComparison.Ordinal) == 0)
                     return;
 
                 this.description = value;

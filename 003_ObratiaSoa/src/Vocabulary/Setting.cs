@@ -617,9 +617,7 @@ namespace Obratia.Soa.Vocabulary
             get { return name; }
             set
             {
-                // The comparison ignores case, so a change that only alters case is discarded.
-                // Null and null compare equal.
-                if (String.Compare(name, value, true) == 0) return;
+                if (String.Compare(name, value, StringComparison.Ordinal) == 0) return;
                 name = value;
                 OnPropertyChanged("Name");
             }
@@ -634,7 +632,7 @@ namespace Obratia.Soa.Vocabulary
             get { return summary; }
             set
             {
-                if (String.Compare(summary, value, true) == 0) return;
+                if (String.Compare(summary, value, StringComparison.Ordinal) == 0) return;
                 summary = value;
                 OnPropertyChanged("Summary");
             }

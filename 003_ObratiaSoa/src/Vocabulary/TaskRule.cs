@@ -31,9 +31,7 @@ namespace Obratia.Soa.Vocabulary
             get { return name; }
             set
             {
-                // Case-insensitive compare: a change only in letter case is ignored and raises no
-                // PropertyChanged.
-                if (string.Compare(name, value, true) == 0)
+                if (string.Compare(name, value, StringComparison.Ordinal) == 0)
                     return;
 
                 name = value;
@@ -48,7 +46,7 @@ namespace Obratia.Soa.Vocabulary
             get { return description; }
             set
             {
-                if (string.Compare(description, value, true) == 0)
+                if (string.Compare(description, value, StringComparison.Ordinal) == 0)
                     return;
 
                 description = value;

@@ -22,9 +22,7 @@ namespace Obratia.Soa.Vocabulary
       }
       set
       {
-        // A case-insensitive comparison means a change in letter case alone is not stored and
-        // raises no notification.
-        if (string.Compare(definition, value, true) == 0)
+        if (string.Compare(definition, value, StringComparison.Ordinal) == 0)
           return;
 
         definition = value;
@@ -45,8 +43,7 @@ namespace Obratia.Soa.Vocabulary
       }
       set
       {
-        // As with Definition, changes in letter case only are ignored.
-        if (string.Compare(xsl, value, true) == 0)
+        if (string.Compare(xsl, value, StringComparison.Ordinal) == 0)
           return;
 
         xsl = value;
