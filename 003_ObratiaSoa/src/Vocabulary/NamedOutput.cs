@@ -400,9 +400,9 @@ namespace Obratia.Soa.Vocabulary
 
         public override int GetHashCode()
         {
-            // The hash comes from the base class while Equals compares identifiers, so two outputs
-            // with the same Identifier can hash differently in sets and dictionaries.
-            return base.GetHashCode();
+            // The hash comes from the identifier, matching Equals, so two outputs with the same
+            // Identifier hash alike in sets and dictionaries.
+            return this.identifier.GetHashCode();
         }
       }
 }
