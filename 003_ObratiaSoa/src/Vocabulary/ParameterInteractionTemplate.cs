@@ -59,9 +59,9 @@ namespace Obratia.Soa.Vocabulary
         }
 
         /// <summary>
-        /// Looks only at assemblies already loaded in the current AppDomain and takes the first
-        /// whose full name contains AssemblyName as a substring. For example, "Foo" also matches
-        /// "Foo.Bar, Version=...", depending on load order.
+        /// Looks only at assemblies already loaded in the current AppDomain and prefers one whose
+        /// simple or full name equals AssemblyName; otherwise it takes the first whose full name
+        /// contains AssemblyName as a substring.
         /// </summary>
         private IParameterInteractionController CreateController()
         {
@@ -69,10 +69,15 @@ namespace Obratia.Soa.Vocabulary
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
             for (int i = 0; i < assemblies.Length; ++i)
             {
-                if (assemblies[i].FullName.Contains(this.AssemblyName))
+                if (String.Compare(assemblies[i].GetName().Name, this.AssemblyName, StringComparison.OrdinalIgnoreCase) == 0 ||
+                    String.Compare(assemblies[i].FullName, this.AssemblyName, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     assembly = assemblies[i];
                     break;
+                }
+                if (assembly == null && assemblies[i].FullName.Contains(this.AssemblyName))
+                {
+                    assembly = assemblies[i];
                 }
             }
 
