@@ -104,15 +104,19 @@ namespace Obratia.Soa.Vocabulary
 
         public int CompareTo(Recovery other)
         {
-            // A null other, or a different RecoveryType, gives -1 in both directions. Otherwise
-            // RecoveryData must be non-null on both sides and its values comparable.
+            // A null other orders below this, and different RecoveryTypes order by type. A missing
+            // RecoveryData orders below a present one; otherwise the data values must be comparable.
             if (other == null)
             {
-                return -1;
+                return 1;
             }
             if (other.RecoveryType != this.RecoveryType)
             {
-                return -1;
+                return this.RecoveryType.CompareTo(other.RecoveryType);
+            }
+            if (RecoveryData == null || other.RecoveryData == null)
+            {
+                return (RecoveryData == null ? 0 : 1) - (other.RecoveryData == null ? 0 : 1);
             }
             return ((IComparable)RecoveryData.Value).CompareTo(other.RecoveryData.Value);
         }
