@@ -334,7 +334,8 @@ namespace Obratia.Soa.Vocabulary
             else
             {
                 Collection c = this.SelectedCollection;
-                result.SelectedCollection = c.Upgrade(result.SelectedCollection, parameterResolver, collectionResolver);
+                if (c != null)
+                    result.SelectedCollection = c.Upgrade(result.SelectedCollection, parameterResolver, collectionResolver);
             }
 
             return result;
