@@ -451,13 +451,14 @@ namespace Obratia.Soa.Vocabulary
             clone = (Stream)base.Upgrade(clone, parameterResolver, collectionResolver);
             if (clone.SelectedCodec != null)
             {
-                clone.SelectedCodec = this.SelectedCodec.Upgrade(clone.SelectedCodec, parameterResolver, collectionResolver);
+                if (this.SelectedCodec != null)
+                    clone.SelectedCodec = this.SelectedCodec.Upgrade(clone.SelectedCodec, parameterResolver, collectionResolver);
             }
             else if ((clone.Codec != Guid.Empty) && (clone.Codecs.Count == 1) && (clone.Codecs[0] != null))
             {
                 // try selecting the first codec available in Codecs
                 clone.Codec = clone.Codecs[0].Identifier;
-                if (clone.SelectedCodec != null)
+                if (clone.SelectedCodec != null && this.SelectedCodec != null)
                 {
                     clone.SelectedCodec = this.SelectedCodec.Upgrade(clone.SelectedCodec, parameterResolver, collectionResolver);
                 }
