@@ -216,9 +216,8 @@ namespace Obratia.Soa.Vocabulary
         {
             get
             {
-                // Format is not null-checked here, so a Summary without Format throws on this
-                // access.
-                if (Format.Duration != null)
+                // A Summary without Format yields null here, as does a Format without Duration.
+                if (Format != null && Format.Duration != null)
                 {
                     TimeCode tc = null;
 
