@@ -29,6 +29,7 @@ namespace Obratia.Soa.Vocabulary.Tokens
     [XmlInclude(typeof(JobMessage))]
     [XmlInclude(typeof(CaptureSourceName))]
     [XmlInclude(typeof(External))]
+    [XmlInclude(typeof(Variable))]
 
     //These are needed for WCF to work with Soa.dll, they are not unused
     [KnownType(typeof(Literal))]
@@ -66,6 +67,7 @@ namespace Obratia.Soa.Vocabulary.Tokens
     [XmlInclude(typeof(TokenFormatProvider<JobMessage>))]
     [XmlInclude(typeof(TokenFormatProvider<CaptureSourceName>))]
     [XmlInclude(typeof(TokenFormatProvider<External>))]
+    [XmlInclude(typeof(TokenFormatProvider<Variable>))]
 
     //So we can actually use them with other framework components
     [KnownType(typeof(TokenFormatProvider<Literal>))]
