@@ -77,12 +77,11 @@ namespace Obratia.Soa.Vocabulary
         }
 
         /// <summary>
-        /// Hash comes from the base, not the identifier, so two Equal instances may hash
-        /// differently in dictionaries and sets.
+        /// Hash comes from the identifier, so Equal instances hash alike in dictionaries and sets.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return identifier.GetHashCode();
         }
     }
 }
