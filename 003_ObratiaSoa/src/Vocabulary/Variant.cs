@@ -159,6 +159,10 @@ namespace Obratia.Soa.Vocabulary
             // The selection is looked up in the new variant's containers; it stays null when no
             // container there matches the old one.
             result.SelectedContainer = this.SelectedContainer;
+            if (this.SelectedContainer == null)
+            {
+                return result;
+            }
                                
             if (result.SelectedContainer != null)
             {
