@@ -68,9 +68,13 @@ namespace Obratia.Soa.Xml.Serialization
         /// </summary>
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type target)
         {
-            // A value that matches no defined member gives a null name, so the field lookup below
-            // fails.
+            // A value that matches no defined member gives a null name and goes to the base
+            // converter.
             string name = Enum.GetName(EnumType, value);
+            if (name == null)
+            {
+                return base.ConvertTo(context, culture, value, target);
+            }
             object[] attributes = EnumType.GetField(name).GetCustomAttributes(typeof(XmlEnumAttribute), false);
             if (attributes.Length > 0)
             {
