@@ -133,6 +133,17 @@ namespace Obratia.Soa.Tests.Core
         }
 
         [Fact]
+        public void L15_RelativeWildcardAndCDataQueries()
+        {
+            var doc = SoaXmlDocument.ReadXmlText(Xml);
+            Assert.Equal("one", doc.GetValue("r/item"));
+            Assert.Equal("one", doc.GetValue("/r/c:item"));
+            Assert.Equal(3, doc.SelectAllNodes("/r/*").Count);
+            Assert.Equal(1, doc.SelectAllNodes("/r/descendant::g").Count);
+            Assert.Equal("5", SoaXmlDocument.ReadXmlText("<r xmlns='urn:a'><a><![CDATA[5]]></a></r>").GetValue("/r/a"));
+        }
+
+        [Fact]
         public void L15_XmlConvertersAndFragmentWriter()
         {
             var x = XDocument.Parse(Xml);

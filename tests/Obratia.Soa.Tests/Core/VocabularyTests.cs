@@ -156,6 +156,26 @@ namespace Obratia.Soa.Tests.Core
         }
 
         [Fact]
+        public void L2_MediaStaleSelectionAndBindableEncoderUpgrade()
+        {
+            var saved = new Obratia.Soa.Vocabulary.Media();
+            saved.AddParameter(BitrateId, typeof(int)).Value = 5;
+            var template = new Obratia.Soa.Vocabulary.Media();
+            template.AddParameter(BitrateId, typeof(int)).Value = 1;
+            Assert.Equal(5, saved.Upgrade(template)[BitrateId].Value);
+
+            // The saved choice is gone from its own list but is still in the template.
+            var chosen = Guid.NewGuid();
+            var stale = new Selection { Name = "Mode", Collection = chosen };
+            var modes = new Selection { Name = "Mode" };
+            modes.Collections.Add(new Collection { Identifier = chosen });
+            Assert.Equal(chosen, stale.Upgrade(modes).SelectedCollection.Identifier);
+
+            var bindable = new Encoder { Identifier = Obratia.Soa.Constants.Transcoder.BindableEncoderIdentifier };
+            Assert.Same(bindable, NewEncoder(NewStream(MovId, EssenceType.Video, 5)).Upgrade(bindable, new List<Filter>(), null));
+        }
+
+        [Fact]
         public void L3_PruneForExtractDropsDescriptionsOptionsAndUnchosen()
         {
             var codec = NewCodec();

@@ -54,6 +54,28 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal("high", text.Value);
         }
 
+        public class Holder
+        {
+            [System.Xml.Serialization.XmlElement]
+            public List<object> Items { get; set; }
+        }
+
+        [Fact]
+        public void L6_ResolverWritesABoundListItemBackInItsOwnPlace()
+        {
+            var repo = new Repository();
+            var bitrate = NewCondition(typeof(int), 9);
+            repo.Conditions.Add(bitrate);
+            var p = new Parameter(Guid.NewGuid(), typeof(int), true) { Condition = new GuidField(bitrate.Identifier) };
+            var holder = new Holder { Items = new List<object> { "x", p } };
+
+            Resolver.ResolveElement(holder, typeof(Holder), repo);
+
+            Assert.Equal("x", holder.Items[0]);
+            Assert.Same(p, holder.Items[1]);
+            Assert.Equal(9, p.Value);
+        }
+
         [Fact]
         public void L6_ResolveReportsMissingCondition()
         {

@@ -64,6 +64,10 @@ namespace Obratia.Soa.Tests.Facility
             public static Collection Hdr() { var c = new Collection(); AddStaticHdrMetadata(c, 0); return c; }
 
             public static Filter Afd() { int order = 0; return CreateAfdProcessingFilter(ref order); }
+
+            public static Filter Image() { return CreateImageProcessingFilter(0); }
+
+            public Filter Offset() { return CreateAudioOffsetFilter(0); }
         }
 
         [Fact]
@@ -73,6 +77,13 @@ namespace Obratia.Soa.Tests.Facility
             Assert.Equal(0, hdr.Parameters.First(p => p.Identifier == Ids.HdrMetadataMaxCLL).DefaultValue);
             Assert.Equal(0.0, hdr.Parameters.First(p => p.Identifier == Ids.HdrMetadataMaxMasterLuminance).DefaultValue);
             Assert.Equal(EssenceType.Metadata, Builders.Afd().Essence);
+        }
+
+        [Fact]
+        public void F11_AudioOffsetStartsAtZeroAndImageProcessingOffersDynamicRange()
+        {
+            Assert.Equal(0, new Builders().Offset().Parameters.Single(p => p.Identifier == Ids.AudioOffsetParam).Value);
+            Assert.Contains(Builders.Image().Selections, s => s.Name == "Dynamic Range Correction");
         }
     }
 }

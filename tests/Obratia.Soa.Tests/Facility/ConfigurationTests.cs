@@ -133,6 +133,20 @@ namespace Obratia.Soa.Tests.Facility
         }
 
         [Fact]
+        public void F6_NvidiaFieldOrderAndX265ColourReachTheCompressor()
+        {
+            var nvidia = new NvidiaConfiguration(new[] { Param(Ids.InterlaceMode, typeof(string), "Progressive") },
+                new Filter[0], null, new ParameterSetCollection[0], new Codec());
+            var compressor = nvidia.CreateCompressor(Video(1920, 1080, 30000, 1001), new Dictionary<Stream, StreamModel>(), null);
+            Assert.Equal(1, compressor.GetProperty(CodeBookProperty.VideoConverter.FieldOrder).ToInt32());
+
+            var x265 = new X265Configuration(new Filter[0], null, new ParameterSetCollection[0],
+                new[] { Param(Ids.X265ColorPrimaries, typeof(string), "BT.709") }, new Selection[0], new Codec());
+            compressor = x265.CreateCompressor(Video(1920, 1080, 30000, 1001), new Dictionary<Stream, StreamModel>(), null);
+            Assert.Equal(1, compressor.GetProperty(CodeBookProperty.H265Compressor.ColorPrimaries).ToInt32());
+        }
+
+        [Fact]
         public void F7_CaptionSettingsBecomeNamedProperties()
         {
             var parameters = new[]

@@ -58,5 +58,18 @@ namespace Obratia.Soa.Tests.Render
             Assert.Equal(SubtitleRenderState.Error, status.State);
             Assert.Contains(status.Messages, m => m.MessageValue == "Output has unknown container");
         }
+
+        [Fact]
+        public void F2_VideoInputWithoutFilesEndsTheRenderWithAnError()
+        {
+            Assemble assemble = ExampleAssemble();
+            assemble.Inputs[0].Reader.Identifier = Obratia.Soa.Facility.SubtitleFactory.Vocabulary.SubtitleFactory.VideoContainerReaderIdentifier;
+            assemble.Inputs[0].Media.Files.Clear();
+
+            SubtitleStatus status = new Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Render(assemble).Run();
+
+            Assert.Equal(SubtitleRenderState.Error, status.State);
+            Assert.Contains(status.Messages, m => m.MessageValue == "Input media has no file location");
+        }
     }
 }
