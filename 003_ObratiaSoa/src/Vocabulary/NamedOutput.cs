@@ -131,9 +131,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.name; }
             set
             {
-                // Case-insensitive comparison: a change of case alone is neither stored nor
-                // notified.
-                if (string.Compare(this.name, value, true) == 0)
+                if (string.Compare(this.name, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
@@ -153,7 +151,7 @@ namespace Obratia.Soa.Vocabulary
             get { return this.description; }
             set
             {
-                if (string.Compare(this.description, value, true) == 0)
+                if (string.Compare(this.description, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
@@ -402,9 +400,9 @@ namespace Obratia.Soa.Vocabulary
 
         public override int GetHashCode()
         {
-            // The hash comes from the base class while Equals compares identifiers, so two outputs
-            // with the same Identifier can hash differently in sets and dictionaries.
-            return base.GetHashCode();
+            // The hash comes from the identifier, matching Equals, so two outputs with the same
+            // Identifier hash alike in sets and dictionaries.
+            return this.identifier.GetHashCode();
         }
       }
 }
