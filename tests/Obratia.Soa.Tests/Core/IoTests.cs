@@ -73,7 +73,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal(0x01020304, ByteOrderConverter.LittleEndian.ToInt32(new byte[] { 4, 3, 2, 1 }, 0));
         }
 
-        // Slip 15: the To* readers swapped the caller's buffer in place.
+        // The To* readers swapped the caller's buffer in place.
         [Fact]
         public void L13_ReadingDoesNotChangeTheBuffer()
         {
@@ -99,7 +99,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal("http://host/media/", url.Parent.ToString());
         }
 
-        // Slip 14: the prefix was matched without a segment boundary.
+        // The prefix was matched without a segment boundary.
         [Fact]
         public void L14_RelativeToStopsAtSegmentBoundary()
         {
@@ -124,7 +124,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Same(second, doc.SelectChildNode(doc, SoaXmlDocument.GetXPath(second)));
         }
 
-        // Slip 13: a predicate holding '/' in the last step was split into garbage.
+        // A predicate holding '/' in the last step was split into garbage.
         [Fact]
         public void L15_PredicateWithSlashInLastStep()
         {

@@ -54,7 +54,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal(TimeCode.Parse("00:00:02:00@25"), TimeCode.Parse("00:00:01:00@25") - TimeCode.Parse("23:59:59:00@25"));
         }
 
-        // Slip 10: only one day was removed past midnight, and ==/CompareTo ignored the days that </> use.
+        // Only one day was removed past midnight, and ==/CompareTo ignored the days that </> use.
         [Fact]
         public void L10_DaysAreCarriedAndCompared()
         {
@@ -71,7 +71,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.True(sameClock.CompareTo(nextDay) < 0);
             Assert.Equal(nextDay, sameClock + TimeCode.Parse("24:00:00:00@25"));
 
-            // Issue 9: subtraction dropped the days.
+            // Subtraction dropped the days.
             var back = TimeCode.Parse("49:00:00:00@25") - 1;
             Assert.Equal(2, back.Days);
             Assert.True(back > sameClock);
@@ -94,7 +94,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Throws<FormatException>(() => PatternList.Parse("0,4,52494646"));
         }
 
-        // Slip 17: a malformed quadruple was dropped from the AND-list, so the rest matched too broadly.
+        // A malformed quadruple was dropped from the AND-list, so the rest matched too broadly.
         [Fact]
         public void L11_MalformedPatternRejectsTheWholeList()
         {
@@ -113,7 +113,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.True(new Obratia.Soa.Vocabulary.Pattern().Match("anything"));
         }
 
-        // Slip 2: matching was always case-insensitive, so the '~' prefix did nothing.
+        // Matching was always case-insensitive, so the '~' prefix did nothing.
         [Fact]
         public void L11_WildcardIsCaseSensitiveUnlessTilde()
         {

@@ -76,7 +76,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal(7, Obratia.Soa.RegistryHelper.RegistryHelper.GetSetting("NoSuchObratiaSetting", 7));
         }
 
-        // Issue 9: the write stored an int, which the reads cast to string. Mono keeps the machine
+        // The write stored an int, which the reads cast to string. Mono keeps the machine
         // registry in files (/etc/mono/registry, or MONO_REGISTRY_PATH), which this needs to write.
         [Fact]
         public void L18_WrittenSettingReadsBack()
@@ -113,13 +113,13 @@ namespace Obratia.Soa.Tests.Core
 
             Assert.Equal(typeof(Parameter), RoundTrip(new SoaType(typeof(Parameter))).SystemType);
 
-            // Issue 9: the prefix added on read was stored back on arrival, so it doubled.
+            // The prefix added on read was stored back on arrival, so it doubled.
             Assert.Equal("Service Not Idle Message: busy with 2 jobs", RoundTrip(new ServiceNotIdleException("busy with 2 jobs")).Message);
             Assert.Equal(new ExecutionNotHostedException("x").Message, RoundTrip(new ExecutionNotHostedException("x")).Message);
             Assert.Equal(new PauseResumeNotSupportedException("x").Message, RoundTrip(new PauseResumeNotSupportedException("x")).Message);
         }
 
-        // Slip 20: SoaType sent FullName, so a type outside mscorlib and Obratia.Soa came back null;
+        // SoaType sent FullName, so a type outside mscorlib and Obratia.Soa came back null;
         // TypeName split a generic name at its first comma.
         [Fact]
         public void L19_TypesOutsideTheLibraryCrossTheWire()
@@ -152,7 +152,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.False(rules.ValidateCloud("<nothing/>", out message));
             Assert.NotEmpty(message);
 
-            // Issue 9: a substring of the font list passed.
+            // A substring of the font list passed.
             Assert.True(rules.CheckFont("noto sans arabic") && rules.CheckFont("Ubuntu Light"));
             Assert.All(new[] { "a", "Noto", ",", "Sans, Noto" }, f => Assert.False(rules.CheckFont(f)));
         }

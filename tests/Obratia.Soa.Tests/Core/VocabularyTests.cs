@@ -90,7 +90,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Throws<ApplicationException>(() => saved.Upgrade(template2));
         }
 
-        // Slip 11: Selection.Upgrade used to return a clone that every caller dropped.
+        // Selection.Upgrade used to return a clone that every caller dropped.
         [Fact]
         public void L2_UpgradeKeepsChosenCollectionMissingFromTemplate()
         {
@@ -134,7 +134,7 @@ namespace Obratia.Soa.Tests.Core
             return encoder;
         }
 
-        // Issue 9: the writer was upgraded against itself; the encoder paired streams by the old container's positions.
+        // The writer was upgraded against itself; the encoder paired streams by the old container's positions.
         [Fact]
         public void L2_WriterAndEncoderUpgradesCarryValues()
         {
@@ -214,7 +214,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.NotNull(transcoder.Manual);
         }
 
-        // Slip 18: the export read the version attributes unqualified, but ComponentVersion writes them qualified.
+        // The export read the version attributes unqualified, but ComponentVersion writes them qualified.
         [Fact]
         public void L3_ExportedActionNamesItsTechnologyVersion()
         {
@@ -246,7 +246,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Null(missing);
         }
 
-        // Slip 1: the read-only filter was inverted (ignoreReadOnly=false checked only read-only ones).
+        // The read-only filter was inverted (ignoreReadOnly=false checked only read-only ones).
         [Fact]
         public void L4_ValidateIgnoresReadOnlyOnlyWhenAsked()
         {
@@ -322,7 +322,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal(new Uri("http://host/a"), uri.Value);
         }
 
-        // Slip 3: SetValue left the cached value in place, so the value read back was stale.
+        // SetValue left the cached value in place, so the value read back was stale.
         [Fact]
         public void L5_SetValueReplacesTheCachedValue()
         {
@@ -338,7 +338,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Same(complex, c.ComplexValue);
         }
 
-        // Slip 4: a constraint's ValueTypeString gave its parent's value instead of its type.
+        // A constraint's ValueTypeString gave its parent's value instead of its type.
         [Fact]
         public void L5_ConstraintTypeStringIsTheParentType()
         {

@@ -104,7 +104,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.Equal("out", codec[id].Value);
         }
 
-        // Slip 6: Media and Store items were listed twice.
+        // Media and Store items were listed twice.
         [Fact]
         public void L6_ItemsAvailableListsEachItemOnce()
         {
@@ -119,7 +119,7 @@ namespace Obratia.Soa.Tests.Core
             public IEnumerable<Item> ItemsAvailable { get; set; }
         }
 
-        // Issue 9: a HashSet was compared with an array by Equals, so the same kinds always raised a change.
+        // A HashSet was compared with an array by Equals, so the same kinds always raised a change.
         [Fact]
         public void L6_NamedInputKindsNotifyOnlyOnChange()
         {
@@ -179,7 +179,7 @@ namespace Obratia.Soa.Tests.Core
             Assert.True(missing.Evaluate((Condition)null));
             Assert.False(missing.Evaluate(NewCondition(typeof(string), "1")));
 
-            // Issue 9: the default went into the unbound value the constructor made.
+            // The default went into the unbound value the constructor made.
             Assert.Equal(42, new Condition(typeof(int)) { DefaultValue = 42 }.Value);
         }
 
@@ -222,14 +222,14 @@ namespace Obratia.Soa.Tests.Core
             child.Feature = new Feature(Guid.NewGuid(), "other");
             Assert.NotEqual(sig, resolver.SignComponent(top, top.GetType()));
 
-            // Issue 9: a byte was read at one index and written at another, so these two collided.
+            // A byte was read at one index and written at another, so these two collided.
             child.Feature = new Feature(new Guid("00000002-0000-0000-0000-000000000000"), "a");
             sig = resolver.SignComponent(top, top.GetType());
             child.Feature = new Feature(new Guid("00000003-0100-0000-0000-000000000000"), "b");
             Assert.NotEqual(sig, resolver.SignComponent(top, top.GetType()));
         }
 
-        // Slip 8: the returned list was the resolver's own, emptied by the next call.
+        // The returned list was the resolver's own, emptied by the next call.
         [Fact]
         public void L9_ResolvedListSurvivesTheNextCall()
         {
