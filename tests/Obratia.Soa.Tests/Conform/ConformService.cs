@@ -37,7 +37,7 @@ namespace Obratia.Soa.Tests.Conform
 
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubtitleConform.exe");
             if (!System.IO.File.Exists(exe))
-                exe = Path.Combine(root, "002_ObratiaSoaFacilitySubtitleFactor", "bin", "Debug", "net48", "SubtitleConform.exe");
+                exe = Path.Combine(root, "SubtitleConform", "bin", "Debug", "net48", "SubtitleConform.exe");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
