@@ -49,25 +49,25 @@ namespace Obratia.Soa.IO
 
             try
             {
-                MemoryStream src = new MemoryStream();
-                // The final true leaves src open after the gzip stream is closed, so its contents
+                MemoryStream compressed = new MemoryStream();
+                // The final true leaves compressed open after the gzip stream is closed, so its contents
                 // can still be read back below.
-                GZipStream ms = new GZipStream(src, CompressionMode.Compress, true);
+                GZipStream gzip = new GZipStream(compressed, CompressionMode.Compress, true);
 
                 // Write in the data to compress
-                ms.Write(buffer, 0, buffer.Length);
-                // Closing flushes the final gzip block and trailer; reading src before this would
+                gzip.Write(buffer, 0, buffer.Length);
+                // Closing flushes the final gzip block and trailer; reading compressed before this would
                 // give truncated, undecodable data.
-                ms.Close(); // make sure to close before getting the buffer
+                gzip.Close(); // make sure to close before getting the buffer
 
                 // Setup a destination array and copy in the original length and compressed data
-                src.Position = 0;
+                compressed.Position = 0;
                 // Output layout: a four-byte uncompressed length in machine byte order, followed
                 // by the gzip data. 100 input bytes compressing to 40 give a 44-byte result.
-                retArray = new byte[src.Length + 4];
+                retArray = new byte[compressed.Length + 4];
 
                 System.Buffer.BlockCopy(BitConverter.GetBytes(buffer.Length), 0, retArray, 0, 4);
-                src.Read(retArray, 4, retArray.Length - 4);
+                compressed.Read(retArray, 4, retArray.Length - 4);
             }
             catch (Exception e)
             {

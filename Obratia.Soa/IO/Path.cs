@@ -251,18 +251,18 @@ namespace Obratia.Soa.IO
         public static string GetTopLevelFolderName(string path)
         {
             string result = null;
-            string noleadFilter = StripLeadingPathCharacters(path);
+            string trimmedPath = StripLeadingPathCharacters(path);
 
-            if (noleadFilter != null)
+            if (trimmedPath != null)
             {
-                noleadFilter = noleadFilter.Replace(AltSeparatorChar, SeparatorChar);
+                trimmedPath = trimmedPath.Replace(AltSeparatorChar, SeparatorChar);
 
-                int i = noleadFilter.IndexOf(SeparatorChar);
+                int i = trimmedPath.IndexOf(SeparatorChar);
                 // The index is always above zero after stripping leading separators. A path with
                 // no separator (a lone name) returns null rather than that name.
                 if (i > 0)
                 {
-                    result = noleadFilter.Substring(0, i);
+                    result = trimmedPath.Substring(0, i);
                 }
             }
             return result;
@@ -908,8 +908,6 @@ namespace Obratia.Soa.IO
 
         public static string ExtractVolume(Uri input)
         {
-            string result = null;
-
             if (input == null)
             {
                 return null;
@@ -938,8 +936,7 @@ namespace Obratia.Soa.IO
                 return null;
             }
 
-            result = Path.StripTrailingPathCharacters(input.Segments[1].ToUpper());
-            return result;
+            return Path.StripTrailingPathCharacters(input.Segments[1].ToUpper());
         }
 
         public static Uri ReplacePath(Uri original, string replaceString, Uri replacement)
@@ -990,12 +987,12 @@ namespace Obratia.Soa.IO
 
             // We can do a simple string comparison here since we know that
             // the input URIs have been normalized.
-            string won = localPath.Replace(replaceString, replacementLocalPath);
+            string replacedPath = localPath.Replace(replaceString, replacementLocalPath);
 
             try
             {
                 // A result that is not an absolute URI gives null rather than an exception.
-                result = new Uri(won);
+                result = new Uri(replacedPath);
             }
             catch (Exception)
             {

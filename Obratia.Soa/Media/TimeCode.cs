@@ -672,7 +672,7 @@ namespace Obratia.Soa.Media
         {
             // Converts through seconds using the nominal modulus rather than the exact rate, so 30
             // frames at 29.97 counts as one second.
-            long ticks = (long)(((double)source.TotalFrames / source.Modulus) * 10000000);
+            long ticks = (long)(((double)source.TotalFrames / source.Modulus) * TimeSpan.TicksPerSecond);
             TimeSpan temp = new TimeSpan(ticks);
             TimeCode result = new TimeCode(rate, dropframe);
             double t = temp.TotalSeconds * result.modulus;
@@ -815,8 +815,8 @@ namespace Obratia.Soa.Media
             i = format.IndexOf('@');
             if (i > 0)
             {
-                double value2 = Math.Round((double)this.scale / (double)this.duration, 3);
-                rate = "@" + value2.ToString(format.Substring(i + 1));
+                double roundedRate = Math.Round((double)this.scale / (double)this.duration, 3);
+                rate = "@" + roundedRate.ToString(format.Substring(i + 1));
 
                 format = format.Substring(0, i);
             }
@@ -836,8 +836,8 @@ namespace Obratia.Soa.Media
                     value += time.Seconds.ToString(format);
                     break;
                 case '.':
-                    double i1 = (double)time.Seconds + (((double)time.Frames) / ((double)this.modulus));
-                    value += i1.ToString(format, CultureInfo.InvariantCulture.NumberFormat);
+                    double fractionalSeconds = (double)time.Seconds + (((double)time.Frames) / ((double)this.modulus));
+                    value += fractionalSeconds.ToString(format, CultureInfo.InvariantCulture.NumberFormat);
                     break;
                 default:
                     value += time.Seconds.ToString(format.Substring(0, i));
@@ -866,8 +866,7 @@ namespace Obratia.Soa.Media
         {
             // Uses the exact rate, unlike ConvertToBase, so 30 frames at 29.97 gives about 1.001
             // seconds; the count is within one day, so days are not included.
-            TimeSpan span = new TimeSpan((long)(((double)this.TotalFrames / this.FrameRate) * 10000000));
-            return span;
+            return new TimeSpan((long)(((double)this.TotalFrames / this.FrameRate) * TimeSpan.TicksPerSecond));
         }
 
         public TimeCodeTime ToTimeCodeTime()

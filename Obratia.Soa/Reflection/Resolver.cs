@@ -218,10 +218,10 @@ namespace Obratia.Soa.Reflection
                 return;
             }
 
-            IEnableable is_en = target as IEnableable;
+            IEnableable enableable = target as IEnableable;
             // Objects that are not IEnableable are always walked; disabled ones are skipped with
             // their whole subtree.
-            if (is_en == null || (is_en != null && is_en.Enabled))
+            if (enableable == null || (enableable != null && enableable.Enabled))
             {
                 // Properties come from targetType, not target.GetType(), so the caller's type
                 // decides which members are visited at the top level.
@@ -240,8 +240,8 @@ namespace Obratia.Soa.Reflection
                 return;
             }
 
-            IEnableable is_en = target as IEnableable;
-            if (is_en == null || (is_en != null && is_en.Enabled))
+            IEnableable enableable = target as IEnableable;
+            if (enableable == null || (enableable != null && enableable.Enabled))
             {
                 PropertyInfo[] targetProperties = targetType.GetProperties(BindingFlags.Instance | BindingFlags.Public);
                 if (targetProperties.Length != 0)
@@ -258,8 +258,8 @@ namespace Obratia.Soa.Reflection
                 return;
             }
 
-            IEnableable is_en = target as IEnableable;
-            if (is_en == null || (is_en != null && is_en.Enabled))
+            IEnableable enableable = target as IEnableable;
+            if (enableable == null || (enableable != null && enableable.Enabled))
             {
                 PropertyInfo[] targetProperties = targetType.GetProperties(BindingFlags.Instance | BindingFlags.Public);
                 if (targetProperties.Length != 0)
@@ -419,7 +419,7 @@ namespace Obratia.Soa.Reflection
                                     }
                                     else
                                     {
-                                        bool convert = false;
+                                        bool encrypted = false;
                                         if (theObject is Parameter)
                                         {
                                             Parameter param = theObject as Parameter;
@@ -430,11 +430,11 @@ namespace Obratia.Soa.Reflection
                                             if (param.IsPassword)
                                             {
                                                 param.Value = Obratia.Soa.Security.Cryptography.Encryption.Encrypt((string)condition.Value);
-                                                convert = true;
+                                                encrypted = true;
                                             }
                                         }
 
-                                        if(!convert)
+                                        if(!encrypted)
                                           storedValue.SetValue(condition.Value);
                                     }
                                 }
@@ -474,7 +474,7 @@ namespace Obratia.Soa.Reflection
             }
         }
 
-        private static Guid ProcessObject(object theObject)
+        private static Guid GetBoundConditionId(object theObject)
         {
             IBindableValue bv = theObject as IBindableValue;
             Guid result = Guid.Empty;
@@ -681,7 +681,7 @@ namespace Obratia.Soa.Reflection
                     {
                         if (!property.Name.Equals("Item", StringComparison.CurrentCultureIgnoreCase))
                         {
-                            Guid conditionId = ProcessObject(property.GetValue(target, null));
+                            Guid conditionId = GetBoundConditionId(property.GetValue(target, null));
                             if (!conditionId.Equals(Guid.Empty))
                             {
                                 guidList.Add(conditionId);
@@ -695,7 +695,7 @@ namespace Obratia.Soa.Reflection
                             {
                                 try
                                 {
-                                    Guid conditionId = ProcessObject(property.GetValue(target, index));
+                                    Guid conditionId = GetBoundConditionId(property.GetValue(target, index));
                                     if (!conditionId.Equals(Guid.Empty))
                                     {
                                         guidList.Add(conditionId);
@@ -722,7 +722,7 @@ namespace Obratia.Soa.Reflection
                                 object item = list[i];
                                 if (BindableValueCriteria.IsAssignableFrom(item.GetType()))
                                 {
-                                    Guid conditionId = ProcessObject(item);
+                                    Guid conditionId = GetBoundConditionId(item);
                                     if (!conditionId.Equals(Guid.Empty))
                                     {
                                         guidList.Add(conditionId);

@@ -17,7 +17,7 @@ namespace Obratia.Soa.Vocabulary
 		/// not check this range.
 		/// </summary>
 		public static readonly int MinimumResourceCost = 1;
-		public static readonly int MaximumResourceCost = 2147483647;
+		public static readonly int MaximumResourceCost = int.MaxValue;
 		public static readonly int DefaultResourceCost = 1;
 
 		/// <summary>

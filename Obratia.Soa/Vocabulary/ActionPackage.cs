@@ -142,10 +142,10 @@ namespace Obratia.Soa.Vocabulary
             {
                 try
                 {
-                    var act = System.Xml.Linq.XNamespace.Get("urn:obratia.net:soa:core");
+                    var coreNamespace = System.Xml.Linq.XNamespace.Get("urn:obratia.net:soa:core");
                     // Action holds XML text. Its TechnologyVersion child needs both an id and a
                     // version attribute, matched by local name whatever their namespace.
-                    var version = System.Xml.Linq.XElement.Parse(Action).Element(act + "TechnologyVersion");
+                    var version = System.Xml.Linq.XElement.Parse(Action).Element(coreNamespace + "TechnologyVersion");
                     return version.Attributes().First(a => a.Name.LocalName == "id").Value + " " + version.Attributes().First(a => a.Name.LocalName == "version").Value;
                 }
                 catch (Exception)

@@ -900,19 +900,19 @@ namespace Obratia.Soa.Vocabulary
                 }
             }
 
-            foreach (ParameterSetCollection paramSet in this.ParameterSetCollections)
+            foreach (ParameterSetCollection setCollection in this.ParameterSetCollections)
             {
                 // Only enabled parameter set collections carry over. Their sets are rebuilt from
                 // the new template rather than copied, so the new collection keeps only the sets
                 // it gains here.
-                if (paramSet.Enabled)
+                if (setCollection.Enabled)
                 {
-                    var newPSC = updated.ParameterSetCollections.FirstOrDefault(S => S.Identifier == paramSet.Identifier);
+                    var newPSC = updated.ParameterSetCollections.FirstOrDefault(S => S.Identifier == setCollection.Identifier);
 
                     if (newPSC != null)
                     {
                         newPSC.Enabled = true;
-                        foreach (var curPS in paramSet.ParameterSets)
+                        foreach (var curPS in setCollection.ParameterSets)
                         {
                             // Each existing set becomes a fresh clone of the new template, so
                             // parameters added in the new version get their template defaults.

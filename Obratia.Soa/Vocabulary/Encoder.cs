@@ -372,7 +372,7 @@ namespace Obratia.Soa.Vocabulary
             if (result.SelectedContainer == null || this.SelectedContainer == null)
                 return result;
 
-            result.SelectedContainer = (Obratia.Soa.Vocabulary.Container)this.SelectedContainer.Upgrade(result.SelectedContainer, null, collectionResolver);
+            result.SelectedContainer = this.SelectedContainer.Upgrade(result.SelectedContainer, null, collectionResolver);
 
             //	
             //  In this implementation Container selections can only occur in

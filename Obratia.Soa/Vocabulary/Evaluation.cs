@@ -398,25 +398,12 @@ namespace Obratia.Soa.Vocabulary
 		/// </returns>
 		public	bool IsSpecifiedEvaluation(Guid identifier)
 			{
-			bool yes	= false;
-
-			if ((this.condition != null) && this.condition.Identifier == identifier && this.@operator == Operator.Equality && this.IsRequired)
-				{
-				yes	= true;
-				}
-
-			return yes;
+			return (this.condition != null) && this.condition.Identifier == identifier && this.@operator == Operator.Equality && this.IsRequired;
 			}
 
 		public bool ReferencesSpecifiedCondition(Guid identifier)
 			{
-			bool yes = false;
-			if ((this.condition != null) && (this.condition.Identifier == identifier))
-				{
-				yes	= true;
-				}
-
-			return yes;
+			return (this.condition != null) && (this.condition.Identifier == identifier);
 			}
 
 		/// <summary>

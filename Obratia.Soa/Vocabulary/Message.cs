@@ -58,10 +58,10 @@ namespace Obratia.Soa.Vocabulary
                 return false;
             }
 
-            Message h   = (Message) other;
+            Message otherMessage   = (Message) other;
 
             // Return true if they have the same value
-            if (messageValue == h.messageValue)
+            if (messageValue == otherMessage.messageValue)
             {
                 return true;
             }

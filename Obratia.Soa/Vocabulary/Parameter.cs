@@ -1161,10 +1161,10 @@ namespace Obratia.Soa.Vocabulary
 		public virtual object Clone()
 		{
 			//only care about this parameter and basic info, so no need for complex copying
-			Label p = new Label();
-			p.Parameters.Add(this);
+			Label label = new Label();
+			label.Parameters.Add(this);
 
-			return (p.Clone() as Label).Parameters[0];
+			return (label.Clone() as Label).Parameters[0];
 		}
 	}          
 }

@@ -132,62 +132,62 @@ namespace Obratia.Soa.Vocabulary
         /// <summary>
         /// Performs a wildcarded string pattern match between two strings. 
         /// </summary>
-        /// <param name="patternString">The string being filtered</param>
+        /// <param name="input">The string being filtered</param>
         /// <param name="pattern">The matching pattern that may contain '?' or '*' characters</param>
         /// 
-        internal bool MatchInternal(string patternString, string pattern, bool sensitive)
+        internal bool MatchInternal(string input, string pattern, bool sensitive)
         {
             // A null input never matches any pattern.
-            if (patternString == null) return false;
+            if (input == null) return false;
 
-            int i2 = 0;
+            int patternIndex = 0;
             while (true)
             {
-                // A leading '~' in an alternative switches matching to case-insensitive, and ++i2
+                // A leading '~' in an alternative switches matching to case-insensitive, and ++patternIndex
                 // then steps past it. The flag is never reset, so later alternatives stay
                 // insensitive too.
-                if (pattern.Length > 0 && pattern[i2] == '~')
+                if (pattern.Length > 0 && pattern[patternIndex] == '~')
                 {
                     sensitive = false;
                 }
                 else
                 {
-                    bool _continue = false;
-                    bool _exit = false;
+                    bool inputEnded = false;
+                    bool alternativeEnded = false;
 
-                    // i walks the input and i2 walks the pattern. Success requires both to reach
+                    // i walks the input and patternIndex walks the pattern. Success requires both to reach
                     // their end together, where the end of the pattern is its length or a '|'.
-                    for (int i = 0; ; ++i, ++i2)
+                    for (int i = 0; ; ++i, ++patternIndex)
                     {
-                        if (i >= patternString.Length)
+                        if (i >= input.Length)
                         {
-                            _continue = true;
+                            inputEnded = true;
                         }
-                        if (i2 >= pattern.Length || pattern[i2] == '|') // test if you hit the end..
+                        if (patternIndex >= pattern.Length || pattern[patternIndex] == '|') // test if you hit the end..
                         {
-                            _exit = true;
+                            alternativeEnded = true;
                         }
 
-                        if (_continue && _exit)
+                        if (inputEnded && alternativeEnded)
                         {
                             return true;
                         }
 
                         // When the input is used up, trailing '*' or '?' characters are skipped,
                         // so "abc?" still matches "abc".
-                        if (_continue && !_exit)
+                        if (inputEnded && !alternativeEnded)
                         {
-                            if (pattern[i2] == '*' || pattern[i2] == '?')
+                            if (pattern[patternIndex] == '*' || pattern[patternIndex] == '?')
                                 continue;
                         }
-                        if (_exit || _continue)
+                        if (alternativeEnded || inputEnded)
                         {
                             break;
                         }
 
-                        char c_pattern = pattern[i2];
-                        char c_patternString = patternString[i];
-                        if (c_pattern == '?')
+                        char patternChar = pattern[patternIndex];
+                        char inputChar = input[i];
+                        if (patternChar == '?')
                         {
                             continue;
                         }
@@ -195,18 +195,18 @@ namespace Obratia.Soa.Vocabulary
                         // tried against the rest of the current alternative, recursively. For
                         // example, "a*c" against "abbc" recurses on "c" with "", "c", "bc" and so
                         // on.
-                        if (c_pattern == '*')
+                        if (patternChar == '*')
                         {
-                            ++i2;
-                            int followingPipe = pattern.IndexOf('|', i2);
+                            ++patternIndex;
+                            int followingPipe = pattern.IndexOf('|', patternIndex);
                             if (followingPipe == -1)
                             {
                                 followingPipe = pattern.Length;
                             }
 
-                            for (int i3 = patternString.Length; i3 >= i; --i3)
+                            for (int i3 = input.Length; i3 >= i; --i3)
                             {
-                                if (MatchInternal(patternString.Substring(i3), pattern.Substring(i2, followingPipe - i2), sensitive))
+                                if (MatchInternal(input.Substring(i3), pattern.Substring(patternIndex, followingPipe - patternIndex), sensitive))
                                 {
                                     return true;
                                 }
@@ -216,23 +216,23 @@ namespace Obratia.Soa.Vocabulary
 
                         if (!sensitive)
                         {
-                            c_pattern = Char.ToLower(c_pattern);
-                            c_patternString = Char.ToLower(c_patternString);
+                            patternChar = Char.ToLower(patternChar);
+                            inputChar = Char.ToLower(inputChar);
                         }
-                        if (c_pattern != c_patternString)
+                        if (patternChar != inputChar)
                         {
                             break;
                         }
                     }
                     // On a mismatch, matching jumps to the next '|' alternative; when there is
                     // none, the result is false.
-                    i2 = pattern.IndexOf('|', i2);
-                    if (i2 == -1)
+                    patternIndex = pattern.IndexOf('|', patternIndex);
+                    if (patternIndex == -1)
                     {
                         return false;
                     }
                 }
-                ++i2;
+                ++patternIndex;
             }
         }
 

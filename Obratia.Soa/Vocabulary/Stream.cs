@@ -279,9 +279,9 @@ namespace Obratia.Soa.Vocabulary
 
             if (e.NewItems != null)
             {
-                foreach (object stream in e.NewItems)
+                foreach (object filter in e.NewItems)
                 {
-                    ((Filter)stream).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(FilterPropertyChanged);
+                    ((Filter)filter).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(FilterPropertyChanged);
                 }
             }
         }

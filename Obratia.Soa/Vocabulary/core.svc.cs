@@ -906,13 +906,13 @@ namespace Obratia.Soa.Vocabulary
 
     public Decoder Upgrade(Decoder newDecoder, ParameterResolverHandlerType parameterResolver, CollectionResolverHandlerType collectionResolver)
     {
-      Decoder decoder = (Decoder)newDecoder;
+      Decoder decoder = newDecoder;
 
       decoder = (Decoder)base.Upgrade(decoder, parameterResolver, collectionResolver);
 
       // upgrade container
       if (this.Container != null)
-        decoder.Container = (Container)this.Container.Upgrade(decoder.Container, null, collectionResolver);
+        decoder.Container = this.Container.Upgrade(decoder.Container, null, collectionResolver);
 
       return decoder;
     }

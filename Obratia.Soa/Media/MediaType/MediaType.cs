@@ -49,7 +49,7 @@ namespace Obratia.Soa.Media.MediaType
 				return types;
 			}
 
-			MediaTypeList a = new MediaTypeList();
+			MediaTypeList loadedTypes = new MediaTypeList();
 
 			// Under Media Type, the Extensions key holds extension mappings, and each subkey whose
 			// name is a GUID is a major type with byte-pattern subtypes.
@@ -63,7 +63,7 @@ namespace Obratia.Soa.Media.MediaType
 				try
 				{
 					MediaType mt = new ExtensionMediaType(key.OpenSubKey(subKeys[i]), subKeys[i]);
-					a.Add(mt);
+					loadedTypes.Add(mt);
 				}
 				catch (Exception)
 				{
@@ -90,7 +90,7 @@ namespace Obratia.Soa.Media.MediaType
 							Guid subType = new Guid(subSubKeys[j]);
 
 							MediaType mt = new PatternMediaType(key.OpenSubKey(subSubKeys[j]), major, subType);
-							a.Add(mt);
+							loadedTypes.Add(mt);
 						}
 						catch (Exception)
 						{
@@ -104,7 +104,7 @@ namespace Obratia.Soa.Media.MediaType
 				}
 			}
 
-			types = a;
+			types = loadedTypes;
 			return types;
 		}
 

@@ -50,12 +50,12 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Vocabulary
                                     if (parameter.Identifier == new Guid("{A1A3CD8B-1C8C-4BA1-8F4A-6209443E486C}") ||
                                         parameter.Identifier == new Guid("{4C914800-810F-4EF8-A89A-556A875355D6}"))
                                     {
-                                        var pStr = parameter.ValueString;
+                                        var fontName = parameter.ValueString;
                                         // A null or empty font value passes; it is not sent to
                                         // CheckFont.
-                                        if (pStr != null && pStr != "" && CheckFont(pStr) == false)
+                                        if (fontName != null && fontName != "" && CheckFont(fontName) == false)
                                         {
-                                            errorMessage = "Specified font \"" + pStr + "\" is not available in the cloud.";
+                                            errorMessage = "Specified font \"" + fontName + "\" is not available in the cloud.";
                                             return false;
                                         }
 
