@@ -61,9 +61,9 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
         /// </summary>
         public static void DumpObject(string filename, object o)
         {
-            var wordWindow = System.IO.File.CreateText(filename);
-            wordWindow.WriteLine(o.ToString());
-            wordWindow.Close();
+            var writer = System.IO.File.CreateText(filename);
+            writer.WriteLine(o.ToString());
+            writer.Close();
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                 // last reported values until ready sets 100.
                 if (minPercentComplete < 100)
                 {
-                    status.PercentComplete = (int)minPercentComplete;
+                    status.PercentComplete = minPercentComplete;
                     status.Duration = minDuration;
                     status.Progress = minProgress;
                 }
@@ -495,8 +495,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
             lock (this)
             {
                 UpdateStatus();
-                SubtitleConformStatus s = status;
-                return s;
+                return status;
             }
         }
 
@@ -758,8 +757,8 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     sccAnalyzer.GetAnalysisResult(ref outputSample);
                     while (outputSample != null)
                     {
-                        CSubtitleSample subtS = CSubtitleSample.Upcast(outputSample);
-                        scc_writer.WriteSubtitleSample(0, subtS);
+                        CSubtitleSample subtitleSample = CSubtitleSample.Upcast(outputSample);
+                        scc_writer.WriteSubtitleSample(0, subtitleSample);
                         sccAnalyzer.GetAnalysisResult(ref outputSample);
 			        }
 			        // A null sample marks the end of the subtitle stream before the index is
@@ -1775,7 +1774,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     extension = videoProperties.GetExtensions().FirstOrDefault();
                 }
 
-                bool sfound = false;
+                bool subtitleFound = false;
                 if (!CString.IsNullOrEmpty(subtitle))
                 {
                     // The subtitle reader replaces the video reader, which is left without
@@ -1797,7 +1796,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                     {
                         return new ResultError();
                     }
-                    sfound = true;
+                    subtitleFound = true;
                     for (int i = 0; i < reader.GetSubtitleMediaCount(); ++i)
                     {
                         CSubtitleProperties subtitleProperties = reader.GetSubtitleProperties(i);
@@ -1854,7 +1853,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                 }
 
 
-                if (!found && !sfound)
+                if (!found && !subtitleFound)
                 {
                     return new ResultError();
                 }

@@ -342,8 +342,7 @@ namespace Obratia.Soa.Facility.Transcoder
         {
             // The same 16-bit 4:4:4 YUV format with alpha is returned whatever the properties
             // hold.
-            uint format = VideoFormat.Packed444AYUV_16;
-            return format;
+            return VideoFormat.Packed444AYUV_16;
         }
 
         /// <summary>
@@ -555,9 +554,9 @@ namespace Obratia.Soa.Facility.Transcoder
             vpl.AddInputMedia(inputProps);
             if (!string.IsNullOrEmpty(mxpaPath))
             {
-                var mxtreePath = new CString(mxpaPath);
-                vpl.SetProperty(CodeBookProperty.OpenCLConverter.MxPAPath, mxtreePath);
-                mxtreePath.Dispose();
+                var mxpa = new CString(mxpaPath);
+                vpl.SetProperty(CodeBookProperty.OpenCLConverter.MxPAPath, mxpa);
+                mxpa.Dispose();
             }
             vpl.SetProperty(CodeBookProperty.VideoConverter.Width, outProps.GetWidth());
             vpl.SetProperty(CodeBookProperty.VideoConverter.Height, outProps.GetHeight());
@@ -768,14 +767,12 @@ namespace Obratia.Soa.Facility.Transcoder
         public static CVideoDecompressor CreateVideoDecompressor(CVideoProperties videoProperties)
         {
             // The first component that the inventory lists as valid for these properties is used.
-            CVideoDecompressor videoComp = CVideoDecompressorFilterInventory.GetValidComponents(videoProperties).Get(0);
-            return videoComp;
+            return CVideoDecompressorFilterInventory.GetValidComponents(videoProperties).Get(0);
         }
 
         public static CAudioDecompressor CreateAudioDecompressor(CAudioProperties audioProperties)
         {
-            CAudioDecompressor audioComp = CAudioDecompressorFilterInventory.GetValidComponents(audioProperties).Get(0);
-            return audioComp;
+            return CAudioDecompressorFilterInventory.GetValidComponents(audioProperties).Get(0);
         }
 
         public static void SetPixelBufferDataReference(CMediaSample sample, byte[] data, int width, int height, int stride)

@@ -324,14 +324,14 @@ namespace Obratia.Soa.Facility.Transcoder
 
 		public static Filter CreateColorLookupTableFilter(int order)
         {
-            Filter f2 = new Filter()
+            Filter filter = new Filter()
             {
                 Essence = EssenceType.Video,
                 Name = "Color Lookup Table",
                 Description = "Allows processing of .cube files for colorspace conversion. Supports 1D and 3D LUT.",
             };
-            f2.Identifier = Vocabulary.ColorLookupTableFilterIdentifier;
-            f2.Order = order;
+            filter.Identifier = Vocabulary.ColorLookupTableFilterIdentifier;
+            filter.Order = order;
 
             var param = new Parameter(Vocabulary.ColorLookupTableCubeParam, typeof(Uri))
             {
@@ -341,7 +341,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 EditorDetail = "Cube files (*.cube)|*.cube|Autodesk files (*.3dl)|*.3dl",
                 Bindable = true
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorPrimariesParam, typeof(string))
             {
@@ -353,7 +353,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // instead of true). All six default to SAS and exclude the members marked with
             // ExcludeAttrib.
             Capability.AddEnumParameterValuesSelected(param, typeof(ColorPrimariesEx), ColorPrimariesEx.SAS, false, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorTransferFuncParam, typeof(string))
             {
@@ -362,7 +362,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValuesSelected(param, typeof(ColorTransferFunctionEx), ColorTransferFunctionEx.SAS, true, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorRange, typeof(string))
             {
@@ -371,7 +371,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValuesSelected(param, typeof(VideoRangeEx), VideoRangeEx.SAS, true, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorPrimariesParam, typeof(string))
             {
@@ -380,7 +380,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValuesSelected(param, typeof(ColorPrimariesEx), ColorPrimariesEx.SAS, true, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorTransferFuncParam, typeof(string))
             {
@@ -389,7 +389,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValuesSelected(param, typeof(ColorTransferFunctionEx), ColorTransferFunctionEx.SAS, true, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorRange, typeof(string))
             {
@@ -398,9 +398,9 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValuesSelected(param, typeof(VideoRangeEx), VideoRangeEx.SAS, true, typeof(Capability.ExcludeAttrib), true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
-            return f2;
+            return filter;
         }
 
 		public static Filter CreateColorSpaceFilter(int order)
@@ -1389,14 +1389,14 @@ namespace Obratia.Soa.Facility.Transcoder
 		/// </summary>
 		public static Filter CreateVideoFileOverlayFilter(int order)
         {
-            Filter f2 = new Filter();
+            Filter filter = new Filter();
 
-            f2.Identifier = Vocabulary.OverlayFileFilterIdentifier;
-            f2.Essence = EssenceType.Video;
-            f2.Name = "Video File Overlay";
-            f2.Order = order;
+            filter.Identifier = Vocabulary.OverlayFileFilterIdentifier;
+            filter.Essence = EssenceType.Video;
+            filter.Name = "Video File Overlay";
+            filter.Order = order;
 
-            f2.Parameters.Add(new Parameter(Vocabulary.FileSourcePathParam, typeof(Uri))
+            filter.Parameters.Add(new Parameter(Vocabulary.FileSourcePathParam, typeof(Uri))
             {
                 Name = "File path",
                 Description = "Selects the file path for the source.",
@@ -1404,7 +1404,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 EditorDetail = "All files(*.*)|*.*"
             });
 
-            f2.Parameters.Add(new Parameter(Vocabulary.OverlayLoopingParam, typeof(bool))
+            filter.Parameters.Add(new Parameter(Vocabulary.OverlayLoopingParam, typeof(bool))
             {
                 Name = "Looping",
                 Description = "If selected, the video will loop indefinitely.",
@@ -1422,7 +1422,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 IncrementValue = 1,
 
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OverlayTopParam, typeof(int))
             {
@@ -1435,7 +1435,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 2160,
                 IncrementValue = 1
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OverlayOpacityParam, typeof(int))
             {
@@ -1448,7 +1448,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 100,
                 IncrementValue = 1
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OverlayScalingFactorXParam, typeof(int))
             {
@@ -1461,7 +1461,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 1000,
                 IncrementValue = 1
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OverlayScalingFactorYParam, typeof(int))
             {
@@ -1474,7 +1474,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 1000,
                 IncrementValue = 1
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OverlayStartTimeParam, typeof(global::Obratia.Soa.Media.TimeCode))
             {
@@ -1483,9 +1483,9 @@ namespace Obratia.Soa.Facility.Transcoder
                 Editor = EditorType.TimeCode,
                 Value = new global::Obratia.Soa.Media.TimeCode(30, false),
             };
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
-            return f2;
+            return filter;
         }
         public static Parameter CreateSilenceGeneratorParameter()
         {

@@ -408,7 +408,7 @@ namespace Obratia.Soa.Facility.Transcoder
 
     /// <summary>
     /// Builds the 8 bit range group with a minimum and a maximum clamp for each of the Y, U and V
-    /// channels. Every bound lies in 0 to 255. The default minimums come from BodyIndex and the
+    /// channels. Every bound lies in 0 to 255. The default minimums are 16 and the
     /// default maximums are 235. Nothing here keeps a minimum below its matching maximum.
     /// </summary>
     private static ts::Collection AddYUV8bit(ts::Selection selection)
@@ -422,8 +422,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameter = new ts::Parameter(Vocabulary.MinimumValueY, typeof(int), true)
       {
         Name = "Minimum for Y channel",
-        Value = BodyIndex,
-        DefaultValue = BodyIndex,
+        Value = 16,
+        DefaultValue = 16,
         Description = "Y value less than minimum value will be set to minimum.",
         MaximumValue = 255,
         MinimumValue = 0,
@@ -444,8 +444,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameterU = new ts::Parameter(Vocabulary.MinimumValueU, typeof(int), true)
       {
         Name = "Minimum for U channel",
-        Value = BodyIndex,
-        DefaultValue = BodyIndex,
+        Value = 16,
+        DefaultValue = 16,
         Description = "U value less than minimum value will be set to minimum.",
         MaximumValue = 255,
         MinimumValue = 0,
@@ -465,8 +465,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameterV = new ts::Parameter(Vocabulary.MinimumValueV, typeof(int), true)
       {
         Name = "Minimum for V channel",
-        Value = BodyIndex,
-        DefaultValue = BodyIndex,
+        Value = 16,
+        DefaultValue = 16,
         Description = "V value less than minimum value will be set to minimum.",
         MaximumValue = 255,
         MinimumValue = 0,
@@ -501,7 +501,7 @@ namespace Obratia.Soa.Facility.Transcoder
     /// <summary>
     /// Builds the 10 bit range group with the same six clamp settings as the 8 bit group, each
     /// scaled by 4 (two extra bits). The default maximum 940 is 235 × 4, and the upper bound 1020
-    /// is 255 × 4, not 1023. The default minimums come from FooterIndex.
+    /// is 255 × 4, not 1023. The default minimums are 64 (16 × 4).
     /// </summary>
     private static ts::Collection AddYUV10bit(ts::Selection selection)
     {
@@ -514,8 +514,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameter = new ts::Parameter(Vocabulary.MinimumValueY, typeof(int), true)
       {
         Name = "Minimum for Y channel",
-        Value = FooterIndex,
-        DefaultValue = FooterIndex,
+        Value = 64,
+        DefaultValue = 64,
         Description = "Y value less than minimum value will be set to minimum.",
         MaximumValue = 1020,
         MinimumValue = 0,
@@ -536,8 +536,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameterU = new ts::Parameter(Vocabulary.MinimumValueU, typeof(int), true)
       {
         Name = "Minimum for U channel",
-        Value = FooterIndex,
-        DefaultValue = FooterIndex,
+        Value = 64,
+        DefaultValue = 64,
         Description = "U value less than minimum value will be set to minimum.",
         MaximumValue = 1020,
         MinimumValue = 0,
@@ -558,8 +558,8 @@ namespace Obratia.Soa.Facility.Transcoder
       var minimumValueParameterV = new ts::Parameter(Vocabulary.MinimumValueV, typeof(int), true)
       {
         Name = "Minimum for V channel",
-        Value = FooterIndex,
-        DefaultValue = FooterIndex,
+        Value = 64,
+        DefaultValue = 64,
         Description = "V value less than minimum value will be set to minimum.",
         MaximumValue = 1020,
         MinimumValue = 0,

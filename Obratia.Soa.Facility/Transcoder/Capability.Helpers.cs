@@ -51,7 +51,7 @@ namespace Obratia.Soa.Facility.Transcoder
             List<Tuple<string, Guid, int, int>> gamuts = new List<Tuple<string, Guid, int, int>>();
             // Each entry is name, collection identifier, minimum and maximum. The list order is
             // the order in which the gamut collections are appended to the selection.
-            gamuts.Add(new Tuple<string, Guid, int, int>("Broadcast RGB Gamut", Vocabulary.BroadcastGamutCollection, BodyIndex, 235));
+            gamuts.Add(new Tuple<string, Guid, int, int>("Broadcast RGB Gamut", Vocabulary.BroadcastGamutCollection, 16, 235));
             gamuts.Add(new Tuple<string, Guid, int, int>("Full RGB Gamut", Vocabulary.FullGamutCollection, 0, 255));
             // This range is 5 to 246, which is 241 steps. It is narrower than full range (0 to
             // 255) and wider than broadcast range (16 to 235).
@@ -488,9 +488,9 @@ namespace Obratia.Soa.Facility.Transcoder
 
             // When fast start is on, the 'moov' atom is placed at the start of the file, which it
             // is by default.
-            Parameter autoConform = new Parameter(Vocabulary.FastStartParameter, typeof(bool), true) { Name = "Fast Start", Description = "Sets the writer to create fast start movie (i.e. the 'moov' atom is located at the start of the file)", Value = true, DefaultValue = true };
+            Parameter fastStart = new Parameter(Vocabulary.FastStartParameter, typeof(bool), true) { Name = "Fast Start", Description = "Sets the writer to create fast start movie (i.e. the 'moov' atom is located at the start of the file)", Value = true, DefaultValue = true };
             {
-                container.Parameters.Add(autoConform);
+                container.Parameters.Add(fastStart);
             }
 
             Parameter insertCC608Track = new Parameter(Vocabulary.C608ClosedCaptionParam, typeof(bool), true)

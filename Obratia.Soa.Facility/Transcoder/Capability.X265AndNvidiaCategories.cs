@@ -94,7 +94,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Value = 3,
                 DefaultValue = 3,
                 MinimumValue = 0,
-                MaximumValue = BodyIndex,
+                MaximumValue = 16,
                 IncrementValue = 1,
                 Editor = EditorType.Slider,
                 Bindable = true
@@ -304,8 +304,8 @@ namespace Obratia.Soa.Facility.Transcoder
             var quantizer = new Parameter("Quantizer", Vocabulary.X265Quantizer, typeof(int))
             {
                 Description = "Sets the quantizer.",
-                Value = IsolatedBody,
-                DefaultValue = IsolatedBody,
+                Value = 32,
+                DefaultValue = 32,
                 MinimumValue = 0,
                 MaximumValue = 51,
                 IncrementValue = 1,

@@ -120,7 +120,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // Because the same object is referenced, those modes still appear in it.
             collection.ParameterSelections.Add(selection);
 
-            var cq = new Soa.Vocabulary.Collection
+            var constrainedQuality = new Soa.Vocabulary.Collection
             {
                 Name = "Constrained Quality",
                 Identifier = Vocabulary.VP9ConstrainedQualityCollection
@@ -136,7 +136,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = maxBitrate,
                 IncrementValue = 2
             };
-            cq.Parameters.Add(cqBitrate);
+            constrainedQuality.Parameters.Add(cqBitrate);
 
             // The quality scale runs from 0 to 63, and lower numbers mean higher quality. No Value
             // is set here, so only DefaultValue is given, and the same holds for the Constant
@@ -150,10 +150,10 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 63,
                 IncrementValue = 1
             };
-            cq.Parameters.Add(qualityValue);
-            selection.Collections.Add(cq);
+            constrainedQuality.Parameters.Add(qualityValue);
+            selection.Collections.Add(constrainedQuality);
 
-            var cqq = new Soa.Vocabulary.Collection
+            var constantQuality = new Soa.Vocabulary.Collection
             {
                 Name = "Constant Quality",
                 Identifier = Vocabulary.VP9ConstantQualityCollection
@@ -167,8 +167,8 @@ namespace Obratia.Soa.Facility.Transcoder
                 MaximumValue = 63,
                 IncrementValue = 1
             };
-            cqq.Parameters.Add(cqQuality);
-            selection.Collections.Add(cqq);
+            constantQuality.Parameters.Add(cqQuality);
+            selection.Collections.Add(constantQuality);
 
             // Average Bit Rate is the mode chosen when nothing else is picked.
             selection.SelectedCollection = vbr;

@@ -525,7 +525,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 media = CMediaSample.Upcast(sample);
             }
 
-            CMediaSample convertedMediaSample3 = null;
+            CMediaSample convertedSample = null;
             // mpl is used without a null check; callers must pass a non-null mpl.
             result = mpl.WriteSample(media);
             if (media != null)
@@ -542,17 +542,17 @@ namespace Obratia.Soa.Facility.Transcoder
             // read returns at once, leaving any metadata already queued in place.
             do
             {
-                result = mpl.ReadSample(out convertedMediaSample3);
+                result = mpl.ReadSample(out convertedSample);
                 if (result.Failed())
                 {
                     return result;
                 }
-                if (convertedMediaSample3 != null)
+                if (convertedSample != null)
                 {
-                    metadata.Enqueue(convertedMediaSample3.GetMetadata());
-                    convertedMediaSample3.Dispose();
+                    metadata.Enqueue(convertedSample.GetMetadata());
+                    convertedSample.Dispose();
                 }
-            } while (convertedMediaSample3 != null);
+            } while (convertedSample != null);
 
             return result;
         }
@@ -595,17 +595,17 @@ namespace Obratia.Soa.Facility.Transcoder
 
             while (true)
             {
-                CMediaSample convertedMediaSample3 = null;
-                Result result2 = mpl.ReadSample(out convertedMediaSample3);
+                CMediaSample convertedSample = null;
+                Result readResult = mpl.ReadSample(out convertedSample);
                 // The null check comes before the failure check, so a failed read that returns no
                 // sample ends the loop quietly and the write result is returned.
-                if (convertedMediaSample3 == null) break;
-                if (result2.Failed())
+                if (convertedSample == null) break;
+                if (readResult.Failed())
                 {
-                    return result2;
+                    return readResult;
                 }
-                metadata.Enqueue(convertedMediaSample3.GetMetadata());
-                convertedMediaSample3.Dispose();
+                metadata.Enqueue(convertedSample.GetMetadata());
+                convertedSample.Dispose();
             }
 
             return result;

@@ -84,12 +84,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 				}
 			}
 			// The exception is thrown only when all three profiles are still NotDefined.
-			bool flag2 = (this.avci200Profile.GetValueOrDefault() == Avci200ProfilesFormatted.NotDefined && this.avci200Profile.HasValue) && (this.avci100Profile.GetValueOrDefault() == Avci100ProfilesFormatted.NotDefined && this.avci100Profile.HasValue);
-			if (flag2)
+			if ((this.avci200Profile.GetValueOrDefault() == Avci200ProfilesFormatted.NotDefined && this.avci200Profile.HasValue) && (this.avci100Profile.GetValueOrDefault() == Avci100ProfilesFormatted.NotDefined && this.avci100Profile.HasValue))
 			{
-				Avci50ProfilesFormatted? avci50ProfilesFormatted = this.avci50Profile;
-				Avci50ProfilesFormatted avci50ProfilesFormatted2 = Avci50ProfilesFormatted.NotDefined;
-				if (avci50ProfilesFormatted.GetValueOrDefault() == avci50ProfilesFormatted2 && avci50ProfilesFormatted != null)
+				if (this.avci50Profile.GetValueOrDefault() == Avci50ProfilesFormatted.NotDefined && this.avci50Profile != null)
 				{
 					throw new Exception("Error configuring Avci Transcoder - Avci profile has not be specified.");
 				}

@@ -70,13 +70,13 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             ErrorUtils.ThrowDibError(res, "Failed to initialize CaptionSubtitleConverter: " + (res.GetDetails() != null ? res.GetDetails() : ""));
 
             captionBitmapConverter = CSubtitleConverterInventory.CreateInstance(FilterType.CaptionBitmapConverter);
-            CMediaProperties outPutses = captionSubtitleConverter.GetOutputMedia(0);
+            CMediaProperties captionSubtitleOutput = captionSubtitleConverter.GetOutputMedia(0);
 
             captionBitmapConverter.SetProperty(CodeBookProperty.CaptionBitmapConverter.CaptionChannel, ccChannel);
             captionBitmapConverter.SetProperty(CodeBookProperty.SubtitleBitmapConverter.BitmapWidth, videoProperties.GetWidth());
             captionBitmapConverter.SetProperty(CodeBookProperty.SubtitleBitmapConverter.BitmapHeight, videoProperties.GetHeight());
             captionBitmapConverter.SetProperty(CodeBookProperty.SubtitleBitmapConverter.Immediate, true);
-            captionBitmapConverter.AddInputMedia(outPutses);
+            captionBitmapConverter.AddInputMedia(captionSubtitleOutput);
 
             // A failure here is returned to the caller, but the chain and reading thread still
             // start.

@@ -193,52 +193,52 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 				{
 					// A pointer size of 8 means a 64-bit process, which cannot load versions
 					// tagged 32-bit only.
-					bool flag3 = IntPtr.Size == 8;
-					string str = "H264\\";
-					string text = null;
-					int num3 = this.h264EncoderVersionString.IndexOf(" (32 bit only)");
-					if (num3 != -1)
+					bool is64BitProcess = IntPtr.Size == 8;
+					string encoderDll = "H264\\";
+					string configDll = null;
+					int suffixIndex = this.h264EncoderVersionString.IndexOf(" (32 bit only)");
+					if (suffixIndex != -1)
 					{
-						if (flag3)
+						if (is64BitProcess)
 						{
 							throw new SystemException("Selected H264 encoder version is only supported in 32 bit mode. Please enable \"Run as 32 bit process\".");
 						}
 						// The suffix is stripped so that the folder name matches, for example "X
 						// (32 bit only)" becomes "H264\X\".
-						str += this.h264EncoderVersionString.Substring(0, num3);
+						encoderDll += this.h264EncoderVersionString.Substring(0, suffixIndex);
 					}
 					else
 					{
-						str += this.h264EncoderVersionString;
+						encoderDll += this.h264EncoderVersionString;
 					}
-					str += "\\";
+					encoderDll += "\\";
 					// The config DLL name is the same for every version. Only the encoder DLL name
 					// differs.
-					text = str + "mc_config_avc.dll";
+					configDll = encoderDll + "mc_config_avc.dll";
 					switch (this.h264EncoderVersion.Value)
 					{
 					case H264EncoderVersion.Mainconcept_8_1_0:
 					case H264EncoderVersion.Mainconcept_8_5_0:
 					case H264EncoderVersion.Mainconcept_8_5_1:
 					case H264EncoderVersion.Mainconcept_8_6_0:
-						str += "mc_enc_avc.dll";
+						encoderDll += "mc_enc_avc.dll";
 						break;
 					case H264EncoderVersion.Mainconcept_8_8_0:
 					case H264EncoderVersion.Mainconcept_9_0_0:
 					case H264EncoderVersion.Mainconcept_9_1_0:
-						str += "mc_bc_enc_avc.dll";
+						encoderDll += "mc_bc_enc_avc.dll";
 						break;
 					case H264EncoderVersion.Mainconcept_7_4:
-						str += "mch264vout.dll";
+						encoderDll += "mch264vout.dll";
 						break;
 					// Versions not listed, including 9.9, fall back to the same DLL name as 8.8
 					// through 9.1.
 					default:
-						str += "mc_bc_enc_avc.dll";
+						encoderDll += "mc_bc_enc_avc.dll";
 						break;
 					}
-					((IProperties)cMediaFilter).SetProperty(CodeBookProperty.MainConceptH264Compressor.EncoderDll, str);
-					((IProperties)cMediaFilter).SetProperty(CodeBookProperty.MainConceptH264Compressor.ConfigDll, text);
+					((IProperties)cMediaFilter).SetProperty(CodeBookProperty.MainConceptH264Compressor.EncoderDll, encoderDll);
+					((IProperties)cMediaFilter).SetProperty(CodeBookProperty.MainConceptH264Compressor.ConfigDll, configDll);
 				}
 			}
 			// An input statistics file takes precedence. It switches analysis off and reads
@@ -270,8 +270,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 				// Each output stream is given the compressor's negotiated output properties.
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<Obratia.Soa.Vocabulary.Stream, StreamModel> current2 = enumerator.Current;
-					current2.Value.Properties = ((CVideoTransformFilterInherit)cMediaFilter).GetOutputProperties();
+					KeyValuePair<Obratia.Soa.Vocabulary.Stream, StreamModel> entry = enumerator.Current;
+					entry.Value.Properties = ((CVideoTransformFilterInherit)cMediaFilter).GetOutputProperties();
 				}
 			}
 			return cMediaFilter;

@@ -72,8 +72,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
 			{
 				// After the increment, frameCounter - 1 is zero only on the first frame of each
 				// cycle. Example: TotalFrames 25 matches frames 1, 26, 51 and so on.
-				bool matching = CaptureMode.Value != 0 && ((frameCounter - 1) == 0);
-				return matching;
+				return CaptureMode.Value != 0 && ((frameCounter - 1) == 0);
 			}
 			return true;
 		}

@@ -261,15 +261,14 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         private string AddSubtitle(string filename, int xOffset, int yOffset, TimeCode fadeInTime, TimeCode fadeOutTime)
         {
             // A file name with no separator, or one that starts with ./ or ../, is resolved
-            // against the XML file's folder. Other paths are used as given, despite the name
-            // bAbsolute.
+            // against the XML file's folder. Other paths are used as given.
             if (strSubtitleXmlFile.Contains('\\'))
             {
                 int index = strSubtitleXmlFile.LastIndexOf('\\');
                 string strRootDir = strSubtitleXmlFile.Substring(0, index) + "\\";
-                bool bAbsolute = !filename.Contains('\\');
-                if (filename.StartsWith(".\\") || filename.StartsWith("./") || filename.StartsWith("..\\") || filename.StartsWith("../")) bAbsolute = true;
-                if (bAbsolute) filename = strRootDir + filename;
+                bool bRelative = !filename.Contains('\\');
+                if (filename.StartsWith(".\\") || filename.StartsWith("./") || filename.StartsWith("..\\") || filename.StartsWith("../")) bRelative = true;
+                if (bRelative) filename = strRootDir + filename;
             }
             else if (strSubtitleXmlFile.Contains('/'))
             {
@@ -279,9 +278,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // changed to match. The changed name is used only when it is resolved against the
                 // folder.
                 string filenameChanged = filename.Replace('\\', '/');
-                bool bAbsolute = !filenameChanged.Contains('/');
-                if (filenameChanged.StartsWith(".\\") || filenameChanged.StartsWith("./") || filenameChanged.StartsWith("..\\") || filenameChanged.StartsWith("../")) bAbsolute = true;
-                if (bAbsolute) filename = strRootDir + filenameChanged;
+                bool bRelative = !filenameChanged.Contains('/');
+                if (filenameChanged.StartsWith(".\\") || filenameChanged.StartsWith("./") || filenameChanged.StartsWith("..\\") || filenameChanged.StartsWith("../")) bRelative = true;
+                if (bRelative) filename = strRootDir + filenameChanged;
             }
 
             OpenSubtitleOverlayInstance overlayInstance = new OpenSubtitleOverlayInstance();

@@ -151,12 +151,12 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // The timeout parameter is in seconds and the reader takes milliseconds. For
                 // example, 30 becomes 30000 ms, and with no timeout parameter the value is 1000
                 // ms.
-                int to = 1000;
+                int readTimeoutMs = 1000;
                 if (openFileTimeoutParameter != null)
                 {
-                    to = to * (int)openFileTimeoutParameter.Value;
+                    readTimeoutMs = readTimeoutMs * (int)openFileTimeoutParameter.Value;
                 }
-                readerModel.containerReader.SetProperty(ContainerProperty.ContainerReader.ReadTimeout, to);
+                readerModel.containerReader.SetProperty(ContainerProperty.ContainerReader.ReadTimeout, readTimeoutMs);
             }
 
             Parameter ignoreMarkinMarkoutParam = container.Parameters.Where(p => p.Identifier == Vocabulary.IgnoreMarkinMarkout)

@@ -102,8 +102,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             if (CDibUtils.IsVideoUncompressed(srcProps.GetFormat()))
             {
                 convertedSample = decompressedSample;
-                srcProps = (CVideoProperties)srcProps;
-                pixelFormat = ((CMediaProperties)srcProps).GetFormat();
+                pixelFormat = srcProps.GetFormat();
             }
             else
             {

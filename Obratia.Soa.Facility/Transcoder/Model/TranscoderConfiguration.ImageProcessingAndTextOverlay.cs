@@ -405,9 +405,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         fontFamily = new FontFamily(fontFamilyStr);
       }
 
-      // The size is truncated to whole points, then scaled by 72/96 and truncated again before it
-      // becomes the Font size in points. Example: 36 gives 36 * 72 / 96 = 27.
-      float em = (int)fontSize;   // this value in the framework is points, which is in an inch
+      // The size, already in whole points, is scaled by 72/96 and truncated before it becomes
+      // the Font size in points. Example: 36 gives 36 * 72 / 96 = 27.
+      float em = fontSize;   // this value in the framework is points, which is in an inch
       em = (int)(em * 72 / 96);  // adjust to be 96 dpi like Windows.
 
       // Only the alpha channel is compared, so any fully transparent color counts as no
@@ -569,8 +569,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         if (reader.BeginIndex().Failed())
           return null;
         // Only the first video track, index 0, is read. The reader is disposed on return.
-        CVideoProperties props = reader.GetVideoProperties(0);
-        return props;
+        return reader.GetVideoProperties(0);
       }
     }
 

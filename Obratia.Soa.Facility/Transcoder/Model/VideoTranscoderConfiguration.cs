@@ -635,15 +635,15 @@ namespace Obratia.Soa.Facility.Transcoder.Model
         {
             string commonText = "Not enough information for video conversion. " + headerText;
 
-            if (props.GetColorPrimaries() == 2)
+            if (props.GetColorPrimaries() == CVideoProperties.ColorPrimaries_Unspecified)
             {
                 throw new Exception(commonText + " color primaries are not specified");
             }
-            if (props.GetTransferCharacteristics() == 2)
+            if (props.GetTransferCharacteristics() == CVideoProperties.TransferCharacteristics_Unspecified)
             {
                 throw new Exception(commonText + " transfer function is not specified");
             }
-            if (props.GetMatrixCoefficients() == 2)
+            if (props.GetMatrixCoefficients() == CVideoProperties.MatrixCoefficients_Unspecified)
             {
                 throw new Exception(commonText + " matrix coefficients are not specified");
             }
@@ -1079,10 +1079,10 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // GetGpuMemUsage returns 0, which is the base-class value.
                 if (processor != VplProcessor.Multicore && AssemblyUtils.GpuBalancerEnabled(out logFile, out bSingleGpu))
                 {
-                    ulong mz = GetGpuMemUsage(destProperties.GetWidth(), destProperties.GetHeight());
-                    if (mz > 0)
+                    ulong gpuMemUsage = GetGpuMemUsage(destProperties.GetWidth(), destProperties.GetHeight());
+                    if (gpuMemUsage > 0)
                     {
-                        newConverter.SetProperty(CodeBookProperty.OpenCLConverter.GpuCurMemSize, mz);
+                        newConverter.SetProperty(CodeBookProperty.OpenCLConverter.GpuCurMemSize, gpuMemUsage);
                         if (logFile != null)
                         {
                             using (CString logValue = new CString(logFile))

@@ -86,41 +86,41 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             // shared between serialized copies.
             if (kind == Component.GetKind(typeof(Writer)))
             {
-                var reader = SccContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                var writer = SccContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = MccContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = MccContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = MovContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = MovContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = SameAsSourceContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = SameAsSourceContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = SrtContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = SrtContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = TtmlContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = TtmlContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = VttContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = VttContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = DvbSubContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = DvbSubContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = EbuStlContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = EbuStlContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = MxfOp47ContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = MxfOp47ContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = TeletextVbiContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = TeletextVbiContainerWriter() as Writer;
+                list.Add(writer.Serialize());
 
-                reader = DvbTeletextContainerWriter() as Writer;
-                list.Add(reader.Serialize());
+                writer = DvbTeletextContainerWriter() as Writer;
+                list.Add(writer.Serialize());
             }
             // The configuration kind carries a single component that has only a name and a
             // version.
@@ -2755,14 +2755,14 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             Category category;
             // Separate counter for category order inside the collection, independent of the
             // selection order passed in.
-            Int32 order2 = 0;
+            Int32 categoryOrder = 0;
 
             if (includeOverlaySize)
             {
                 collection.Categories.Add(category = new Category(new Guid("{DD256987-F2DA-4CA5-A79E-1AC2D7BAE977}"))
                 {
                     Name = "Size",
-                    Order = order2++
+                    Order = categoryOrder++
                 });
 
                 Parameter parameter;
@@ -2804,7 +2804,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             collection.Categories.Add(category = new Category(new Guid("{60CD16DA-5093-4698-8EC0-9D1527897AC7}"))
             {
                 Name = "Font",
-                Order = order2++
+                Order = categoryOrder++
             });
 
             Parameter working;
@@ -3010,7 +3010,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             collection.Categories.Add(category = new Category(new Guid("{19398BF0-E9D2-4D98-9656-0CDA573A3F18}"))
             {
                 Name = "Secondary Font",
-                Order = order2++
+                Order = categoryOrder++
             });
 
             working = new Parameter(LocalGuids.SubtitleStringSecondaryFontParam, typeof(String), true)
@@ -3065,7 +3065,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             collection.Categories.Add(category = new Category(new Guid("{D387A12F-3F33-4313-8E65-0ED1B697F93C}"))
             {
                 Name = "Background Boxes",
-                Order = order2++
+                Order = categoryOrder++
             });
 
             working = new Parameter(Transcoder.Vocabulary.SubtitleBackgroundColorEnabledParam, typeof(Boolean), true)
@@ -3138,7 +3138,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender
             collection.Categories.Add(category = new Category(new Guid("{872D4F38-5D67-46C1-AE8B-43159D7527B1}"))
             {
                 Name = "Safe Area Margins",
-                Order = order2++
+                Order = categoryOrder++
             });
 
             // All four margins default to 10% of the screen and are capped at 25%.

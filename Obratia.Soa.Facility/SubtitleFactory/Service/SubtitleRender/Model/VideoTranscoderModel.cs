@@ -119,16 +119,16 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 
             if (SubtitleFileOut == null) return;
 
-            String temp = Path.ChangeExtension(SubtitleFileOut.LocalPath, "mcc");
-            Console.WriteLine("WriteMcc() path: " + temp);
+            String mccPath = Path.ChangeExtension(SubtitleFileOut.LocalPath, "mcc");
+            Console.WriteLine("WriteMcc() path: " + mccPath);
 
-            SubtitleFileOut = new Uri(temp);
+            SubtitleFileOut = new Uri(mccPath);
 
-            CContainerWriter writer = CContainerWriter.Create(new CString(temp), ContainerFormat.MCC);
+            CContainerWriter writer = CContainerWriter.Create(new CString(mccPath), ContainerFormat.MCC);
             if (writer == null)
             {
                 Console.WriteLine("WriteMcc() error: MCC writer == null");
-                throw new SystemException("An error occurred in the caption converter: Couldn't create output file " + temp);
+                throw new SystemException("An error occurred in the caption converter: Couldn't create output file " + mccPath);
             }
 
             analyzer.SetOutputFormat(SubtitleFormat.C708);
@@ -308,16 +308,16 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
 
             if (SubtitleFileOut == null) return;
 
-            String temp = Path.ChangeExtension(SubtitleFileOut.LocalPath, "mov");
-            Console.WriteLine("WriteOverlayMov() path: " + temp);
+            String movPath = Path.ChangeExtension(SubtitleFileOut.LocalPath, "mov");
+            Console.WriteLine("WriteOverlayMov() path: " + movPath);
 
-            SubtitleFileOut = new Uri(temp);
+            SubtitleFileOut = new Uri(movPath);
 
-            CContainerWriter writer = CContainerWriter.Create(new CString(temp), ContainerFormat.MOV);
+            CContainerWriter writer = CContainerWriter.Create(new CString(movPath), ContainerFormat.MOV);
             if (writer == null)
             {
                 Console.WriteLine("WriteOverlayMov() error: writer == null");
-                throw new SystemException("An error occurred in the subtitle converter: Couldn't create writer for file: " + temp);
+                throw new SystemException("An error occurred in the subtitle converter: Couldn't create writer for file: " + movPath);
             }
 
             CVideoProperties analyzerOutputProperties = new CVideoProperties(analyzer.GetOutputProperties());
