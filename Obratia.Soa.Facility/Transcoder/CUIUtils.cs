@@ -405,14 +405,14 @@ namespace Obratia.Soa.Facility.Transcoder
 
 		public static Filter CreateColorSpaceFilter(int order)
         {
-            Filter f2 = new Filter()
+            Filter filter = new Filter()
             {
                 Essence = EssenceType.Video,
                 Name = "Color Space",
                 Description = "Controls color conversion by specifying input and output primaries, transfer function and matrix.",
             };
-            f2.Identifier = Vocabulary.ColorSpaceFilterIdentifier;
-            f2.Order = order;
+            filter.Identifier = Vocabulary.ColorSpaceFilterIdentifier;
+            filter.Order = order;
 
             Parameter param = new Parameter(Vocabulary.InputColorPrimariesParam, typeof(string))
             {
@@ -423,7 +423,7 @@ namespace Obratia.Soa.Facility.Transcoder
             // The colour space filter defaults every setting to Auto and does not pass the
             // exclusion attribute, unlike the lookup table filter.
             Capability.AddEnumParameterValues(param, typeof(ColorPrimariesEx), ColorPrimariesEx.Auto, true, true);            
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorTransferFuncParam, typeof(string))
             {
@@ -432,7 +432,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(ColorTransferFunctionEx), ColorTransferFunctionEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorMatrixParam, typeof(string))
             {
@@ -441,7 +441,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(ColorMatrixEx), ColorMatrixEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.InputColorRange, typeof(string))
             {
@@ -450,7 +450,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(VideoRangeEx), VideoRangeEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorPrimariesParam, typeof(string))
             {
@@ -459,7 +459,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(ColorPrimariesEx), ColorPrimariesEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorTransferFuncParam, typeof(string))
             {
@@ -468,7 +468,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(ColorTransferFunctionEx), ColorTransferFunctionEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorMatrixParam, typeof(string))
             {
@@ -477,7 +477,7 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(ColorMatrixEx), ColorMatrixEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
             param = new Parameter(Vocabulary.OutputColorRange, typeof(string))
             {
@@ -486,9 +486,9 @@ namespace Obratia.Soa.Facility.Transcoder
                 Enabled = true
             };
             Capability.AddEnumParameterValues(param, typeof(VideoRangeEx), VideoRangeEx.Auto, true, true);
-            f2.Parameters.Add(param);
+            filter.Parameters.Add(param);
 
-            return f2;
+            return filter;
         }
 
         public static Stream AddOutputStream(System.Collections.ObjectModel.ObservableCollection<Stream> streams, Guid identifier, EssenceType essence, bool enabled)

@@ -178,10 +178,6 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     convertedSample = CVideoSample.Upcast(sample);
                     sample.Dispose();
                 }
-                else
-                {
-                    convertedSample = convertedSample;
-                }
             }
             else if (forceVPL || srcProps.GetWidth() != width || srcProps.GetHeight() != height)
             {
