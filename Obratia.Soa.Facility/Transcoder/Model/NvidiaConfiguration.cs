@@ -101,9 +101,6 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                     case Obratia.Soa.Facility.Transcoder.Capability.FrameType.InterlacedLowerFieldFirst:
                         compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, 3);
                         break;
-                    default:
-                        compressor.SetProperty(CodeBookProperty.VideoConverter.FieldOrder, (int)interlaced.Value);
-                        break;
                 }
             }
 
