@@ -62,7 +62,7 @@ namespace Obratia.Soa.Reflection
         {
             get
             {
-                return assembly.Version;
+                return assembly == null ? null : assembly.Version;
             }
         }
 
@@ -73,7 +73,7 @@ namespace Obratia.Soa.Reflection
         {
             get
             {
-                return Version.ToString();
+                return Version == null ? null : Version.ToString();
             }
         }
 
@@ -115,7 +115,7 @@ namespace Obratia.Soa.Reflection
         {
             // Splits at the first comma after the type part's last ']', so the bracketed
             // arguments of a generic name stay in the type part. With no comma, or a leading
-            // comma, assembly stays null and Version then throws.
+            // comma, assembly stays null and so does Version.
             int index = name.IndexOf(',', name.LastIndexOf(']') + 1);
             if (index > 0)
             {

@@ -130,6 +130,9 @@ namespace Obratia.Soa.Tests.Core
             var name = new TypeName(typeof(System.Collections.Generic.List<int>));
             Assert.Equal(typeof(System.Collections.Generic.List<int>).FullName, name.FullName);
             Assert.Equal("mscorlib", name.AssemblyName.Name);
+
+            // A name without an assembly part has no version.
+            Assert.Null(new TypeName("System.Uri").VersionString);
         }
 
         [Fact]
