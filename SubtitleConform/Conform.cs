@@ -820,9 +820,6 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
                                      cacheDropFrame, 
                                      out outputCiem, 
                                      seqStartTime);
-                    // The IMSC1 profile is set on the ciem after CreateOutputCiem has already
-                    // begun and ended it.
-                    outputCiem.SetProperty(CodeBookProperty.CiemAnalyzer.SubtitleTtmlProfile, (int)TTMLProfile.TTML_ProfileIMSC1);
                     
                     CContainerWriter writer = CContainerWriter.Create(new CString(outputFile), ContainerFormat.SubtitleDocument);
                 CSubtitleProperties subtitleProps = new CSubtitleProperties();
@@ -1546,8 +1543,12 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleConform
             ciem.SetProperty(PropertyName.Create("StartFrame"), (long)(st + 0.5));
             ciem.SetProperty(CodeBookProperty.CiemAnalyzer.CaptionRippleTimecode, startTime);
 
+            // TTML output is IMSC1, set before the ciem begins.
             if (outputFormat == SubtitleFormat.TTML)
+            {
                 ciem.SetProperty(PropertyName.Create("EnableTtmlOutput"), true);
+                ciem.SetProperty(CodeBookProperty.CiemAnalyzer.SubtitleTtmlProfile, (int)TTMLProfile.TTML_ProfileIMSC1);
+            }
             else
                 ciem.SetProperty(CodeBookProperty.CiemAnalyzer.EnableCaptionOutput, true);
 
