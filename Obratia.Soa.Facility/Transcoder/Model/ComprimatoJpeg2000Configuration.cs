@@ -259,10 +259,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                                     break;
                                 }
                             }
-                            // A "Compression" selection with no nested profile returns the
-                            // compressor before bit depth, output format and Begin. The caller
-                            // then receives an encoder that was never started.
-                            if (collection == null) return compressor;
+                            // A "Compression" selection with no nested profile sets only
+                            // Lossless, and the compressor goes on to Begin.
+                            if (collection == null) continue;
 
                             if (!ProfileConfig(collection, compressor)) { return compressor; }
 
@@ -548,7 +547,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 else
                 if (parameter.Identifier == Vocabulary.ComprimatoJpeg2000DeviceIndex)
                 {
-                    compressor.SetProperty(CodeBookProperty.ComprimatoJpeg2000Compressor.PlatformIndex, (int)EnumUtils.Parse<Capability.ComprimatoJPEG2000OpenclDeviceIndex>(parameter));
+                    compressor.SetProperty(CodeBookProperty.ComprimatoJpeg2000Compressor.DeviceIndex, (int)EnumUtils.Parse<Capability.ComprimatoJPEG2000OpenclDeviceIndex>(parameter));
                 }
             }
             return true;

@@ -27,7 +27,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             }
         }
 
-        public int GetWidthPixels()
+        public int GetHeightPixels()
         {
             if (this.profile == VideoFormat.DVCPROHD_720p30 ||
                 this.profile == VideoFormat.DVCPROHD_720p50 ||
@@ -42,11 +42,11 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
 				return 1080;
 			}
-            Console.WriteLine("ERROR! DvcProHDConfiguration::GetWidthPixels() - unrecognized Video Format value.\n");
+            Console.WriteLine("ERROR! DvcProHDConfiguration::GetHeightPixels() - unrecognized Video Format value.\n");
             return 0;
         }
 
-        public int GetHeightPixels()
+        public int GetWidthPixels()
         {
             if (this.profile == VideoFormat.DVCPROHD_720p30 ||
                 this.profile == VideoFormat.DVCPROHD_720p50 ||
@@ -64,7 +64,7 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             {
 				return 1440;
 			}
-            Console.WriteLine("ERROR! DvcProHDConfiguration::GetHeightPixels() - unrecognized Video Format value.\n");
+            Console.WriteLine("ERROR! DvcProHDConfiguration::GetWidthPixels() - unrecognized Video Format value.\n");
             return 0;
         }
 

@@ -82,7 +82,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             Dictionary<global::Obratia.Soa.Vocabulary.Stream, StreamModel> outputStreams,
             CVariant vplStream)
         {
-            CVideoCompressor compressor = null;
+            // The output format set below is ProRes 422 HQ, which the ProRes compressor makes.
+            CVideoCompressor compressor = CVideoCompressorInventory.CreateInstance(FilterType.AppleProResCompressor);
 
             ((CVideoTransformFilterInherit)compressor).SetInputProperties(converterDestProperties);
 

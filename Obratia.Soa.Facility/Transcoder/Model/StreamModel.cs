@@ -303,19 +303,20 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                         trg.bDownstreamNeedsData = false;
                         Interlocked.Decrement(ref activeTargets);
                     }
+
+                    // Keeps the first target's messages; a later target that reports none does
+                    // not replace them.
+                    if (messages == null || messages.Count == 0)
+                        messages = output;
                 }
             }
-
-            // Keeps only the first non-null message list; later ones are not recorded.
-            if (messages == null)
-                messages = output;
         }
 
         public Obratia.Soa.Vocabulary.MessageList Messages { get { return messages; } }
 
         /// <summary>
-        /// Worker loop: pops samples until the null terminator arrives or a target reports
-        /// messages, then sends targets one final null write.
+        /// Worker loop: pops samples until the null terminator arrives, then sends targets one
+        /// final null write unless a target has reported messages.
         /// </summary>
         public void DequeueThread()
         {
@@ -362,7 +363,10 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 // current write has taken.
                 dequeueStallStopwatch.Start();
 
-                DistributeSample(sample);
+                // Once a target has reported messages, the rest of the queue is only drained and
+                // disposed, so a producer held back by a cap is never left waiting.
+                if (Messages == null || Messages.Count == 0)
+                    DistributeSample(sample);
 
                 dequeueStallStopwatch.Reset();
 
@@ -370,11 +374,6 @@ namespace Obratia.Soa.Facility.Transcoder.Model
                 ++totalFrames;
 
                 sample.Dispose();
-
-                // Stops after the first sample whose write produced messages; any samples left in
-                // the queue are not drained.
-                if (Messages != null && Messages.Count > 0)
-                    break;
             }
 
             endOfStream = true;

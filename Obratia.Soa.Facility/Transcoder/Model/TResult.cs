@@ -36,9 +36,12 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             return new Obratia.Soa.Facility.Transcoder.Model.TResult { dibResult = dibResult };
         }
 
+        /// <summary>
+        /// A failure code with a successful native result becomes a native error.
+        /// </summary>
         public static implicit operator Obratia.Dib.Result(Obratia.Soa.Facility.Transcoder.Model.TResult result)
         {
-            return result.dibResult;
+            return result.resultCode == TResult.EResultCodes.RC_FAIL && result.dibResult.Succeeded() ? new Obratia.Dib.ResultError() : result.dibResult;
         }
     }
 }

@@ -298,6 +298,9 @@ namespace Obratia.Soa.Facility.Transcoder.Model
             else // Likely an HTML color name
               textColor = Color.FromName(param.ValueString);
           }
+          // Six hex digits carry no alpha, so the color is opaque.
+          if (param.ValueString.TrimStart('#').Length == 6)
+            textColor = Color.FromArgb(255, textColor);
         }
         else if (param.Identifier == Vocabulary.TextOvarlayTransparentBackGroundColor)
         {
@@ -323,6 +326,8 @@ namespace Obratia.Soa.Facility.Transcoder.Model
               else// Likely an HTML color name
                 bgColor = Color.FromName(param.ValueString);
             }
+            if (param.ValueString.TrimStart('#').Length == 6)
+              bgColor = Color.FromArgb(255, bgColor);
           }
         }
         else if (param.Identifier == Vocabulary.TextOvarlayFontSize)

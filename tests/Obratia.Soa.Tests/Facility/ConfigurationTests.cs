@@ -103,6 +103,43 @@ namespace Obratia.Soa.Tests.Facility
         }
 
         [Fact]
+        public void F5_DvcProHdWidthAndHeightFollowTheProfile()
+        {
+            var codec = new Codec();
+            codec.Parameters.Add(Param(Ids.DvcProHDVideoProfile, typeof(string), "1080i 25 (1440 x 1080)"));
+            var configuration = new DvcProHDConfiguration(new Parameter[0], new Filter[0], null, new ParameterSetCollection[0], codec);
+
+            Assert.Equal(1440, configuration.GetWidthPixels());
+            Assert.Equal(1080, configuration.GetHeightPixels());
+        }
+
+        // The lossless compressor was never created; a JPEG 2000 device index went to the
+        // platform index; a Compression choice without a profile left the compressor unstarted.
+        [Fact]
+        public void F6_LosslessAndJpeg2000CompressorsAreCreatedAndStarted()
+        {
+            var lossless = new ObratiaLosslessConfiguration(new Filter[0], null, new ParameterSetCollection[0], new Parameter[0]);
+            var compressor = (CVideoCompressor)lossless.CreateCompressor(Video(1920, 1080, 25, 1, VideoFormat.Planar422YUV), new Dictionary<Stream, StreamModel>(), null);
+            Assert.Equal(VideoFormat.ProRes422_HQ, compressor.GetOutputProperties().GetFormat());
+
+            var computeMode = new Collection { Identifier = Ids.ComprimatoJpeg2000ComputeModeOpenCL };
+            computeMode.Parameters.Add(Param(Ids.ComprimatoJpeg2000DeviceIndex, typeof(string), "Device 1"));
+            var codec = new Codec { Identifier = Guid.NewGuid() };
+            codec.Selections.Add(Choose("Compute Mode", computeMode));
+            codec.Selections.Add(Choose("Compression", new Collection { Identifier = Ids.ComprimatoSubcodecLossless }));
+            var stream = new Stream { Name = "Video 1" };
+            stream.Codecs.Add(codec);
+            stream.SelectedCodec = codec;
+            var output = StreamModel.Create(stream, 1);
+            var jpeg2000 = new ComprimatoJpeg2000Configuration(new Parameter[0], new Filter[0], null, new ParameterSetCollection[0], new Codec());
+
+            compressor = (CVideoCompressor)jpeg2000.CreateCompressor(Video(1920, 1080, 25, 1), new Dictionary<Stream, StreamModel> { { stream, output } }, null);
+
+            Assert.Equal(1, compressor.GetProperty(CodeBookProperty.ComprimatoJpeg2000Compressor.DeviceIndex).ToInt32());
+            Assert.Equal(VideoFormat.MJPEG2000, ((CVideoProperties)output.Properties).GetFormat());
+        }
+
+        [Fact]
         public void F6_AutoColourSpaceFollowsTheSdFrameRate()
         {
             var configuration = H264();

@@ -52,6 +52,54 @@ namespace Obratia.Soa.Tests.Facility
             }
         }
 
+        // A target that answers every write with the given result and messages.
+        class Answering : IStreamTarget
+        {
+            public TResult.EResultCodes Code;
+            public string Message;
+
+            public void Initialize(StreamModel stream, MessageList messages) { }
+
+            public void Begin(StreamModel stream, CMediaProperties property, MessageList messages) { }
+
+            public TResult Write(StreamModel stream, CMediaSample sample, out MessageList messages)
+            {
+                messages = Message == null ? null : new MessageList { Message };
+                return new TResult(Code);
+            }
+        }
+
+        // A failure code reached no message, a later target's empty answer replaced an earlier
+        // one's messages, and after a message the worker left a capped producer waiting.
+        [Fact]
+        public void F3_StreamModelKeepsTargetMessagesAndDrainsItsQueue()
+        {
+            var failing = StreamModel.Create(new Stream { Name = "Video 1" }, 1);
+            failing.AddTarget(new Answering { Code = TResult.EResultCodes.RC_FAIL });
+            failing.AddTarget(new Answering());
+            var reporting = StreamModel.Create(new Stream { Name = "Video 2" }, 1);
+            reporting.AddTarget(new Answering { Message = "late" });
+            reporting.AddTarget(new Answering());
+
+            foreach (var stream in new[] { failing, reporting })
+            {
+                var worker = stream.Start();
+                var producer = System.Threading.Tasks.Task.Run(() =>
+                {
+                    for (int i = 0; i < 6; ++i)
+                    {
+                        stream.Submit(new CVideoSample(CVideoSample.I, 1001));
+                    }
+                    stream.Submit(null);
+                });
+                Assert.True(producer.Wait(10000));
+                Assert.True(worker.Join(10000));
+            }
+
+            Assert.Contains("failed to write", Assert.Single(failing.Messages).MessageValue);
+            Assert.Equal("late", Assert.Single(reporting.Messages).MessageValue);
+        }
+
         [Fact]
         public void F3_ReaderModelHandsItsSamplesOn()
         {

@@ -78,6 +78,31 @@ namespace Obratia.Soa.Tests.Facility
                 System.IO.File.ReadAllLines(dir + "out.srt").Where(l => l.Contains("\t")));
         }
 
+        // The end of an empty MCC stream came as its first sample and threw; a time code
+        // parameter without a value threw in Configure.
+        [Fact]
+        public void F4_SubtitleTracksTakeAnEmptyMccStreamAndAnUnsetTimeCode()
+        {
+            var output = new Output { Media = new Obratia.Soa.Vocabulary.Media() };
+            var mcc = new ContainerWriterModel(dir + "out.mcc", ContainerFormat.MCC, SubtitleContainer().Streams, new CProperties(), output);
+            var properties = new CSubtitleProperties();
+            properties.SetTimeScale(30000);
+            mcc.WriterStreams.First().Begin(null, properties, null);
+            MessageList messages;
+            mcc.Start(out messages);
+            Assert.True(mcc.WriterStreams.First().Write(null, null, out messages).dibResult.Succeeded());
+
+            Stream stream = SubtitleContainer().Streams[0];
+            stream.Parameters.Add(new Parameter(Ids.TimeCodeParam, typeof(Obratia.Soa.Media.TimeCode)));
+            var mov = new ContainerWriterModel(dir + "out.mov", ContainerFormat.MOV, new[] { stream }, new CProperties(), output);
+            var overlay = new CVideoProperties();
+            overlay.SetWidth(1920);
+            overlay.SetHeight(1080);
+            mov.WriterStreams.First().Begin(null, overlay, null);
+            mov.Start(out messages);
+            Assert.Empty(messages);
+        }
+
         [Fact]
         public void F4_TransportStreamTracksTakeTheirIntPidAndDescriptorBytes()
         {

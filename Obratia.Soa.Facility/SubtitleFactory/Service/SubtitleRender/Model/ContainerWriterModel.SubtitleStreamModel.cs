@@ -352,7 +352,7 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                         this.writerModel.Writer.AddVideoMedia(this.videoProperties);
                     }
 
-                    if (this.timeCodeParameter != null)
+                    if (this.timeCodeParameter != null && this.timeCodeParameter.HasValue)
                     {
                         TimeCode timeCode = (TimeCode)this.timeCodeParameter.Value;
                         this.writerModel.Writer.SetProperty(ContainerProperty.Container.TimeCode, timeCode.ToString());
@@ -449,8 +449,8 @@ namespace Obratia.Soa.Facility.SubtitleFactory.Service.SubtitleRender.Model
                     {
                         firstSample = false;
 
-                        // A null first sample throws here.
-                        if (sample.GetDuration() > this.videoProperties.GetFrameDuration())
+                        // A null first sample, from an empty stream, goes on to close the track.
+                        if (sample != null && sample.GetDuration() > this.videoProperties.GetFrameDuration())
                         {
                             return new ResultOK();
                         }
